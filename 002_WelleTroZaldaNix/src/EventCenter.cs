@@ -1,0 +1,55 @@
+using System;
+using System.Collections.Generic;
+
+namespace WelleTro.ZaldaNix
+{
+	public class EventCenter
+	{
+		public delegate void ApplicationShutDownHandler();
+
+		private static ApplicationShutDownHandler applicationShutDown;
+
+		public static event ApplicationShutDownHandler ApplicationShutDown
+		{
+			add
+			{
+				ApplicationShutDownHandler applicationShutDownHandler = null;
+				ApplicationShutDownHandler applicationShutDownHandler2 = EventCenter.applicationShutDown;
+				do
+				{
+					applicationShutDownHandler = applicationShutDownHandler2;
+					// Retries when another thread replaced the list between the read and the swap,
+					// so concurrent subscriptions are never lost. Combine builds a new delegate
+					// and never changes the old one.
+					applicationShutDownHandler2 = System.Threading.Interlocked.CompareExchange<ApplicationShutDownHandler>(ref EventCenter.applicationShutDown, (ApplicationShutDownHandler)Delegate.Combine(applicationShutDownHandler, value), applicationShutDownHandler2);
+				}
+				while (applicationShutDownHandler2 != applicationShutDownHandler);
+			}
+			remove
+			{
+				ApplicationShutDownHandler applicationShutDownHandler = null;
+				ApplicationShutDownHandler applicationShutDownHandler2 = EventCenter.applicationShutDown;
+				do
+				{
+					applicationShutDownHandler = applicationShutDownHandler2;
+					// Remove drops only the last matching occurrence. Removing a handler that was
+					// never added leaves the list unchanged.
+					applicationShutDownHandler2 = System.Threading.Interlocked.CompareExchange<ApplicationShutDownHandler>(ref EventCenter.applicationShutDown, (ApplicationShutDownHandler)Delegate.Remove(applicationShutDownHandler, value), applicationShutDownHandler2);
+				}
+				while (applicationShutDownHandler2 != applicationShutDownHandler);
+			}
+		}
+
+		/// <summary>
+		/// Runs handlers synchronously on the caller's thread, in subscription order. Does nothing
+		/// with no subscribers. A throwing handler stops the later ones.
+		/// </summary>
+		public static void FireApplicationShutDown()
+		{
+			if (EventCenter.applicationShutDown != null)
+			{
+				EventCenter.applicationShutDown();
+			}
+		}
+	}
+}
