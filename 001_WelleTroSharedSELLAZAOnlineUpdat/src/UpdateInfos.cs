@@ -218,11 +218,11 @@ namespace WelleTro.Shared.SELLAZAOnlineUpdate
                                                           xmlNode.Attributes["FileName"].Value,
                                                           xmlNode.Attributes["FileSize"].Value,
                                                           xmlNode.Attributes["FilePath"].Value,
-                                                          xmlNode.Attributes["Title"].Value,
-                                                          xmlNode.Attributes["FullDescriptionDE"].Value,
-                                                          xmlNode.Attributes["FullDescriptionFR"].Value,
-                                                          xmlNode.Attributes["FullDescriptionIT"].Value,
-                                                          xmlNode.Attributes["FullDescriptionEN"].Value
+                                                          xmlNode.Attributes["Title"]?.Value,
+                                                          xmlNode.Attributes["FullDescriptionDE"]?.Value,
+                                                          xmlNode.Attributes["FullDescriptionFR"]?.Value,
+                                                          xmlNode.Attributes["FullDescriptionIT"]?.Value,
+                                                          xmlNode.Attributes["FullDescriptionEN"]?.Value
                         ));
                 }
 
