@@ -6,7 +6,6 @@ using System.Globalization;
 using System.Reflection;
 using System.Threading;
 using System.Configuration;
-using WelleTro.ZaldaNix.Contract;
 using WelleTro.Log;
 using WelleTro.ZaldaNix.Properties;
 using WelleTro.Shared.SELLAZAOnlineUpdate;
@@ -250,7 +249,7 @@ namespace WelleTro.ZaldaNix
             Boolean Result = true;
 
             // Subscribe to Update-Event for progress monitor
-            EventCenter.EventMessage += new EventCenter.EventMessageHandler(OnOnlineUpdateMessage);
+            WelleTro.Shared.SELLAZAOnlineUpdate.EventCenter.EventMessage += new WelleTro.Shared.SELLAZAOnlineUpdate.EventCenter.EventMessageHandler(OnOnlineUpdateMessage);
 
             // Create application info structure
             ApplicationInfo AppInfo = new ApplicationInfo();
@@ -341,7 +340,7 @@ namespace WelleTro.ZaldaNix
             }
 
             // Unsubscribe from update event
-            EventCenter.EventMessage -= new EventCenter.EventMessageHandler(OnOnlineUpdateMessage);
+            WelleTro.Shared.SELLAZAOnlineUpdate.EventCenter.EventMessage -= new WelleTro.Shared.SELLAZAOnlineUpdate.EventCenter.EventMessageHandler(OnOnlineUpdateMessage);
             // Failures are reported through message boxes, never through this return value.
             return Result;
         }

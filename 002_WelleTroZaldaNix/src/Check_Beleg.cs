@@ -1,5 +1,4 @@
 using System;
-using WelleTro.ZaldaNix.Infrastructure;
 
 namespace WelleTro.ZaldaNix
 {

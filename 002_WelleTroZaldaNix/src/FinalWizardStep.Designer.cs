@@ -1,6 +1,6 @@
 using WelleTro.ZaldaNix.Properties;
 
-namespace WelleTro.ZaldaNix
+namespace WelleTro.ZaldaNix.ConfigWizard
 {
     partial class FinalWizardStep
     {

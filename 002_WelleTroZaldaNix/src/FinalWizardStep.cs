@@ -7,7 +7,7 @@ using WelleTro.ZaldaNix.Properties;
 using System.Diagnostics;
 using System.IO;
 
-namespace WelleTro.ZaldaNix
+namespace WelleTro.ZaldaNix.ConfigWizard
 {
     public partial class FinalWizardStep : BaseDialog
     {

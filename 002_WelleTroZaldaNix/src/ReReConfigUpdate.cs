@@ -1,4 +1,3 @@
-using Ini2;
 
 namespace WelleTro.ZaldaNix
 {

@@ -5,10 +5,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Drawing;
 using WelleTro.ZaldaNix.FENDATOR;
-using WelleTro.ZaldaNix.XML;
-using WelleTro.ZaldaNix.Wireless;
-using Melbetra.SELLAZA.Online.Update.Shared;
-using WelleTro.ZaldaNix.CE;
 
 namespace WelleTro.ZaldaNix
 {

@@ -210,13 +210,13 @@ namespace WelleTro.ZaldaNix
       else
         settingsPath = ReaderSettings.GetSettingsPath("Settings.xml");
 
-      // If the model file is missing, this falls back to settings.xml beside the executable. If
+      // If the model file is missing, this falls back to Settings.xml beside the executable. If
       // that file is also missing, doc.Load throws.
       if (!File.Exists(settingsPath))
       {
         string settingsPathXml = Application.ExecutablePath;
         settingsPathXml = Path.GetDirectoryName(settingsPathXml);
-        settingsPath = Path.Combine(settingsPathXml, "settings.xml");
+        settingsPath = Path.Combine(settingsPathXml, "Settings.xml");
       }
 
       doc.Load(settingsPath);

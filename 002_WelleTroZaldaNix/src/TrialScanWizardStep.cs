@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 using WelleTro.ZaldaNix.Properties;
 
-namespace WelleTro.ZaldaNix
+namespace WelleTro.ZaldaNix.ConfigWizard
 {
     public partial class TrialScanWizardStep : BaseDialog
     {

@@ -11,6 +11,7 @@ using Gma.UserActivityMonitor;
 using System;
 using System.Collections.Generic;
 using WelleTro.ZaldaNix.ConfigWizard;
+using WelleTro.ZaldaNix.Config;
 using System.Net;
 using System.Text;
 using Microsoft.Win32;

@@ -27,7 +27,7 @@ namespace WelleTro.ZaldaNix.CPenSDK
 
     internal delegate void NotifyBarcodeScannedDelegate(string barcode);
 
-    internal class CPenCoreWrapper
+    internal partial class CPenCoreWrapper
     {
         /// <summary>
         /// TechLanguage is compared with LanguageOcr to choose the raw-buffer scan path.
@@ -371,7 +371,7 @@ namespace WelleTro.ZaldaNix.CPenSDK
             }
 
             //search and paired
-            if (APIStatus == CPenCoreAPIStatus.CPENCORE_API_OK && ReaderContext.Instance.FirstStart != FirstStartState.Active && ReaderContext.Instance.ReaderType != ReaderTypes.SELLAZA200)
+            if (APIStatus == CPenCoreAPIStatus.CPENCORE_API_OK && ReaderContext.Instance.FirstStart != FirstStartState.Active && ReaderContext.Instance.ReaderType != ReaderType.PayPen)
             {
                 int numOfPens = 0;
                 long btAddr = 0;

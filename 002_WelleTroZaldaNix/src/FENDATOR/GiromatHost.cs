@@ -5,11 +5,9 @@ using System.Drawing.Imaging;
 using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
-using SELLAZAOnlineUpdate.Shared;
 using WelleTro.ZaldaNix.CPenSDK;
 using WelleTro.ZaldaNix.Icons;
 using WelleTro.ZaldaNix.Properties;
-using GiromatGPIOLib;
 using System.ComponentModel;
 using System.Threading;
 

@@ -130,6 +130,10 @@ namespace WelleTro.ZaldaNix.FENDATOR
 		LS_COMMUNICATION_ERROR = -8,
 	
 		LS_NOT_FOUND = -7,
+		/// <summary>
+		/// Paper jam (bourrage); shares -7 with LS_NOT_FOUND.
+		/// </summary>
+		LS_BOURRAGE = -7,
 	
 		/// <summary>
 		/// Die Nachricht sieht zwar gut aus - aber irgendwas stimmt mit den Parametern nicht!
@@ -159,6 +163,10 @@ namespace WelleTro.ZaldaNix.FENDATOR
 		LS_NOT_OK = -1,
 	
 		LS_OK = 0,
+		/// <summary>
+		/// Name GiromatHost checks for success; the same value as LS_OK.
+		/// </summary>
+		LS_ARICH = 0,
 	
 		LS_ALWAYS_OPEN_ERROR = 1,
 	
@@ -316,7 +324,16 @@ namespace WelleTro.ZaldaNix.FENDATOR
 		/// <summary>
 		/// Giromat 515
 		/// </summary>
-		GIROMATIC515 = 4
+		GIROMATIC515 = 4,
+		/// <summary>
+		/// Names GiromatHost connects with: the G130 over USB and network, the G515 (also
+		/// CheckCity), and the G150Check and G40, which have identifiers of their own.
+		/// </summary>
+		LS_100_USB = GIROMATIC130,
+		LS_100_ETH_SP = GIROMATIC130,
+		LS_515_USB = GIROMATIC515,
+		LS_150_USB = 5,
+		LS_40_USB = 6
 	}
 
 	/// <summary>
@@ -333,7 +350,12 @@ namespace WelleTro.ZaldaNix.FENDATOR
 		ONLY_CODELINE_AND_SHOW,
 		FRONTSIDE_AUTO_SORT,
 		BACKSIDE_AUTO_SORT,
-		DOUBLESIDE_AUTO_SORT
+		DOUBLESIDE_AUTO_SORT,
+		/// <summary>
+		/// Resolution and grey levels (ReaderContext.Resolution); they share 3 and 5 with the side modes.
+		/// </summary>
+		GR16DPI200 = 3,
+		GR256DPI200 = 5
 	}
 
 	/// <summary>

@@ -1,4 +1,5 @@
 using System.Data.SqlClient;
+using WelleTro.ZaldaNix;
 using System.Reflection;
 using System.Text;
 

@@ -12,7 +12,7 @@ namespace System
 		/// <summary>
 		/// A string what begin with start and delimits with the delimiter and end with a step
 		/// </summary>
-		public static string ToString(IEnumerable enumerable, string start, string delimiter, string end)
+		public static string ToString(this IEnumerable enumerable, string start, string delimiter, string end)
 		{
 			// Empty input gives just start + end; null items are written through ToNonNullString.
 			var sb = new StringBuilder(start);

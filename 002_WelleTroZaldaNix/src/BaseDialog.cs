@@ -1,0 +1,34 @@
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace WelleTro.ZaldaNix
+{
+    /// <summary>
+    /// Base form of the program's dialogs: a help topic and the name under which the window
+    /// placement is kept.
+    /// </summary>
+    public class BaseDialog : Form
+    {
+        private int helpId;
+
+        /// <summary>
+        /// Help topic of the dialog; F1 and the help button open it.
+        /// </summary>
+        [DefaultValue(0)]
+        public int HelpId
+        {
+            get { return helpId; }
+            set
+            {
+                helpId = value;
+                ReaderContext.Instance.SetHelpKeyword(this, value);
+            }
+        }
+
+        /// <summary>
+        /// Element name of the dialog in the window state file (PersistWindowState).
+        /// </summary>
+        [DefaultValue(null)]
+        public string WindosStateName { get; set; }
+    }
+}
