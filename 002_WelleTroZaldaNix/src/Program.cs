@@ -17,6 +17,8 @@ namespace WelleTro.ZaldaNix
     {
         private static Settings settings;
 
+        private static FileStream instanceLock;
+
         /// <summary>
         /// Der Haupteinstiegspunkt für die Anwendung "CCX-Reader"
         /// </summary>
@@ -57,6 +59,10 @@ namespace WelleTro.ZaldaNix
             // model. Any value other than G130 or G515, including Undefined, shares the PayPen
             // name.
             var mutex = new Mutex(true, readerText, out _IsMutexInUse);
+            // Mono does not share named mutexes between processes, so a lock on a file of the
+            // same name in the temp folder (held until the process ends) tells the copies apart.
+            instanceLock = new FileStream(Path.Combine(Path.GetTempPath(), readerText + ".lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+            try { instanceLock.Lock(0, 1); } catch (IOException) { _IsMutexInUse = false; }
 
             // A false flag means another process already owns the mutex for this model. This copy
             // only passes its argument on through the marker file and then exits.

@@ -67,6 +67,14 @@ namespace WelleTro.ZaldaNix
             this.InitializeComponent();
             // The form stays hidden and lives only as the tray icon until Settings is chosen.
             this.Visible = false;
+            // Application.Run shows the form and Mono ignores the minimized start state, so it is
+            // hidden again once the window manager has taken the shown window over.
+            this.Shown += delegate
+            {
+                System.Windows.Forms.Timer hideTimer = new System.Windows.Forms.Timer { Interval = 300 };
+                hideTimer.Tick += delegate { hideTimer.Dispose(); this.Visible = false; };
+                hideTimer.Start();
+            };
 
             // Function-button cycling starts from the stored reading mode.
             this.ModeByFunctionButton = ReaderContext.Instance.ReadingModeInternal;

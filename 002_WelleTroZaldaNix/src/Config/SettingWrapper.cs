@@ -12,12 +12,16 @@ namespace WelleTro.ZaldaNix.Config
     public static class SettingWrapper
     {
         /// <summary>
-        /// Reads only the reader type of the "general" section.
+        /// Reads the reader type of the "general" section into ReaderContext, which then picks
+        /// the settings file of that model.
         /// </summary>
         public static ReaderType WrapGeneralReadertypeSetting(ReaderSettings readerSettings)
         {
             ReaderType readerType = ReaderType.Undefined;
-            Wrap(readerSettings, Keys.ReaderType, ref readerType);
+            if (Wrap(readerSettings, Keys.ReaderType, ref readerType))
+            {
+                ReaderContext.Instance.ReaderType = readerType;
+            }
             return readerType;
         }
 
@@ -29,10 +33,6 @@ namespace WelleTro.ZaldaNix.Config
         {
             ReaderContext context = ReaderContext.Instance;
             ReaderType readerType = WrapGeneralReadertypeSetting(readerSettings);
-            if (readerType != ReaderType.Undefined)
-            {
-                context.ReaderType = readerType;
-            }
 
             // The language is stored as the text of the menu language list.
             switch (readerSettings.GetValue(Keys.Language))
