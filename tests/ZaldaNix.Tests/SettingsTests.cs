@@ -186,5 +186,33 @@ namespace ZaldaNix.Tests
                 if (copied) File.Delete(target);
             }
         }
+
+        // A second start while a copy runs (the model's mutex is held) leaves the start request
+        // of the cashier software for the running copy, and /Quit withdraws it. Program.Main reads
+        // the model from Settings.xml beside the test host, as the cci test above does.
+        [Fact]
+        public void ASecondStartLeavesAndWithdrawsTheStartRequest()
+        {
+            string target = Path.Combine(Application.StartupPath, "Settings.xml");
+            bool copied = !File.Exists(target);
+            if (copied) File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Settings.xml"), target);
+            string marker = ReaderSettings.GetSettingsPath("StartCmdLine.xml");
+            Directory.CreateDirectory(Path.GetDirectoryName(marker));
+            var main = typeof(ReaderContext).Assembly.EntryPoint;
+            try
+            {
+                using (new System.Threading.Mutex(true, "SELLAZA.G130"))
+                {
+                    main.Invoke(null, new object[] { new[] { "/CCWinPay" } });
+                    Assert.True(File.Exists(marker));
+                    main.Invoke(null, new object[] { new[] { "/Quit" } });
+                    Assert.False(File.Exists(marker));
+                }
+            }
+            finally
+            {
+                if (copied) File.Delete(target);
+            }
+        }
     }
 }
