@@ -3,7 +3,8 @@
 // the library's proxy (SELLAZAOnlineUpdateService/Reference.cs: namespace http://tempuri.org/,
 // document/literal wrapped) makes:
 //   GetUpdateFileList(applicationInfo)     the files of the update folder, listed with the
-//                                          library's own FileCollector and UpdateInfos
+//                                          library's own FileCollector and UpdateInfos (no
+//                                          files: no list)
 //   GetUpdateFile(applicationInfo, file)   the bytes of one of those files (base64)
 //   GetProductInfo(product)                a Product element from products.xml
 //   GetAddressInfo(licenseKey)             an Address element from addresses.xml
@@ -167,6 +168,11 @@ namespace UpdateServer
             FileInfo[] files = Directory.Exists(updateFolder)
                 ? FileCollector.GetFileList(updateFolder, true)
                 : new FileInfo[0];
+            // No update: no list (null on the client, which then reports no updates).
+            if (files.Length == 0)
+            {
+                return null;
+            }
             UpdateInfos infos = new UpdateInfos(files, updateFolder);
             return infos.XmlDoc.DocumentElement;
         }
