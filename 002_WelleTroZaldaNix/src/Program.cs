@@ -197,14 +197,14 @@ namespace WelleTro.ZaldaNix
 
         private static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
-            MessageBox.Show("Reason: " + e.ToString(), "UnhandledException", MessageBoxButtons.OK,
+            MessageBox.Show("Reason: " + e.ExceptionObject, "UnhandledException", MessageBoxButtons.OK,
                 MessageBoxIcon.Error);
 
         }
 
         private static void Application_ThreadException(object sender, System.Threading.ThreadExceptionEventArgs e)
         {
-            MessageBox.Show("Reason: " + e.ToString(), "ThreadException", MessageBoxButtons.OK,
+            MessageBox.Show("Reason: " + e.Exception, "ThreadException", MessageBoxButtons.OK,
                 MessageBoxIcon.Error);
         }
 

@@ -24,6 +24,8 @@ namespace WelleTro.ZaldaNix
         private string modeByCodelineReadInTextMode;
         private bool modeChangeByCodelineReadInTextMode = false;
         private int counter = 0;
+        // Full until the pen reports, as ReaderContext.BatteryState starts.
+        private uint lastBatteryCapacity = 100;
 
         public string ModeByFunctionButton
         {
@@ -711,6 +713,8 @@ namespace WelleTro.ZaldaNix
         /// <param name="connected">points if reader is connected.</param>
         private void OnConnectionStatusChanged(bool connected)
         {
+            // The pen reports from its own thread; the tray icon is changed on the UI thread.
+            if (InvokeRequired) { BeginInvoke(new Action<bool>(OnConnectionStatusChanged), connected); return; }
             // The argument is not used; DisplayReaderStatus reads ConnectionStatus itself and
             // never shows the dialog from here.
             DisplayReaderStatus(false);
@@ -732,6 +736,7 @@ namespace WelleTro.ZaldaNix
         /// <param name="remaingCapacity">remaining capacity</param>
         private void OnBatteryStatusChanged(uint remaingCapacity)
         {
+            if (InvokeRequired) { BeginInvoke(new Action<uint>(OnBatteryStatusChanged), remaingCapacity); return; }
             string currentCultureFile = string.Empty;
             switch (ReaderContext.Instance.Language)
             {
@@ -763,7 +768,9 @@ namespace WelleTro.ZaldaNix
             // Show battery low message
             if ((remaingCapacity < 10) || (remaingCapacity == 15) || (remaingCapacity == 20)) // between 10% and 20% every 5%
             {
-                if ((ReaderContext.Instance.FirstStart == FirstStartState.Done) && (remaingCapacity < ReaderContext.Instance.BatteryState))
+                // ReaderContext already holds the new level, so the level last reported here is
+                // the one it is compared with.
+                if ((ReaderContext.Instance.FirstStart == FirstStartState.Done) && (remaingCapacity < this.lastBatteryCapacity))
                 {
                     // OnBatteryEmpty only unsubscribes itself again when the balloon is clicked or
                     // closed.
@@ -774,6 +781,7 @@ namespace WelleTro.ZaldaNix
                     notifyIcon.ShowBalloonTip(200, title, msg, ToolTipIcon.Info);
                 }
             }
+            this.lastBatteryCapacity = remaingCapacity;
         }
 
         /// <summary>
