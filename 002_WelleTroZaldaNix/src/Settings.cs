@@ -436,6 +436,8 @@ namespace WelleTro.ZaldaNix
         /// </summary>
         private void OnCodelineReadInTextMode()
         {
+            // The pen reports from its own thread; the tray icon is changed on the UI thread.
+            if (InvokeRequired) { BeginInvoke(new Action(OnCodelineReadInTextMode)); return; }
             // All handlers touching the mode flags and menu check marks take this lock. The nested
             // OnLanguageClick takes it again, which does not block because Monitor locks are
             // re-entrant on the same thread.
@@ -478,6 +480,8 @@ namespace WelleTro.ZaldaNix
         /// </summary>
         private void OnLanguageClicked()
         {
+            // The pen reports from its own thread; the tray icon is changed on the UI thread.
+            if (InvokeRequired) { BeginInvoke(new Action(OnLanguageClicked)); return; }
             lock (LANGUAGECLICK_LOCK)
             {
                 this.ModeChangeByFunctionButton = true;

@@ -75,8 +75,8 @@ namespace WelleTro.ZaldaNix
         private XmlLogWriter xmlLogWriter;
         private ReaderSettings readerSettings = null;
         /// <summary>
-        /// Changed only by the filter the user picks in OnBrowseDirectory. SetSettingsByApply saves
-        /// it even when the dialog was never opened, so TIF is what gets stored by default.
+        /// Loaded from ReaderContext in SetControlValue and changed by the filter the user picks in
+        /// OnBrowseDirectory; SetSettingsByApply saves it.
         /// </summary>
         private ImageType imageType = ImageType.TIF;
 
@@ -522,6 +522,7 @@ namespace WelleTro.ZaldaNix
 			// nor e.
 			OnReaderTypeChanged(null, null);
 			tbFile.Text = ReaderContext.Instance.ImageDir;
+			imageType = ReaderContext.Instance.ImageType;
 			// ConnectionStatus is a bit set: value 2 means USB and value 1 means Bluetooth. For
 			// example, 3 shows both as connected and 2 shows USB only.
 			if ((ReaderContext.Instance.ConnectionStatus & 2) == 2)
@@ -1101,6 +1102,10 @@ namespace WelleTro.ZaldaNix
                 }
                 else
                 {
+                    if (iCCReader != null)
+                    {
+                        iCCReader.Unload();
+                    }
                     Application.Exit();
                     return;
                 }

@@ -29,6 +29,8 @@
  *  - LSConnect always succeeds; LSConnectWithIPAddress succeeds only for an
  *    address on this machine (127.0.0.0/8, ::1, "localhost").  No network
  *    connection is ever opened.
+ *  - Unplugging: while a file $LSAPI_FEEDER/unplugged exists, both connect
+ *    calls answer 999 and LSPeripheralStatus 13, as for a reader pulled off.
  *  - Reply codes are those of the ReplyCode enum in LsAPIWarpper.cs: 0 LS_OK,
  *    -1 LS_NOT_OK (feeder empty, no document, file not written), -9
  *    LS_INV_INPUT (unknown image handle), 13 LS_NOT_CONNECTED (no connection),
@@ -488,9 +490,18 @@ static int is_local_address(const char *ip)
     return 0;
 }
 
+static int unplugged(void)
+{
+    char path[PATHBUF];
+    snprintf(path, sizeof path, "%s/unplugged", feeder_dir());
+    return is_file(path);
+}
+
 static int connect_reader(short Peripheral, short *hConnect)
 {
     char dir[FOLDERBUF];
+    if (unplugged())
+        return LS_PERIPHERAL_NOT_FOUND;
     if (hConnect)
         *hConnect = HCONNECT;
     connected = 1;
@@ -537,7 +548,7 @@ LSAPI int LSPeripheralStatus(short hConnect, HWND hwnd, unsigned char *SenseKey,
     int rc = LS_OK;
     (void)hwnd;
     pthread_mutex_lock(&lock);
-    if (!connected || hConnect != HCONNECT) {
+    if (!connected || hConnect != HCONNECT || unplugged()) {
         rc = LS_NOT_CONNECTED;
     } else {
         if (SenseKey)

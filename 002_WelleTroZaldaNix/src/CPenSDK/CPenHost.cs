@@ -319,7 +319,11 @@ namespace WelleTro.ZaldaNix.CPenSDK
                 var msg = new QuestionForChangeToBanking();
                 msg.WindowState = FormWindowState.Normal;
 
-                if (msg.ShowDialog() == System.Windows.Forms.DialogResult.Yes)
+                DialogResult answer = msg.ShowDialog();
+                // The window manager gives the focus back to the window the slip is typed into
+                // only after the dialog has gone; typed at once, the first character is lost.
+                System.Threading.Thread.Sleep(300);
+                if (answer == System.Windows.Forms.DialogResult.Yes)
                 {
                     OutputManager outmgr = new OutputManager();
                     outmgr.ESRBeleg = esrBeleg;
@@ -532,6 +536,8 @@ namespace WelleTro.ZaldaNix.CPenSDK
                             if (EditCodeline.ShowCodlineDialog("PayPen", i + 1))
                             {
                                 var result = EditCodeline.ShowDialog();
+                                // As after the banking question, the focus comes back first.
+                                System.Threading.Thread.Sleep(300);
                                 if (result == DialogResult.Cancel)
                                 {
                                     // Cancel ends the loop, but the edited text is still copied
