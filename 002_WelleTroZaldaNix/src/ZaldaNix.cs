@@ -1888,14 +1888,14 @@ namespace WelleTro.ZaldaNix
 			if (rb256GS.Checked == true)
 			{
 				ReaderContext.Instance.Resolution = ScanMode.GR256DPI200;
-				readerSettings.UpdateSetting(ReaderSettings.GUISettingKeys.Resolution, ScanMode.GR256DPI200.ToString());
+				readerSettings.UpdateSetting(ReaderSettings.GUISettingKeys.Resolution, nameof(ScanMode.GR256DPI200));
 			}
 			else
 			{
 				if (rb16GS.Checked == true)
 				{
 					ReaderContext.Instance.Resolution = ScanMode.GR16DPI200;
-					readerSettings.UpdateSetting(ReaderSettings.GUISettingKeys.Resolution, ScanMode.GR16DPI200.ToString());
+					readerSettings.UpdateSetting(ReaderSettings.GUISettingKeys.Resolution, nameof(ScanMode.GR16DPI200));
 				}
 			}
 			// The hook is removed first and added back only for the two key modes, so it is never
