@@ -21,7 +21,7 @@ namespace ZaldaNix.Tests
     // folder. The host is made on a pool thread, so its worker reports to the pool: Mono's
     // WindowsFormsSynchronizationContext posts to the thread that first made one, which in the
     // test host need not run a loop, and xunit's context would wait for the worker to end.
-    // What the program types lands in a TextBox in the bottom right corner of the screen, clear of
+    // What the program types lands in a Sink in the bottom right corner of the screen, clear of
     // the dialogs, which open in its middle. Without a window manager nobody gives the keyboard to
     // a window (X keeps it with the one under the pointer, which Mono ignores), so its window is
     // given the X input focus here, as a window manager would on a click.
@@ -33,7 +33,7 @@ namespace ZaldaNix.Tests
         readonly HashSet<Form> answered = new HashSet<Form>();
         public Kreditor Payee;
         public GiromatHost Host;
-        public TextBox Box;
+        public Sink Box;
         Form target;
         readonly Thread ui;
         readonly ReaderContext ctx = ReaderContext.Instance;
@@ -53,7 +53,7 @@ namespace ZaldaNix.Tests
             {
                 Rectangle screen = Screen.PrimaryScreen.Bounds;
                 target = new Form { StartPosition = FormStartPosition.Manual, Bounds = new Rectangle(screen.Width - 200, screen.Height - 100, 200, 100) };
-                Box = new TextBox { Multiline = true, AcceptsTab = true, AcceptsReturn = true, Dock = DockStyle.Fill };
+                Box = new Sink { Dock = DockStyle.Fill };
                 target.Controls.Add(Box);
                 target.Shown += delegate { shown.Set(); };
                 Application.Run(target);
@@ -120,7 +120,7 @@ namespace ZaldaNix.Tests
 
         public string Typed(string expected)
         {
-            return Wait(() => Ui(() => Box.Text).Replace("\r\n", "\n"), text => text == expected);
+            return Wait(() => Ui(() => Box.Text), text => text == expected);
         }
 
         // Waits for the dialog T (modal on the thread that opened it), looks at it and answers it.
@@ -148,7 +148,7 @@ namespace ZaldaNix.Tests
 
         public void Reset()
         {
-            Ui(() => { Box.Clear(); return 0; });
+            Ui(() => Box.Text = "");
             Focus(200);
         }
 
@@ -189,6 +189,17 @@ namespace ZaldaNix.Tests
             Directory.Delete(Feeder, true);
             if (Directory.Exists(Feeder + "-cfg")) Directory.Delete(Feeder + "-cfg", true);
         }
+    }
+
+    // A field that keeps the characters typed into it, with no caret: Mono frees its one caret
+    // twice when text boxes of two threads (the test's and a dialog's) take the focus in turn.
+    public sealed class Sink : Control
+    {
+        public Sink() { SetStyle(ControlStyles.Selectable, true); }
+
+        protected override bool IsInputKey(Keys keyData) { return true; }
+
+        protected override void OnKeyPress(KeyPressEventArgs e) { Text += e.KeyChar == '\r' ? '\n' : e.KeyChar; }
     }
 
     [Collection("ReaderContext")]

@@ -193,13 +193,10 @@ namespace ZaldaNix.Tests
         [Fact]
         public void ASecondStartLeavesAndWithdrawsTheStartRequest()
         {
-            string target = Path.Combine(Application.StartupPath, "Settings.xml");
-            bool copied = !File.Exists(target);
-            if (copied) File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Settings.xml"), target);
             string marker = ReaderSettings.GetSettingsPath("StartCmdLine.xml");
             Directory.CreateDirectory(Path.GetDirectoryName(marker));
             var main = typeof(ReaderContext).Assembly.EntryPoint;
-            try
+            Giromat.Beside("Settings.xml", () =>
             {
                 using (new System.Threading.Mutex(true, "SELLAZA.G130"))
                 {
@@ -208,11 +205,8 @@ namespace ZaldaNix.Tests
                     main.Invoke(null, new object[] { new[] { "/Quit" } });
                     Assert.False(File.Exists(marker));
                 }
-            }
-            finally
-            {
-                if (copied) File.Delete(target);
-            }
+                return 0;
+            });
         }
     }
 }
