@@ -131,10 +131,19 @@ namespace ZaldaNix.Tests
             T dialog = Wait(() => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && !answered.Contains(f) && which(f)), f => f != null);
             Assert.NotNull(dialog);
             answered.Add(dialog);
-            string seen = (string)dialog.Invoke((Func<string>)(() => { string s = look(dialog); answer(dialog); return s; }));
+            string seen = (string)dialog.Invoke((Func<string>)(() => { string s = look(dialog); Unfocus(dialog); answer(dialog); return s; }));
             Wait(() => dialog.Visible, visible => !visible, 5);
             Focus();
             return seen;
+        }
+
+        // Mono has one caret for all threads and frees it twice when a text box loses the focus to
+        // a window of another thread (SIGSEGV in XplatUIX11.DestroyCaret): a dialog's text box gives
+        // the focus to one of its buttons on its own thread before the dialog closes.
+        static void Unfocus(Form dialog)
+        {
+            Button button = dialog.Controls.OfType<Button>().FirstOrDefault();
+            if (button != null) button.Focus();
         }
 
         public void Question(string title, DialogResult answer)
