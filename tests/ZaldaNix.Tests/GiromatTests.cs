@@ -200,15 +200,20 @@ namespace ZaldaNix.Tests
         }
     }
 
-    // A field that keeps the characters typed into it, with no caret: Mono frees its one caret
-    // twice when text boxes of two threads (the test's and a dialog's) take the focus in turn.
+    // A field that keeps the characters typed into it (Backspace takes the last one back, Escape
+    // shows as <Esc>), with no caret: Mono frees its one caret twice when text boxes of two
+    // threads (the test's and a dialog's) take the focus in turn.
     public sealed class Sink : Control
     {
         public Sink() { SetStyle(ControlStyles.Selectable, true); }
 
         protected override bool IsInputKey(Keys keyData) { return true; }
 
-        protected override void OnKeyPress(KeyPressEventArgs e) { Text += e.KeyChar == '\r' ? '\n' : e.KeyChar; }
+        protected override void OnKeyPress(KeyPressEventArgs e)
+        {
+            if (e.KeyChar == '\b') Text = Text.Substring(0, Math.Max(0, Text.Length - 1));
+            else Text += e.KeyChar == '\r' ? "\n" : e.KeyChar == '\x1b' ? "<Esc>" : e.KeyChar.ToString();
+        }
     }
 
     [Collection("ReaderContext")]
