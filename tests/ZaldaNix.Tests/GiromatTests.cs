@@ -14,6 +14,28 @@ using WelleTro.ZaldaNix.FENDATOR;
 using Xunit;
 using Reader = WelleTro.ZaldaNix.ZaldaNix;
 
+    // ReaderContext is one per process: a fixture that starts the program takes a copy of its
+    // settable properties and puts them back when it ends.
+    public sealed class ReaderContextCopy
+    {
+        readonly ReaderContext ctx = ReaderContext.Instance;
+        readonly PropertyInfo[] props = typeof(ReaderContext).GetProperties().Where(p => p.CanWrite && p.CanRead).ToArray();
+        readonly object[] saved;
+        readonly string help;
+
+        public ReaderContextCopy()
+        {
+            saved = props.Select(p => p.GetValue(ctx) is List<string> l ? new List<string>(l) : p.GetValue(ctx)).ToArray();
+            help = ctx.helpProvider.HelpNamespace;
+        }
+
+        public void Restore()
+        {
+            for (int i = 0; i < props.Length; i++) props[i].SetValue(ctx, saved[i]);
+            ctx.helpProvider.HelpNamespace = help;
+        }
+    }
+
 namespace ZaldaNix.Tests
 {
     // The Giromat readers as ZaldaNix.InitializeReader joins them: a GiromatHost with its
@@ -37,13 +59,11 @@ namespace ZaldaNix.Tests
         Form target;
         readonly Thread ui;
         readonly ReaderContext ctx = ReaderContext.Instance;
-        readonly PropertyInfo[] props = typeof(ReaderContext).GetProperties().Where(p => p.CanWrite && p.CanRead).ToArray();
-        readonly object[] saved;
+        readonly ReaderContextCopy saved = new ReaderContextCopy();
         readonly string oldFeeder = Environment.GetEnvironmentVariable("LSAPI_FEEDER"), oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
 
         public Giromat()
         {
-            saved = props.Select(p => p.GetValue(ctx) is List<string> l ? new List<string>(l) : p.GetValue(ctx)).ToArray();
             Environment.SetEnvironmentVariable("LSAPI_FEEDER", Feeder);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Feeder + "-cfg");
             Directory.CreateDirectory(Feeder);
@@ -192,7 +212,7 @@ namespace ZaldaNix.Tests
             Stop();
             Ui(() => { target.Close(); return 0; });
             ui.Join(30000);
-            for (int i = 0; i < props.Length; i++) props[i].SetValue(ctx, saved[i]);
+            saved.Restore();
             Environment.SetEnvironmentVariable("LSAPI_FEEDER", oldFeeder);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfig);
             Directory.Delete(Feeder, true);
