@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace WelleTro.ZaldaNix
@@ -30,5 +31,17 @@ namespace WelleTro.ZaldaNix
         /// </summary>
         [DefaultValue(null)]
         public string WindosStateName { get; set; }
+
+        /// <summary>
+        /// ShowDialog for a dialog after which the reader types on: the window manager gives the
+        /// focus back to the window the slip is typed into only after the dialog has gone, so it
+        /// returns 300 ms later; typed at once, the first character is lost.
+        /// </summary>
+        public DialogResult ShowDialogBeforeTyping()
+        {
+            DialogResult result = ShowDialog();
+            Thread.Sleep(300);
+            return result;
+        }
     }
 }

@@ -319,11 +319,7 @@ namespace WelleTro.ZaldaNix.CPenSDK
                 var msg = new QuestionForChangeToBanking();
                 msg.WindowState = FormWindowState.Normal;
 
-                DialogResult answer = msg.ShowDialog();
-                // The window manager gives the focus back to the window the slip is typed into
-                // only after the dialog has gone; typed at once, the first character is lost.
-                System.Threading.Thread.Sleep(300);
-                if (answer == System.Windows.Forms.DialogResult.Yes)
+                if (msg.ShowDialogBeforeTyping() == System.Windows.Forms.DialogResult.Yes)
                 {
                     OutputManager outmgr = new OutputManager();
                     outmgr.ESRBeleg = esrBeleg;
@@ -535,9 +531,7 @@ namespace WelleTro.ZaldaNix.CPenSDK
                             // the unchanged text.
                             if (EditCodeline.ShowCodlineDialog("PayPen", i + 1))
                             {
-                                var result = EditCodeline.ShowDialog();
-                                // As after the banking question, the focus comes back first.
-                                System.Threading.Thread.Sleep(300);
+                                var result = EditCodeline.ShowDialogBeforeTyping();
                                 if (result == DialogResult.Cancel)
                                 {
                                     // Cancel ends the loop, but the edited text is still copied

@@ -547,12 +547,7 @@ namespace WelleTro.ZaldaNix.FENDATOR
 							// retries, but the edited line is still taken.
 							if (showCodline.ShowCodlineDialog(count + 1))
 							{
-								DialogResult answer = showCodline.ShowDialog();
-								// The window manager gives the focus back to the window the slip is
-								// typed into only after the dialog has gone; typed at once, the first
-								// character is lost.
-								Thread.Sleep(300);
-								if (answer == DialogResult.Cancel)
+								if (showCodline.ShowDialogBeforeTyping() == DialogResult.Cancel)
 								{
 									accepted = true;
 								}
