@@ -312,7 +312,9 @@ namespace WelleTro.ZaldaNix
                     this.bgWorkerExit = true;
 
                     // Quit application, so that update is applied after restart by host-application.
-                    Application.Exit();
+                    // On the UI thread: called from this worker, Mono closed the forms but hung for
+                    // about 45 s in its X driver before the process ended.
+                    Invoke((MethodInvoker)Application.Exit);
                 }
                 else
                 {

@@ -3,8 +3,10 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Xml;
 using WelleTro.Shared.SELLAZAOnlineUpdate;
+using WelleTro.ZaldaNix;
 using Xunit;
 
 namespace ZaldaNix.Tests
@@ -51,11 +53,22 @@ namespace ZaldaNix.Tests
             url = $"http://127.0.0.1:{port}/SELLAZAOnlineUpdate.asmx";
         }
 
+        // The installation as AboutBox.CheckForUpdate describes it (WMI answered by the stand-in),
+        // with the GUID of the shipped Settings.xml. ApplicationInfo reads the entry assembly,
+        // which xunit's AppDomain lacks: the program is made the entry by a start with /Quit,
+        // which returns at once.
         static ApplicationInfo Installation()
         {
-            XmlDocument doc = new XmlDocument();
-            doc.LoadXml("<ApplicationInfo ProgramVersion='1.0.0.0' GUID='g'><ModuleInfos/><ContractInfos/><MandatorInfos/><MACAddresses/></ApplicationInfo>");
-            return new ApplicationInfo(doc);
+            string guid = Giromat.Beside("Settings.xml", () =>
+            {
+                if (Assembly.GetEntryAssembly() == null) AppDomain.CurrentDomain.ExecuteAssembly(typeof(ReaderContext).Assembly.Location, new[] { "/Quit" });
+                return ReaderSettings.GetReaderSettingsFromExePath("reader").GetValue(ReaderSettings.GUISettingKeys.ApplicationGUID);
+            });
+            ApplicationInfo info = new ApplicationInfo();
+            info.SetGUID(guid);
+            info.SetSoftwareProduct(ReaderContext.Instance.ProductFlag);
+            info.SetPatchState(ReaderContext.Instance.PatchState);
+            return info;
         }
 
         [Fact]
