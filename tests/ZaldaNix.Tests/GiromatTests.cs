@@ -94,6 +94,27 @@ namespace ZaldaNix.Tests
             finally { if (old == null) File.Delete(path); else File.WriteAllBytes(path, old); }
         }
 
+        // A value of the shipped Settings.xml, read as the program reads it.
+        public static string Shipped(ReaderSettings.GUISettingKeys key)
+        {
+            return Beside("Settings.xml", () => ReaderSettings.GetReaderSettingsFromExePath("reader").GetValue(key));
+        }
+
+        // The shipped folder for cheques and city coupons, taken into ReaderContext as
+        // SettingWrapper takes it, and emptied before and after f.
+        public static void InCheckScanFolder(Action<string> f)
+        {
+            string saved = ReaderContext.Instance.CheckScanOutputPath;
+            string dir = ReaderContext.Instance.CheckScanOutputPath = Shipped(ReaderSettings.GUISettingKeys.CheckScanOutputPath);
+            if (Directory.Exists(dir)) Directory.Delete(dir, true);
+            try { f(dir); }
+            finally
+            {
+                ReaderContext.Instance.CheckScanOutputPath = saved;
+                if (Directory.Exists(dir)) Directory.Delete(dir, true);
+            }
+        }
+
         public T Ui<T>(Func<T> f) { return (T)target.Invoke(f); }
 
         // Settings as the Reader settings tab leaves them for these tests, then the host.
@@ -355,45 +376,49 @@ namespace ZaldaNix.Tests
         [Fact]
         public void ChequesGoToOneTimestampedFileWhileTheUserWantsMore()
         {
-            string dir = Path.Combine(g.Feeder, "cheques");
-            g.Start(ReaderType.G150Check, c => { c.OperatingMode = OperatingMode.AUTO_KEY; c.CheckScanOutputPath = dir + "/"; });
-            string[] cheques = { "<890<1234567895<00000123456794+>", "<890<1234567896<00000123456794+>", "<970<1111111111<00000000000>" };
-            g.Put("1", cheques[0]);
-            g.Put("2", cheques[1]);
-            g.Host.KeyWasPressed = true;
+            Giromat.InCheckScanFolder(dir =>
+            {
+                g.Start(ReaderType.G150Check, c => { c.OperatingMode = OperatingMode.AUTO_KEY; });
+                string[] cheques = { "<890<1234567895<00000123456794+>", "<890<1234567896<00000123456794+>", "<970<1111111111<00000000000>" };
+                g.Put("1", cheques[0]);
+                g.Put("2", cheques[1]);
+                g.Host.KeyWasPressed = true;
 
-            g.Put("3", cheques[2]);
-            g.Question("Cheque scan", DialogResult.Yes);
-            g.Question("Cheque scan", DialogResult.No);
-            Thread.Sleep(1000); // the next batch starts a file of the next second
-            g.Put("4", cheques[0]);
-            g.Host.KeyWasPressed = true;
-            g.Question("Cheque scan", DialogResult.No);
+                g.Put("3", cheques[2]);
+                g.Question("Cheque scan", DialogResult.Yes);
+                g.Question("Cheque scan", DialogResult.No);
+                Thread.Sleep(1000); // the next batch starts a file of the next second
+                g.Put("4", cheques[0]);
+                g.Host.KeyWasPressed = true;
+                g.Question("Cheque scan", DialogResult.No);
 
-            string[] files = Directory.GetFiles(dir).OrderBy(f => f).ToArray();
-            Assert.Equal(2, files.Length);
-            Assert.All(files, f => Assert.Matches(@"^\d{14}$", Path.GetFileName(f)));
-            Assert.Equal(new[] { cheques[0], "<890<123456789X<00000123456794+>", cheques[2] }, File.ReadAllLines(files[0]));
-            Assert.Equal(new[] { cheques[0] }, File.ReadAllLines(files[1]));
+                string[] files = Directory.GetFiles(dir).OrderBy(f => f).ToArray();
+                Assert.Equal(2, files.Length);
+                Assert.All(files, f => Assert.Matches(@"^\d{14}$", Path.GetFileName(f)));
+                Assert.Equal(new[] { cheques[0], "<890<123456789X<00000123456794+>", cheques[2] }, File.ReadAllLines(files[0]));
+                Assert.Equal(new[] { cheques[0] }, File.ReadAllLines(files[1]));
+            });
         }
 
         [Fact]
         public void CityCouponsGoToTheScnFileAndTheLogCountsThem()
         {
-            string dir = Path.Combine(g.Feeder, "coupons");
-            g.Start(ReaderType.G515CheckCity, c => { c.OperatingMode = OperatingMode.AUTO_KEY; c.SortDocument = true; c.CheckScanOutputPath = dir + "/"; });
-            g.Put("1-good", "105024001234100");
-            g.Put("2-bad", "105024001234200");
-            g.Host.KeyWasPressed = true;
-            g.Question("City coupon scan", DialogResult.No);
+            Giromat.InCheckScanFolder(dir =>
+            {
+                g.Start(ReaderType.G515CheckCity, c => { c.OperatingMode = OperatingMode.AUTO_KEY; c.SortDocument = true; });
+                g.Put("1-good", "105024001234100");
+                g.Put("2-bad", "105024001234200");
+                g.Host.KeyWasPressed = true;
+                g.Question("City coupon scan", DialogResult.No);
 
-            string scn = Directory.GetFiles(dir, "*.scn").Single();
-            Assert.Equal(new[] { "050;24;001234" }, File.ReadAllLines(scn));
-            string[] log = Giromat.Wait(() => File.ReadAllLines(Path.Combine(dir, "ZaldaNix.log")), l => l.Length == 2);
-            Assert.Equal(Path.GetFileName(scn) + ";Start", log[0]);
-            Assert.Matches("^" + Path.GetFileName(scn).Replace(".", @"\.") + @";Ende;\d{14};1;1;2$", log[1]);
-            Assert.Equal(new[] { "1-good" }, g.Files("pocket1"));
-            Assert.Equal(new[] { "2-bad" }, g.Files("pocket2"));
+                string scn = Directory.GetFiles(dir, "*.scn").Single();
+                Assert.Equal(new[] { "050;24;001234" }, File.ReadAllLines(scn));
+                string[] log = Giromat.Wait(() => File.ReadAllLines(Path.Combine(dir, "ZaldaNix.log")), l => l.Length == 2);
+                Assert.Equal(Path.GetFileName(scn) + ";Start", log[0]);
+                Assert.Matches("^" + Path.GetFileName(scn).Replace(".", @"\.") + @";Ende;\d{14};1;1;2$", log[1]);
+                Assert.Equal(new[] { "1-good" }, g.Files("pocket1"));
+                Assert.Equal(new[] { "2-bad" }, g.Files("pocket2"));
+            });
         }
 
         // What the tray icon shows: the host reports each change of the connection

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace ZaldaNix.Tests
 {
-    // The batch tests set ReaderContext.CheckScanOutputPath, so this class shares the ReaderContext collection.
+    // The batch tests take the shipped CheckScanOutputPath into ReaderContext, so this class shares the ReaderContext collection.
     [Collection("ReaderContext")]
     public class SlipTests
     {
@@ -132,11 +132,8 @@ namespace ZaldaNix.Tests
         [Fact]
         public void ChequeBatchIsAppendedToOneTimestampedFile()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "chq-" + Guid.NewGuid().ToString("N"));
-            string saved = ReaderContext.Instance.CheckScanOutputPath;
-            try
+            Giromat.InCheckScanFolder(dir =>
             {
-                ReaderContext.Instance.CheckScanOutputPath = dir + Path.DirectorySeparatorChar;
                 OutputManager output = new OutputManager();
                 foreach (string line in new[] { Cheque, "<890<1234567896<00000123456794+>" })
                 {
@@ -150,22 +147,14 @@ namespace ZaldaNix.Tests
                 string file = Directory.GetFiles(dir).Single();
                 Assert.Matches(@"^\d{14}$", Path.GetFileName(file));
                 Assert.Equal(new[] { Cheque, "<890<123456789X<00000123456794+>" }, File.ReadAllLines(file));
-            }
-            finally
-            {
-                ReaderContext.Instance.CheckScanOutputPath = saved;
-                if (Directory.Exists(dir)) Directory.Delete(dir, true);
-            }
+            });
         }
 
         [Fact]
         public void CityCouponBatchWritesGoodCouponsAndLogsTheCounts()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "city-" + Guid.NewGuid().ToString("N"));
-            string saved = ReaderContext.Instance.CheckScanOutputPath;
-            try
+            Giromat.InCheckScanFolder(dir =>
             {
-                ReaderContext.Instance.CheckScanOutputPath = dir + Path.DirectorySeparatorChar;
                 OutputManager output = new OutputManager();
                 foreach (string line in new[] { "105024001234100", "105024001234200" })
                 {
@@ -184,12 +173,7 @@ namespace ZaldaNix.Tests
                 Assert.Equal(2, log.Length);
                 Assert.Equal(name + ";Start", log[0]);
                 Assert.Matches("^" + Regex.Escape(name) + @";Ende;\d{14};1;1;2$", log[1]);
-            }
-            finally
-            {
-                ReaderContext.Instance.CheckScanOutputPath = saved;
-                if (Directory.Exists(dir)) Directory.Delete(dir, true);
-            }
+            });
         }
     }
 }

@@ -59,13 +59,9 @@ namespace ZaldaNix.Tests
         // which returns at once.
         static ApplicationInfo Installation()
         {
-            string guid = Giromat.Beside("Settings.xml", () =>
-            {
-                if (Assembly.GetEntryAssembly() == null) AppDomain.CurrentDomain.ExecuteAssembly(typeof(ReaderContext).Assembly.Location, new[] { "/Quit" });
-                return ReaderSettings.GetReaderSettingsFromExePath("reader").GetValue(ReaderSettings.GUISettingKeys.ApplicationGUID);
-            });
+            if (Assembly.GetEntryAssembly() == null) Giromat.Beside("Settings.xml", () => AppDomain.CurrentDomain.ExecuteAssembly(typeof(ReaderContext).Assembly.Location, new[] { "/Quit" }));
             ApplicationInfo info = new ApplicationInfo();
-            info.SetGUID(guid);
+            info.SetGUID(Giromat.Shipped(ReaderSettings.GUISettingKeys.ApplicationGUID));
             info.SetSoftwareProduct(ReaderContext.Instance.ProductFlag);
             info.SetPatchState(ReaderContext.Instance.PatchState);
             return info;
