@@ -993,6 +993,7 @@ namespace WelleTro.ZaldaNix
                     {
                         ReaderContext.Instance.ProgramWasNotRunning = false;
                         OnExitClick(null, null);
+                        return;
                     }
                 }
                 // StartCmdLine.xml acts as the signal. Its appearance sets SetCmdLineKrediSW and
