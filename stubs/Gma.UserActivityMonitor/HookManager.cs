@@ -1,29 +1,32 @@
 // Stand-in for the Gma.UserActivityMonitor library (a global keyboard hook). The program uses
-// only HookManager.KeyDown. Here it is raised for the key presses the application itself sees:
-// a message filter added to the application when the first handler subscribes catches
-// WM_KEYDOWN and WM_SYSKEYDOWN before they reach the focused control. Keys pressed while another
-// program has the focus are not seen.
+// only HookManager.KeyDown. Here it is raised for the function keys F1 to F12 pressed anywhere on
+// the X display, whichever window has the focus: when the first handler subscribes, a background
+// thread opens two connections of its own to the display (DISPLAY) and records the key presses
+// of all clients through the X RECORD extension (libXtst). The keys still reach the focused
+// window. Without a display or the extension, nothing is raised.
 using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace Gma.UserActivityMonitor
 {
     /// <summary>
-    /// Raises keyboard events for key presses the application receives.
+    /// Raises keyboard events for key presses anywhere on the display.
     /// </summary>
     public static class HookManager
     {
         private static readonly object sync = new object();
         private static KeyEventHandler keyDown;
-        private static KeyDownFilter filter;
+        private static SynchronizationContext context;
+        private static Thread recorder;
 
         /// <summary>
-        /// Raised on the UI thread for every key pressed in a window of the application. Setting
-        /// Handled keeps the key from the focused control.
-        /// The arguments carry the key code alone. Mono's KeyEventArgs.KeyValue includes the
-        /// modifier bits of KeyData (the .NET Framework's does not), and the program compares
-        /// KeyValue with a bare key code, so F5 pressed with Shift must still read as F5. Shift,
-        /// Control and Alt are raised as keys of their own (ShiftKey, ControlKey, Menu).
+        /// Raised for every press of F1 to F12 in any window of the display, on the thread that
+        /// subscribed first when it has a synchronization context (the UI thread). The arguments
+        /// carry the key code alone; modifiers are not reported. Handled has no effect: the key
+        /// has already gone to the focused window.
         /// </summary>
         public static event KeyEventHandler KeyDown
         {
@@ -31,12 +34,13 @@ namespace Gma.UserActivityMonitor
             {
                 lock (sync)
                 {
-                    if (filter == null)
-                    {
-                        filter = new KeyDownFilter();
-                        Application.AddMessageFilter(filter);
-                    }
                     keyDown += value;
+                    if (recorder == null)
+                    {
+                        context = SynchronizationContext.Current;
+                        recorder = new Thread(Record) { IsBackground = true, Name = "HookManager" };
+                        recorder.Start();
+                    }
                 }
             }
             remove
@@ -44,16 +48,11 @@ namespace Gma.UserActivityMonitor
                 lock (sync)
                 {
                     keyDown -= value;
-                    if (keyDown == null && filter != null)
-                    {
-                        Application.RemoveMessageFilter(filter);
-                        filter = null;
-                    }
                 }
             }
         }
 
-        private static bool OnKeyDown(Keys keyCode)
+        private static void OnKeyDown(Keys keyCode)
         {
             KeyEventHandler handler;
             lock (sync)
@@ -62,27 +61,88 @@ namespace Gma.UserActivityMonitor
             }
             if (handler == null)
             {
-                return false;
+                return;
             }
-            KeyEventArgs e = new KeyEventArgs(keyCode);
-            handler(null, e);
-            return e.Handled;
+            if (context != null)
+            {
+                context.Post(state => handler(null, new KeyEventArgs(keyCode)), null);
+            }
+            else
+            {
+                handler(null, new KeyEventArgs(keyCode));
+            }
         }
 
-        private sealed class KeyDownFilter : IMessageFilter
-        {
-            private const int WM_KEYDOWN = 0x0100;
-            private const int WM_SYSKEYDOWN = 0x0104;
+        private const int KeyPress = 2;
+        private const int XRecordFromServer = 0;
+        private const ulong XRecordAllClients = 3;
+        private const ulong XK_F1 = 0xFFBE;
+        // Offset of XRecordRange.device_events (first, last: one byte each).
+        private const int DeviceEventsOffset = 18;
 
-            public bool PreFilterMessage(ref Message m)
+        [StructLayout(LayoutKind.Sequential)]
+        private struct XRecordInterceptData
+        {
+            public UIntPtr id_base;
+            public UIntPtr server_time;
+            public UIntPtr client_seq;
+            public int category;
+            public int client_swapped;
+            public IntPtr data;
+            public UIntPtr data_len;
+        }
+
+        private delegate void InterceptProc(IntPtr closure, IntPtr data);
+
+        // Kept alive for as long as the recording runs.
+        private static InterceptProc intercept;
+        private static readonly Dictionary<byte, Keys> functionKeys = new Dictionary<byte, Keys>();
+
+        [DllImport("libX11.so.6")] private static extern IntPtr XOpenDisplay(IntPtr name);
+        [DllImport("libX11.so.6")] private static extern byte XKeysymToKeycode(IntPtr display, UIntPtr keysym);
+        [DllImport("libX11.so.6")] private static extern int XSync(IntPtr display, bool discard);
+        [DllImport("libXtst.so.6")] private static extern int XRecordQueryVersion(IntPtr display, out int major, out int minor);
+        [DllImport("libXtst.so.6")] private static extern IntPtr XRecordAllocRange();
+        [DllImport("libXtst.so.6")] private static extern UIntPtr XRecordCreateContext(IntPtr display, int datumFlags, ref UIntPtr clients, int nclients, ref IntPtr ranges, int nranges);
+        [DllImport("libXtst.so.6")] private static extern int XRecordEnableContext(IntPtr display, UIntPtr context, InterceptProc callback, IntPtr closure);
+        [DllImport("libXtst.so.6")] private static extern void XRecordFreeData(IntPtr data);
+
+        /// <summary>
+        /// Records the key presses of all clients; runs until the process ends.
+        /// </summary>
+        private static void Record()
+        {
+            IntPtr control = XOpenDisplay(IntPtr.Zero);
+            IntPtr data = XOpenDisplay(IntPtr.Zero);
+            int major, minor;
+            if (control == IntPtr.Zero || data == IntPtr.Zero || XRecordQueryVersion(control, out major, out minor) == 0)
             {
-                if (m.Msg == WM_KEYDOWN || m.Msg == WM_SYSKEYDOWN)
-                {
-                    Keys keyCode = (Keys)((long)m.WParam & (long)Keys.KeyCode);
-                    return OnKeyDown(keyCode);
-                }
-                return false;
+                return;
             }
+            for (int i = 0; i < 12; i++)
+            {
+                functionKeys[XKeysymToKeycode(control, new UIntPtr(XK_F1 + (ulong)i))] = Keys.F1 + i;
+            }
+            IntPtr range = XRecordAllocRange();
+            Marshal.WriteByte(range, DeviceEventsOffset, KeyPress);
+            Marshal.WriteByte(range, DeviceEventsOffset + 1, KeyPress);
+            UIntPtr clients = new UIntPtr(XRecordAllClients);
+            UIntPtr recordContext = XRecordCreateContext(control, 0, ref clients, 1, ref range, 1);
+            XSync(control, false);
+            intercept = Intercept;
+            XRecordEnableContext(data, recordContext, intercept, IntPtr.Zero);
+        }
+
+        private static void Intercept(IntPtr closure, IntPtr recorded)
+        {
+            XRecordInterceptData d = (XRecordInterceptData)Marshal.PtrToStructure(recorded, typeof(XRecordInterceptData));
+            Keys key;
+            if (d.category == XRecordFromServer && d.data != IntPtr.Zero
+                && (Marshal.ReadByte(d.data) & 0x7F) == KeyPress && functionKeys.TryGetValue(Marshal.ReadByte(d.data, 1), out key))
+            {
+                OnKeyDown(key);
+            }
+            XRecordFreeData(recorded);
         }
     }
 }

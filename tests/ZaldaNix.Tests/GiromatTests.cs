@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -113,6 +114,24 @@ namespace ZaldaNix.Tests
                 ReaderContext.Instance.CheckScanOutputPath = saved;
                 if (Directory.Exists(dir)) Directory.Delete(dir, true);
             }
+        }
+
+        // Starts the program as a user does (mono ZaldaNix.exe arg) with a settings folder, a temp
+        // folder (the model's lock) and a feeder of its own under home. The user's settings of
+        // the G130 and the G515 are the shipped ones as settings changes them, first start done.
+        public static Process StartProgram(string home, string arg, Func<string, string> settings)
+        {
+            string dir = Path.Combine(home, "MELBETRA AG", "ZaldaNix");
+            Directory.CreateDirectory(dir);
+            Directory.CreateDirectory(Path.Combine(home, "feeder"));
+            string exe = typeof(ReaderContext).Assembly.Location;
+            string xml = settings(File.ReadAllText(Path.Combine(Path.GetDirectoryName(exe), "Settings.xml")).Replace("</reader>", "<firststart>Done</firststart></reader>"));
+            foreach (string model in new[] { "G130", "G515" }) File.WriteAllText(Path.Combine(dir, "Settings_" + model + ".xml"), xml);
+            var info = new ProcessStartInfo("mono", "\"" + exe + "\" " + arg) { UseShellExecute = false };
+            info.EnvironmentVariables["XDG_CONFIG_HOME"] = home;
+            info.EnvironmentVariables["TMPDIR"] = home;
+            info.EnvironmentVariables["LSAPI_FEEDER"] = Path.Combine(home, "feeder");
+            return Process.Start(info);
         }
 
         public T Ui<T>(Func<T> f) { return (T)target.Invoke(f); }
@@ -352,25 +371,39 @@ namespace ZaldaNix.Tests
                 Assert.Equal(magic, BitConverter.ToString(File.ReadAllBytes(Path.Combine(dir, name)), 0, 2));
         }
 
-        // The start key (ZaldaNix.HookManager_KeyDown sets KeyWasPressed): SINGLE_KEY reads one
-        // document per press, AUTO_KEY all that are in the feeder; without it they wait.
+        // The start key, pressed while another program (the Sink) has the focus: the program's
+        // keyboard hook (ZaldaNix.HookManager_KeyDown) releases one document per press in
+        // SINGLE_KEY, all that are in the feeder in AUTO_KEY; without it they wait.
         [Theory]
         [InlineData(OperatingMode.SINGLE_KEY, 1)]
         [InlineData(OperatingMode.AUTO_KEY, 3)]
-        public void InTheKeyModesDocumentsWaitForTheStartKey(OperatingMode mode, int read)
+        public void TheStartKeyPressedInAnotherProgramReleasesTheDocuments(OperatingMode mode, int read)
         {
-            g.Start(ReaderType.G515, c => c.OperatingMode = mode);
-            for (int i = 1; i <= 3; i++) g.Put(i + "-slip", Slip);
-            Thread.Sleep(1500);
-            Assert.Equal(3, g.Files("").Length);
+            string home = Path.Combine(Path.GetTempPath(), "key-" + Guid.NewGuid().ToString("N"));
+            string feeder = Path.Combine(home, "feeder");
+            using (Process program = Giromat.StartProgram(home, "", x => x.Replace(">G130<", ">G515<").Replace(">AUTO<", ">" + mode + "<")))
+            {
+                try
+                {
+                    for (int i = 1; i <= 3; i++) File.WriteAllText(Path.Combine(feeder, i + "-slip.txt"), Slip + "\n");
+                    Thread.Sleep(6000);
+                    g.Reset(); // the keyboard back to the Sink
+                    Assert.Equal(3, Directory.GetFiles(feeder).Length);
 
-            g.Host.KeyWasPressed = true;
+                    OutputToCursor.SendKey(OutputToCursor.VK.F12);
 
-            string typed = string.Concat(Enumerable.Repeat(Payee, read));
-            Assert.Equal(typed, g.Typed(typed));
-            Thread.Sleep(1500);
-            Assert.Equal(typed, g.Typed(typed));
-            Assert.Equal(3 - read, g.Files("").Length);
+                    string typed = string.Concat(Enumerable.Repeat(Payee, read));
+                    Assert.Equal(typed, g.Typed(typed));
+                    Thread.Sleep(1500);
+                    Assert.Equal(typed, g.Typed(typed));
+                    Assert.Equal(3 - read, Directory.GetFiles(feeder).Length);
+                }
+                finally
+                {
+                    if (!program.HasExited) program.Kill();
+                    Directory.Delete(home, true);
+                }
+            }
         }
 
         [Fact]

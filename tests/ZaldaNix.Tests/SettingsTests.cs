@@ -212,35 +212,21 @@ namespace ZaldaNix.Tests
         }
 
         // Started for the cashier software (/CCWinPay, first start done), the program ends by
-        // itself once a later /Quit has withdrawn the start request. Two real starts of the program
-        // with a settings folder, a temp folder (the model's lock) and a feeder of their own.
+        // itself once a later /Quit has withdrawn the start request.
         [Fact]
         public void ACopyStartedForTheCashierSoftwareEndsAfterQuit()
         {
             string home = Path.Combine(Path.GetTempPath(), "cc-" + Guid.NewGuid().ToString("N"));
-            string dir = Path.Combine(home, "MELBETRA AG", "ZaldaNix");
-            Directory.CreateDirectory(dir);
-            Directory.CreateDirectory(Path.Combine(home, "feeder"));
-            string exe = typeof(ReaderContext).Assembly.Location;
-            string shipped = File.ReadAllText(Path.Combine(Path.GetDirectoryName(exe), "Settings.xml"));
-            File.WriteAllText(Path.Combine(dir, "Settings_G130.xml"), shipped.Replace("</reader>", "<firststart>Done</firststart></reader>"));
-            Func<string, Process> start = arg =>
-            {
-                var info = new ProcessStartInfo("mono", "\"" + exe + "\" " + arg) { UseShellExecute = false };
-                info.EnvironmentVariables["XDG_CONFIG_HOME"] = home;
-                info.EnvironmentVariables["TMPDIR"] = home;
-                info.EnvironmentVariables["LSAPI_FEEDER"] = Path.Combine(home, "feeder");
-                return Process.Start(info);
-            };
-            using (Process program = start("/CCWinPay"))
+            string marker = Path.Combine(home, "MELBETRA AG", "ZaldaNix", "StartCmdLine.xml");
+            using (Process program = Giromat.StartProgram(home, "/CCWinPay", x => x))
             {
                 try
                 {
-                    Assert.True(Giromat.Wait(() => File.Exists(Path.Combine(dir, "StartCmdLine.xml")), e => e));
+                    Assert.True(Giromat.Wait(() => File.Exists(marker), e => e));
                     Thread.Sleep(5000); // the tray's timer has taken the request
                     Assert.False(program.HasExited);
-                    using (Process quit = start("/Quit")) Assert.True(quit.WaitForExit(30000));
-                    Assert.False(File.Exists(Path.Combine(dir, "StartCmdLine.xml")));
+                    using (Process quit = Giromat.StartProgram(home, "/Quit", x => x)) Assert.True(quit.WaitForExit(30000));
+                    Assert.False(File.Exists(marker));
                     Assert.True(program.WaitForExit(15000), "the program is still running");
                 }
                 finally
