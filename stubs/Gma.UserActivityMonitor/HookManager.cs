@@ -104,11 +104,14 @@ namespace Gma.UserActivityMonitor
         [DllImport("libXtst.so.6")] private static extern int XRecordQueryVersion(IntPtr display, out int major, out int minor);
         [DllImport("libXtst.so.6")] private static extern IntPtr XRecordAllocRange();
         [DllImport("libXtst.so.6")] private static extern UIntPtr XRecordCreateContext(IntPtr display, int datumFlags, ref UIntPtr clients, int nclients, ref IntPtr ranges, int nranges);
-        [DllImport("libXtst.so.6")] private static extern int XRecordEnableContext(IntPtr display, UIntPtr context, InterceptProc callback, IntPtr closure);
+        [DllImport("libXtst.so.6")] private static extern int XRecordEnableContextAsync(IntPtr display, UIntPtr context, InterceptProc callback, IntPtr closure);
+        [DllImport("libXtst.so.6")] private static extern void XRecordProcessReplies(IntPtr display);
         [DllImport("libXtst.so.6")] private static extern void XRecordFreeData(IntPtr data);
 
         /// <summary>
-        /// Records the key presses of all clients; runs until the process ends.
+        /// Records the key presses of all clients; runs until the process ends. The recorded
+        /// events are fetched every 20 ms: a thread blocked in the X library would keep Mono from
+        /// ending the process.
         /// </summary>
         private static void Record()
         {
@@ -130,7 +133,15 @@ namespace Gma.UserActivityMonitor
             UIntPtr recordContext = XRecordCreateContext(control, 0, ref clients, 1, ref range, 1);
             XSync(control, false);
             intercept = Intercept;
-            XRecordEnableContext(data, recordContext, intercept, IntPtr.Zero);
+            if (XRecordEnableContextAsync(data, recordContext, intercept, IntPtr.Zero) == 0)
+            {
+                return;
+            }
+            while (true)
+            {
+                XRecordProcessReplies(data);
+                Thread.Sleep(20);
+            }
         }
 
         private static void Intercept(IntPtr closure, IntPtr recorded)
