@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Threading;
 using System.Windows.Forms;
@@ -33,13 +34,17 @@ namespace WelleTro.ZaldaNix
         public string WindosStateName { get; set; }
 
         /// <summary>
-        /// ShowDialog for a dialog after which the reader types on: the window manager gives the
-        /// focus back to the window the slip is typed into only after the dialog has gone, so it
-        /// returns 300 ms later; typed at once, the first character is lost.
+        /// ShowDialog for a dialog after which the reader types on, called on the reader's thread.
+        /// The modal loop runs on the UI thread, that of the program's first form (the tray), and
+        /// the reader waits for its result: Mono's X driver froze the whole program when a text
+        /// box scrolled in a form of a second thread. The window manager gives the focus back to
+        /// the window the slip is typed into only after the dialog has gone, so it returns 300 ms
+        /// later; typed at once, the first character is lost.
         /// </summary>
         public DialogResult ShowDialogBeforeTyping()
         {
-            DialogResult result = ShowDialog();
+            Form main = Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null;
+            DialogResult result = main != null && main.InvokeRequired ? (DialogResult)main.Invoke(new Func<DialogResult>(ShowDialog)) : ShowDialog();
             Thread.Sleep(300);
             return result;
         }

@@ -326,12 +326,14 @@ namespace ZaldaNix.Tests
             g.Start(ReaderType.G130, c => { c.CodelineTextOnError = true; c.TextOnError = "?"; c.CodelineShowOnError = dialog; });
             g.Put("broken", Broken);
 
+            Thread ui = g.Ui(() => Thread.CurrentThread);
             for (int attempt = 1; dialog && attempt <= 3 && attempt <= corrected; attempt++)
             {
                 Assert.Equal(new string('?', attempt), g.Typed(new string('?', attempt)));
-                string seen = g.Answer<ShowCodline>(d => true, d => d.Text + "|" + d.CodelineToEdit + "|" + File.ReadAllBytes(d.ImageDir)[0].ToString("X2"),
+                // the dialog's handle (where Invoke runs) on the UI thread, not the reader's
+                string seen = g.Answer<ShowCodline>(d => true, d => (Thread.CurrentThread == ui) + "|" + d.Text + "|" + d.CodelineToEdit + "|" + File.ReadAllBytes(d.ImageDir)[0].ToString("X2"),
                     d => { if (attempt == corrected) d.CodelineToEdit = Slip; d.DialogResult = DialogResult.OK; });
-                Assert.Equal(ctx.Model + " - Correct the code line (attempt " + attempt + " of 3)|" + Broken + "|FF", seen); // the scan, a JPEG
+                Assert.Equal("True|" + ctx.Model + " - Correct the code line (attempt " + attempt + " of 3)|" + Broken + "|FF", seen); // the scan, a JPEG
             }
 
             Assert.Equal(typed, g.Typed(typed));
