@@ -134,6 +134,22 @@ namespace ZaldaNix.Tests
             return Process.Start(info);
         }
 
+        // Runs test with the program started by StartProgram under a home of its own; then ends
+        // the program if it still runs and removes the home.
+        public static void RunProgram(string arg, Func<string, string> settings, Action<Process, string> test)
+        {
+            string home = Path.Combine(Path.GetTempPath(), "prg-" + Guid.NewGuid().ToString("N"));
+            using (Process program = StartProgram(home, arg, settings))
+            {
+                try { test(program, home); }
+                finally
+                {
+                    if (!program.HasExited) program.Kill();
+                    Directory.Delete(home, true);
+                }
+            }
+        }
+
         public T Ui<T>(Func<T> f) { return (T)target.Invoke(f); }
 
         // Settings as the Reader settings tab leaves them for these tests, then the host.
@@ -381,31 +397,22 @@ namespace ZaldaNix.Tests
         [InlineData(OperatingMode.AUTO_KEY, 3)]
         public void TheStartKeyPressedInAnotherProgramReleasesTheDocuments(OperatingMode mode, int read)
         {
-            string home = Path.Combine(Path.GetTempPath(), "key-" + Guid.NewGuid().ToString("N"));
-            string feeder = Path.Combine(home, "feeder");
-            using (Process program = Giromat.StartProgram(home, "", x => x.Replace(">G130<", ">G515<").Replace(">AUTO<", ">" + mode + "<")))
+            Giromat.RunProgram("", x => x.Replace(">G130<", ">G515<").Replace(">AUTO<", ">" + mode + "<"), (program, home) =>
             {
-                try
-                {
-                    for (int i = 1; i <= 3; i++) File.WriteAllText(Path.Combine(feeder, i + "-slip.txt"), Slip + "\n");
-                    Thread.Sleep(6000);
-                    g.Reset(); // the keyboard back to the Sink
-                    Assert.Equal(3, Directory.GetFiles(feeder).Length);
+                string feeder = Path.Combine(home, "feeder");
+                for (int i = 1; i <= 3; i++) File.WriteAllText(Path.Combine(feeder, i + "-slip.txt"), Slip + "\n");
+                Thread.Sleep(6000);
+                g.Reset(); // the keyboard back to the Sink
+                Assert.Equal(3, Directory.GetFiles(feeder).Length);
 
-                    OutputToCursor.SendKey(OutputToCursor.VK.F12);
+                OutputToCursor.SendKey(OutputToCursor.VK.F12);
 
-                    string typed = string.Concat(Enumerable.Repeat(Payee, read));
-                    Assert.Equal(typed, g.Typed(typed));
-                    Thread.Sleep(1500);
-                    Assert.Equal(typed, g.Typed(typed));
-                    Assert.Equal(3 - read, Directory.GetFiles(feeder).Length);
-                }
-                finally
-                {
-                    if (!program.HasExited) program.Kill();
-                    Directory.Delete(home, true);
-                }
-            }
+                string typed = string.Concat(Enumerable.Repeat(Payee, read));
+                Assert.Equal(typed, g.Typed(typed));
+                Thread.Sleep(1500);
+                Assert.Equal(typed, g.Typed(typed));
+                Assert.Equal(3 - read, Directory.GetFiles(feeder).Length);
+            });
         }
 
         [Fact]

@@ -216,25 +216,16 @@ namespace ZaldaNix.Tests
         [Fact]
         public void ACopyStartedForTheCashierSoftwareEndsAfterQuit()
         {
-            string home = Path.Combine(Path.GetTempPath(), "cc-" + Guid.NewGuid().ToString("N"));
-            string marker = Path.Combine(home, "MELBETRA AG", "ZaldaNix", "StartCmdLine.xml");
-            using (Process program = Giromat.StartProgram(home, "/CCWinPay", x => x))
+            Giromat.RunProgram("/CCWinPay", x => x, (program, home) =>
             {
-                try
-                {
-                    Assert.True(Giromat.Wait(() => File.Exists(marker), e => e));
-                    Thread.Sleep(5000); // the tray's timer has taken the request
-                    Assert.False(program.HasExited);
-                    using (Process quit = Giromat.StartProgram(home, "/Quit", x => x)) Assert.True(quit.WaitForExit(30000));
-                    Assert.False(File.Exists(marker));
-                    Assert.True(program.WaitForExit(15000), "the program is still running");
-                }
-                finally
-                {
-                    if (!program.HasExited) program.Kill();
-                    Directory.Delete(home, true);
-                }
-            }
+                string marker = Path.Combine(home, "MELBETRA AG", "ZaldaNix", "StartCmdLine.xml");
+                Assert.True(Giromat.Wait(() => File.Exists(marker), e => e));
+                Thread.Sleep(5000); // the tray's timer has taken the request
+                Assert.False(program.HasExited);
+                using (Process quit = Giromat.StartProgram(home, "/Quit", x => x)) Assert.True(quit.WaitForExit(30000));
+                Assert.False(File.Exists(marker));
+                Assert.True(program.WaitForExit(15000), "the program is still running");
+            });
         }
     }
 }
