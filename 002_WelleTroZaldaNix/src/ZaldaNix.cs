@@ -1272,7 +1272,12 @@ namespace WelleTro.ZaldaNix
                 if (result == DialogResult.Yes)
                 {
                     string url = string.Format("http://www.reader-shop.example/hw-register/e/?sn_product=SELLAZA.PayPen&sn_id={0}", Uri.EscapeDataString(ReaderContext.Instance.SerialNumber ?? string.Empty));
-                    System.Diagnostics.Process.Start(url);
+                    // Mono never hands an address to the desktop's URL opener itself, so there it
+                    // goes to xdg-open.
+                    if (Type.GetType("Mono.Runtime") != null)
+                        System.Diagnostics.Process.Start("xdg-open", url);
+                    else
+                        System.Diagnostics.Process.Start(url);
                     // The date is written with the current culture, and ReaderTypeChange parses it
                     // with the current culture. After a culture change the parse can fail, and the
                     // date then counts as today.

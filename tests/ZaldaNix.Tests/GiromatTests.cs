@@ -117,20 +117,24 @@ namespace ZaldaNix.Tests
         }
 
         // Starts the program as a user does (mono ZaldaNix.exe arg) with a settings folder, a temp
-        // folder (the model's lock) and a feeder of its own under home. The user's settings of
-        // the G130 and the G515 are the shipped ones as settings changes them, first start done.
+        // folder (the model's lock), a feeder, a pen's folder and a folder first in PATH (bin) of
+        // its own under home. The user's settings of the G130, the G515 and the pen are the
+        // shipped ones as settings changes them, first start done.
         public static Process StartProgram(string home, string arg, Func<string, string> settings)
         {
             string dir = Path.Combine(home, "MELBETRA AG", "ZaldaNix");
             Directory.CreateDirectory(dir);
             Directory.CreateDirectory(Path.Combine(home, "feeder"));
+            Directory.CreateDirectory(Path.Combine(home, "bin"));
             string exe = typeof(ReaderContext).Assembly.Location;
             string xml = settings(File.ReadAllText(Path.Combine(Path.GetDirectoryName(exe), "Settings.xml")).Replace("</reader>", "<firststart>Done</firststart></reader>"));
-            foreach (string model in new[] { "G130", "G515" }) File.WriteAllText(Path.Combine(dir, "Settings_" + model + ".xml"), xml);
+            foreach (string file in new[] { "Settings_G130.xml", "Settings_G515.xml", "Settings.xml" }) File.WriteAllText(Path.Combine(dir, file), xml);
             var info = new ProcessStartInfo("mono", "\"" + exe + "\" " + arg) { UseShellExecute = false };
             info.EnvironmentVariables["XDG_CONFIG_HOME"] = home;
             info.EnvironmentVariables["TMPDIR"] = home;
             info.EnvironmentVariables["LSAPI_FEEDER"] = Path.Combine(home, "feeder");
+            info.EnvironmentVariables["CPEN_SCANS"] = Path.Combine(home, "pen");
+            info.EnvironmentVariables["PATH"] = Path.Combine(home, "bin") + ":" + info.EnvironmentVariables["PATH"];
             return Process.Start(info);
         }
 
