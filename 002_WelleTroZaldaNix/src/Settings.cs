@@ -707,12 +707,8 @@ namespace WelleTro.ZaldaNix
         private void OnHelpClick(object sender, EventArgs e)
         {
             ReaderContext.Instance.helpProvider.HelpNamespace = ReaderContext.Instance.HelpFileName;
-            // Opens the help file with the program associated with it. Mono never hands an
-            // address to the desktop's URL opener itself, so there it goes to xdg-open.
-            if (Type.GetType("Mono.Runtime") != null)
-                Process.Start("xdg-open", ReaderContext.Instance.helpProvider.HelpNamespace);
-            else
-                Process.Start(ReaderContext.Instance.helpProvider.HelpNamespace);
+            // Opens the help file with the program associated with it.
+            ZaldaNix.OpenAddress(ReaderContext.Instance.helpProvider.HelpNamespace);
         }
 
         /// <summary>

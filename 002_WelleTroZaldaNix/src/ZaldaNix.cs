@@ -1272,12 +1272,7 @@ namespace WelleTro.ZaldaNix
                 if (result == DialogResult.Yes)
                 {
                     string url = string.Format("http://www.reader-shop.example/hw-register/e/?sn_product=SELLAZA.PayPen&sn_id={0}", Uri.EscapeDataString(ReaderContext.Instance.SerialNumber ?? string.Empty));
-                    // Mono never hands an address to the desktop's URL opener itself, so there it
-                    // goes to xdg-open.
-                    if (Type.GetType("Mono.Runtime") != null)
-                        System.Diagnostics.Process.Start("xdg-open", url);
-                    else
-                        System.Diagnostics.Process.Start(url);
+                    OpenAddress(url);
                     // The date is written with the current culture, and ReaderTypeChange parses it
                     // with the current culture. After a culture change the parse can fail, and the
                     // date then counts as today.
@@ -1298,6 +1293,18 @@ namespace WelleTro.ZaldaNix
             {
                 ShowMessageBox(ex.ToString(), MessageBoxIcon.Error);
             }
+        }
+
+        /// <summary>
+        /// Opens an address with the program associated with it. Mono never hands an address to
+        /// the desktop's URL opener itself, so there it goes to xdg-open.
+        /// </summary>
+        internal static void OpenAddress(string address)
+        {
+            if (Type.GetType("Mono.Runtime") != null)
+                System.Diagnostics.Process.Start("xdg-open", address);
+            else
+                System.Diagnostics.Process.Start(address);
         }
 
         /// <summary>
