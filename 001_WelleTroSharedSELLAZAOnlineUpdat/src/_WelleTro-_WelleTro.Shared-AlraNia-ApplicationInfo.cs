@@ -310,9 +310,16 @@ namespace WelleTro.Shared.SELLAZAOnlineUpdate
         public string UserName { get { return this.GetApplicationInfo("UserName"); } }
 
         /// <summary>
-        /// Reads from the ApplicationInfo element, not from UserInfo.
+        /// Reads from the UserInfo element, where SetMandatorName writes it; null when it is absent.
         /// </summary>
-        public string MandatorName { get { return this.GetApplicationInfo("MandatorName"); } }
+        public string MandatorName
+        {
+            get
+            {
+                XmlNode mandatorName = xmlDoc.SelectSingleNode(@"ApplicationInfo/UserInfo/@MandatorName");
+                return mandatorName == null ? null : mandatorName.Value;
+            }
+        }
 
         public string BaseDataPath { get { return this.GetApplicationInfo("BaseDataPath"); } }
 
@@ -626,20 +633,16 @@ namespace WelleTro.Shared.SELLAZAOnlineUpdate
                 {
                     foreach (ManagementObject mo in moc)
                     {
-                        // An adapter is recorded only if it has a MAC address, a non-null WINS
-                        // primary server and IPEnabled set to true. Adapters without WINS
-                        // configured are skipped even when they are up.
+                        // An adapter is recorded if it has a MAC address and IPEnabled set to
+                        // true, whether or not a WINS server is configured for it.
                         if (mo["MacAddress"] != null)
                         {
-                            if (mo["WINSPrimaryServer"] != null)
+                            // IPEnabled is read as a boolean property of
+                            // Win32_NetworkAdapterConfiguration. The cast assumes WMI returns a
+                            // value for it on every instance that passed the check above.
+                            if (((bool)mo["IPEnabled"]))
                             {
-                                // IPEnabled is read as a boolean property of
-                                // Win32_NetworkAdapterConfiguration. The cast assumes WMI returns
-                                // a value for it on every instance that passed the checks above.
-                                if (((bool)mo["IPEnabled"]))
-                                {
-                                    this.SetMACAddress(mo["MacAddress"].ToString());
-                                }
+                                this.SetMACAddress(mo["MacAddress"].ToString());
                             }
                         }
                     }

@@ -1,14 +1,12 @@
 // Stand-in for WMI (System.Management), which Mono does not implement: only the members that
 // ApplicationInfo.CollectMACAddresses calls. The one class it asks for,
 // Win32_NetworkAdapterConfiguration, is answered from this machine's own network adapters
-// (System.Net.NetworkInformation): MacAddress (null where the adapter has none), IPEnabled and
-// WINSPrimaryServer (null where the adapter has no WINS server). Referenced instead of the
-// framework's assembly only when not building on Windows.
+// (System.Net.NetworkInformation): MacAddress (null where the adapter has none) and IPEnabled.
+// Referenced instead of the framework's assembly only when not building on Windows.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
 using System.Net.NetworkInformation;
 
 namespace System.Management
@@ -39,12 +37,10 @@ namespace System.Management
             foreach (NetworkInterface adapter in NetworkInterface.GetAllNetworkInterfaces())
             {
                 byte[] mac = adapter.GetPhysicalAddress().GetAddressBytes();
-                IPAddress wins = adapter.GetIPProperties().WinsServersAddresses.FirstOrDefault();
                 ManagementObject mo = new ManagementObject();
                 // WMI writes the address as six upper-case hex pairs joined by colons.
                 mo.properties["MacAddress"] = mac.Length == 0 ? null : string.Join(":", mac.Select(b => b.ToString("X2")));
                 mo.properties["IPEnabled"] = adapter.Supports(NetworkInterfaceComponent.IPv4) || adapter.Supports(NetworkInterfaceComponent.IPv6);
-                mo.properties["WINSPrimaryServer"] = wins == null ? null : wins.ToString();
                 adapters.Add(mo);
             }
             return new ManagementObjectCollection(adapters);

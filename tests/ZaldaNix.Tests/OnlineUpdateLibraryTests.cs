@@ -73,7 +73,7 @@ namespace ZaldaNix.Tests
         public void ApplicationInfoSettersAreReadBackByTheGetters()
         {
             XmlDocument doc = new XmlDocument();
-            doc.LoadXml("<ApplicationInfo ProgramVersion='1.2' PatchState='x' />");
+            doc.LoadXml("<ApplicationInfo ProgramVersion='1.2' PatchState='x'><UserInfo /></ApplicationInfo>");
             ApplicationInfo info = new ApplicationInfo(doc);
 
             Assert.Equal("1.2", info.ProgramVersion);
@@ -85,12 +85,14 @@ namespace ZaldaNix.Tests
             info.SetLicense(3);
             info.SetLicenseKey("KEY");
             info.SetDriveType("SSD");
+            info.SetMandatorName("Muster AG");
 
             Assert.Equal(1, info.PatchState);
             Assert.Null(info.SoftwareProduct);
             Assert.Equal(3, info.License);
             Assert.Equal("KEY", info.LicenseKey);
             Assert.Equal("SSD", info.DriveType);
+            Assert.Equal("Muster AG", info.MandatorName);
             Assert.Throws<ArgumentOutOfRangeException>(() => info.SetDatabaseEngine(""));
             Assert.Null(info.DatabaseEngine);
         }

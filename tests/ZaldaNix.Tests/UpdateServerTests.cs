@@ -75,8 +75,10 @@ namespace ZaldaNix.Tests
             new Random(1).NextBytes(data);
             File.WriteAllBytes(Path.Combine(updates, "sub", "Icons.dll"), data);
             StartServer();
+            ApplicationInfo installation = Installation();
+            Assert.NotEmpty(installation.MACAddresses); // this machine's adapters, which have no WINS server
 
-            Assert.True(new OnlineUpdate(Installation()).GetUpdate(url));
+            Assert.True(new OnlineUpdate(installation).GetUpdate(url));
 
             string downloads = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "UpdateDownloads");
             Assert.StartsWith(root, downloads);
