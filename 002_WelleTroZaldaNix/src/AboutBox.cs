@@ -224,7 +224,6 @@ namespace WelleTro.ZaldaNix
             {
                 e.Cancel = true;
             }
-            this.btnCheckForUpdates.Enabled = true;
         }
 
         /// <summary>
@@ -234,8 +233,9 @@ namespace WelleTro.ZaldaNix
         /// <param name="e"></param>
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // Runs after DoWork has returned, whether it completed or was cancelled. This releases
-            // the wait loop in FormClosing.
+            // Runs on the UI thread after DoWork has returned, whether it completed or was
+            // cancelled. This releases the wait loop in FormClosing.
+            this.btnCheckForUpdates.Enabled = true;
             this.bgWorkerExit = true;
         }
 
@@ -298,7 +298,7 @@ namespace WelleTro.ZaldaNix
                 if (dlg.GetUpdate(UpdateURL))
                 {
                     // Hide progress bar
-                    this.progressBar1.Visible = false;
+                    Invoke((MethodInvoker)(() => this.progressBar1.Visible = false));
                     // The user confirms first. The files are copied only after this box is closed,
                     // and then the application exits.
                     MessageBox.Show(Resources.ALL_LOADED_RESTART, Resources.ONLINE_UPDATE,
@@ -318,16 +318,16 @@ namespace WelleTro.ZaldaNix
                 }
                 else
                 {
-                    this.progressBar1.Visible = false;
+                    Invoke((MethodInvoker)(() => this.progressBar1.Visible = false));
                     MessageBox.Show(Resources.NO_UPDATES_AVAILABLE, Resources.ONLINE_UPDATE,
                                     MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
-                    this.Visible = true;
+                    Invoke((MethodInvoker)(() => this.Visible = true));
                 }
             }
             catch (Exception exc)
             {
                 // Hide progress bar
-                this.progressBar1.Visible = false;
+                Invoke((MethodInvoker)(() => this.progressBar1.Visible = false));
                 // The message carries the full exception text, including the stack trace, through
                 // the resource format string.
                 String ErrorMsg = String.Format(Resources.OnlineUpdateServiceNotAvailable, exc.ToString());

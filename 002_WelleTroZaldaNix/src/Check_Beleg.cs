@@ -144,6 +144,7 @@ namespace WelleTro.ZaldaNix
       if (outputLine.Length < LENGTH_OF_CHECK)
       {
         outputLine += ERROR_CODELINE_TO_SHORT;
+        return;
       }
 
       // check the two codelines in a check beleg
@@ -198,6 +199,7 @@ namespace WelleTro.ZaldaNix
       }
 
       // A failing block keeps the line length: its check character is replaced in place by "X".
+      // The line is OK only when both blocks are numeric and match their check digits.
       if (bValid_1 && !ValidateCodeNumber(nCodeNumber_1, nCheckDigit_1))
       {
         outputLine = outputLine.Remove(CHECK_DIGIT_1_INDEX, 1);
@@ -205,12 +207,13 @@ namespace WelleTro.ZaldaNix
       }
       else
       {
-        isCodelineOk = true;
+        isCodelineOk = bValid_1 && bValid_2;
       }
       if (bValid_2 && !ValidateCodeNumber(nCodeNumber_2, nCheckDigit_2))
       {
         outputLine = outputLine.Remove(CHECK_DIGIT_2_INDEX, 1);
         outputLine = outputLine.Insert(CHECK_DIGIT_2_INDEX, "X");
+        isCodelineOk = false;
       }
     }
 

@@ -112,10 +112,9 @@ namespace WelleTro.ZaldaNix
           sCopy = sCopy + cChar;
       }
 
-      // TrimStart and TrimEnd return new strings and the results are discarded, so these two lines
-      // do not change sCopy.
-      sCopy.TrimStart(null);
-      sCopy.TrimEnd(null);
+      // Leading and trailing white space such as a carriage return, line feed or tab is removed.
+      sCopy = sCopy.TrimStart(null);
+      sCopy = sCopy.TrimEnd(null);
       
       char[] sLine2 = sCopy.ToCharArray();
       if(sCopy.Length == 0)

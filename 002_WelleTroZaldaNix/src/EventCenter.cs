@@ -46,9 +46,11 @@ namespace WelleTro.ZaldaNix
 		/// </summary>
 		public static void FireApplicationShutDown()
 		{
-			if (EventCenter.applicationShutDown != null)
+			// The list is read once, so a handler removed meanwhile cannot leave it null here.
+			ApplicationShutDownHandler handler = EventCenter.applicationShutDown;
+			if (handler != null)
 			{
-				EventCenter.applicationShutDown();
+				handler();
 			}
 		}
 	}

@@ -61,12 +61,13 @@ namespace WelleTro.ZaldaNix.ConfigWizard
                 // fail.
                 if (File.Exists(PDFEw.StartInfo.FileName))
                     PDFEw.Start();
+                PDFEw.Dispose();
             }
 
         private void btnFinish_Click(object sender, EventArgs e)
         {
-            // Throws when nothing is selected, because SelectedItem is then null.
-            ReaderContext.Instance.KrediSwName1 = cbPayableSoftware.SelectedItem.ToString();
+            // With nothing selected the name is empty and the index -1.
+            ReaderContext.Instance.KrediSwName1 = Convert.ToString(cbPayableSoftware.SelectedItem);
             ReaderContext.Instance.CurentKrediSw = cbPayableSoftware.SelectedIndex;
 
             if(ReaderContext.Instance.ReaderType == ReaderType.PayPenWireless)

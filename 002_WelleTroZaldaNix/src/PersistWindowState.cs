@@ -342,6 +342,10 @@ namespace WelleTro.ZaldaNix
                 doc.Save(xw);
                 
             }
+            catch
+            {
+                // A file that cannot be read or written keeps the window state unsaved.
+            }
             finally
             {
                 if (ro != null)

@@ -232,8 +232,8 @@ namespace WelleTro.ZaldaNix
         }
 
         /// <summary>
-        /// Returns a web URL for the pen readers and a file-relative name for all other reader
-        /// types; the Language setter relies on this to decide whether to combine it with HelpPath.
+        /// Returns the web page of the pen readers or of the desktop readers, by reader type and
+        /// language.
         /// </summary>
         public string HelpFileName
         {
@@ -343,8 +343,7 @@ namespace WelleTro.ZaldaNix
             {
                 return language;
             }
-            // ReaderType must be set before Language, because the reader type picks both the help
-            // URL and whether HelpPath is prefixed.
+            // ReaderType must be set before Language, because the reader type picks the help URL.
             set
             {
                 if (
@@ -360,9 +359,8 @@ namespace WelleTro.ZaldaNix
                 else
                 {
                     language = value;
-                    // For the other readers the help name is combined with HelpPath, so HelpPath
-                    // must already be set or the path will be relative.
-                    helpProvider.HelpNamespace = Path.Combine(HelpPath, HelpFileName);
+                    // The desktop readers' help is a web page too, so it is used as is.
+                    helpProvider.HelpNamespace = HelpFileName;
                 }
             }
         }
@@ -1346,9 +1344,8 @@ namespace WelleTro.ZaldaNix
                 e.Cancel = true;
             }
             string strHelpId = ((int)helpIdDefine).ToString();
-            // This always combines HelpPath with HelpFileName, even for the pen readers whose
-            // HelpFileName is a full URL.
-            Help.ShowHelp(control, Path.Combine(HelpPath, HelpFileName), HelpNavigator.TopicId, strHelpId);
+            // HelpFileName is a full web address, so it is used without HelpPath.
+            Help.ShowHelp(control, HelpFileName, HelpNavigator.TopicId, strHelpId);
         }
 
         #endregion methods

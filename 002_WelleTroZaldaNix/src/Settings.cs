@@ -190,8 +190,9 @@ namespace WelleTro.ZaldaNix
                     {
                         NoConnectionDlg noConnectionDlg = new NoConnectionDlg();
                         ReaderContext.Instance.NoConnectionDlgIsRunning = true;
+                        // Shown modeless: the flag is cleared when the dialog closes.
+                        noConnectionDlg.FormClosed += delegate { ReaderContext.Instance.NoConnectionDlgIsRunning = false; };
                         noConnectionDlg.Show();
-                        ReaderContext.Instance.NoConnectionDlgIsRunning = false;
                     }
                 }
             }
@@ -296,6 +297,15 @@ namespace WelleTro.ZaldaNix
         /// <param name="e">The <see cref="EventArgs"/> instance containing the event data.</param>
         private void OnApplyClick(object sender, EventArgs e)
         {
+            // The button checks the page as OK does; a command-line start (no sender) applies
+            // without the check.
+            string errMessage;
+            if (sender != null && !this.CheckSelectedSettings(out errMessage))
+            {
+                MessageBox.Show(errMessage, ReaderContext.Instance.Model, MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+                return;
+            }
+
             // Apply leaves the page open and stays disabled until OnSettingsChanged enables it
             // again.
             ReaderContext.Instance.SkipFirstStart = FirstStartState.NoRun;
@@ -337,20 +347,23 @@ namespace WelleTro.ZaldaNix
 
             if (ReaderContext.Instance.ReaderType == ReaderType.G130IP)
             {
+                // The address as entered on the General tab: Apply takes it into ReaderContext
+                // only after this check.
+                string giromatIP = this.zaldaNix.tbIP.Text;
                 // IP empty
-                if (ReaderContext.Instance.GiromatIP.Length < 1)
+                if (giromatIP.Length < 1)
                 {
                     errorMessage = "The IP must be defined!";
                     ok = false;
                 }
                 else  // check IP format
                 {
-                    string pattern = @"\b(25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.(25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.(25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.(25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\b";
+                    string pattern = @"^(25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.(25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.(25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.(25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)$";
 
                     // Create a Regex  
                     Regex regx = new Regex(pattern);
                     // Test whether the pattern matches a string
-                    if (!regx.IsMatch(ReaderContext.Instance.GiromatIP))
+                    if (!regx.IsMatch(giromatIP))
                     {
                         errorMessage = "The format of the entered IP is invalid!";
                         ok = false;

@@ -1226,7 +1226,7 @@ namespace WelleTro.ZaldaNix
         private System.Windows.Forms.Label lbALT;
         private System.Windows.Forms.Label lbSHIFT;
         private System.Windows.Forms.Label lbCTRL;
-        private System.Windows.Forms.TextBox tbIP;
+        internal System.Windows.Forms.TextBox tbIP;
         private System.Windows.Forms.Label lbIP;
         private System.Windows.Forms.Button btBrowseDir;
         private System.Windows.Forms.CheckBox checkBoxShowOnOk;

@@ -99,7 +99,8 @@ namespace WelleTro.ZaldaNix
         {
             get
             {
-                return iCCReader.GetReaderTechLanguages();
+                // Without a reader host (an unknown reader type) there are no reading modes.
+                return iCCReader == null ? new DisplayItem[0] : iCCReader.GetReaderTechLanguages();
             }
         }
 
@@ -729,12 +730,17 @@ namespace WelleTro.ZaldaNix
 		}
 
         /// <summary>
-        /// Requires a selected reader entry. The reader host is rebuilt only when the type changed
-        /// or none exists yet; control values are refreshed every time.
+        /// Does nothing without a selected reader entry (an unknown reader type). The reader host is
+        /// rebuilt only when the type changed or none exists yet; control values are refreshed
+        /// every time.
         /// </summary>
         private void InitializeReader()
         {
             ImageComboxItem imageComboxItem = imgcbReaderType.SelectedItem as ImageComboxItem;
+            if (imageComboxItem == null)
+            {
+                return;
+            }
             ReaderTypeSpecification readerTypeSpecification = (ReaderTypeSpecification)imageComboxItem.Tag;
             ReaderType readerType = readerTypeSpecification.ReaderType;
 
@@ -1613,12 +1619,12 @@ namespace WelleTro.ZaldaNix
 
         /// <summary>
         /// Called through a global keyboard hook, so it sees key presses in any application. Only
-        /// the key code is compared; modifiers are not. It requires a selected start key.
+        /// the key code is compared; modifiers are not. Without a selected start key no key counts.
         /// </summary>
         private void HookManager_KeyDown(object sender, KeyEventArgs e)
         {
             ComboBoxItem cbi = cbStartKey.SelectedItem as ComboBoxItem;
-            if (e.KeyValue == (int)cbi.GetObject())
+            if (cbi != null && e.KeyValue == (int)cbi.GetObject())
             {
                 iCCReader.KeyWasPressed = true;
             }
@@ -1767,6 +1773,7 @@ namespace WelleTro.ZaldaNix
                 {
                     key.DeleteValue("ZaldaNix", false);
                 }
+                key.Close();
             }
 
             if (cbMenuLanguage.SelectedItem != null)

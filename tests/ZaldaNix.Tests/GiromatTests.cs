@@ -301,6 +301,7 @@ namespace ZaldaNix.Tests
     {
         const string R27 = "210000000003139471430009017", TN = "010001628";
         const string Slip = "0100003949753>" + R27 + "+ " + TN + ">";
+        const string Cheque = "<890<1234567895<00000123456794+>";
         const string Broken = "0100003949754>" + R27 + "+ " + TN + ">"; // check digit of the amount changed
         // The shipped SELLAZA.PayMaker script: TEILNEHMERNR TAB REFERENZNR TAB PUNKTBETRAG ENTER.
         const string Payee = TN + "\t" + R27 + "\t3949.75\n";
@@ -360,6 +361,21 @@ namespace ZaldaNix.Tests
             Thread.Sleep(1000);
             Assert.Equal(typed, g.Typed(typed));
             Assert.DoesNotContain(Application.OpenForms.OfType<ShowCodline>(), d => d.Visible);
+        }
+
+        // An error while a document is read (here no payee script is set) is shown, and the reader
+        // is still polled.
+        [Fact]
+        public void AnErrorWhileReadingIsShownAndTheNextSlipIsRead()
+        {
+            g.Start(ReaderType.G130);
+            g.Host.Kreditor = null;
+            g.Put("1-slip", Slip);
+
+            Assert.Contains("NullReferenceException", Giromat.Wait(() => { lock (g.Messages) return string.Concat(g.Messages); }, m => m != ""));
+            g.Host.Kreditor = g.Payee;
+            g.Put("2-slip", Slip);
+            Assert.Equal(Payee, g.Typed(Payee));
         }
 
         [Fact]
@@ -425,7 +441,7 @@ namespace ZaldaNix.Tests
             Giromat.InCheckScanFolder(dir =>
             {
                 g.Start(ReaderType.G150Check, c => { c.OperatingMode = OperatingMode.AUTO_KEY; });
-                string[] cheques = { "<890<1234567895<00000123456794+>", "<890<1234567896<00000123456794+>", "<970<1111111111<00000000000>" };
+                string[] cheques = { Cheque, "<890<1234567896<00000123456794+>", "<970<1111111111<00000000000>" };
                 g.Put("1", cheques[0]);
                 g.Put("2", cheques[1]);
                 g.Host.KeyWasPressed = true;
@@ -443,6 +459,23 @@ namespace ZaldaNix.Tests
                 Assert.All(files, f => Assert.Matches(@"^\d{14}$", Path.GetFileName(f)));
                 Assert.Equal(new[] { cheques[0], "<890<123456789X<00000123456794+>", cheques[2] }, File.ReadAllLines(files[0]));
                 Assert.Equal(new[] { cheques[0] }, File.ReadAllLines(files[1]));
+            });
+        }
+
+        // In AUTO mode the question ends a batch once the tray is empty, and only then.
+        [Fact]
+        public void ChequesInAutoModeAreAskedForOnceTheTrayIsEmpty()
+        {
+            Giromat.InCheckScanFolder(dir =>
+            {
+                g.Start(ReaderType.G150Check);
+                Thread.Sleep(1000); // empty polls
+                g.Put("1", Cheque);
+                g.Question("Cheque scan", DialogResult.No);
+                Thread.Sleep(1000);
+
+                Assert.DoesNotContain(Application.OpenForms.Cast<Form>().ToArray(), f => f.Visible && f.Text == "Cheque scan");
+                Assert.Equal(new[] { Cheque }, File.ReadAllLines(Directory.GetFiles(dir).Single()));
             });
         }
 
@@ -472,6 +505,12 @@ namespace ZaldaNix.Tests
         [Fact]
         public void TheConnectionFollowsTheDevice()
         {
+            LsAPIWarpper api = new LsAPIWarpper();
+            Assert.Equal(ReplyCode.LS_ARICH, api.ConnectToReader(Peripheral.LS_100_USB));
+            Assert.True(api.IsReaderConnected());
+            api.DisconnectFromReader();
+            Assert.False(api.IsReaderConnected());
+
             g.Start(ReaderType.G130IP, c => c.GiromatIP = "10.1.2.3"); // not on this machine
             Assert.False(g.Host.IsReaderConnected());
             g.Stop();
@@ -486,28 +525,50 @@ namespace ZaldaNix.Tests
             Assert.True(g.Host.IsReaderConnected());
         }
 
-        // The program's start (Settings loads its ZaldaNix control): the first start of a G130 and
-        // a G515 shows the final step, a G130IP asks the address first; then the host reads from
-        // the stand-in, and the log is written when LogFileActivated is set.
-        [Theory]
-        [InlineData(ReaderType.G130, true)]
-        [InlineData(ReaderType.G515, false)]
-        [InlineData(ReaderType.G130IP, true)]
-        public void TheFirstStartSetsTheReaderUpAndTheLogIsWrittenWhenActivated(ReaderType model, bool log)
+        // The program's start (Settings loads its ZaldaNix control) with the user's settings xml
+        // and the shipped payee scripts; answer takes the dialogs of the start.
+        Reader Load(string xml, Action answer, out Form form)
         {
-            ctx.ReaderType = model;
-            string xml = "<setting><general><readertype>" + model + "</readertype><giromatip>10.1.2.3</giromatip></general><reader><firststart>NotDefined</firststart>"
-                + "<krediswname1>SELLAZA.PayMaker</krediswname1><logfileactivated>" + log + "</logfileactivated><registrationstatus>RegistrationOk</registrationstatus></reader></setting>";
-            string logs = ReaderSettings.GetSettingsPath("LOG");
-            if (Directory.Exists(logs)) Directory.Delete(logs, true);
-            Form form = null;
+            Form shown = null;
             Reader reader = Giromat.Beside("Settings.xml", () => Giromat.Beside("PeReConfig.cci", () =>
             {
                 var started = new ManualResetEvent(false);
                 Reader control = null;
-                Thread ui = new Thread(() => { form = new Form(); control = new Reader(); form.Controls.Add(control); form.Shown += delegate { started.Set(); }; Application.Run(form); });
+                Thread ui = new Thread(() => { shown = new Form(); control = new Reader(); shown.Controls.Add(control); shown.Shown += delegate { started.Set(); }; Application.Run(shown); });
                 ui.SetApartmentState(ApartmentState.STA);
                 ui.Start();
+                answer();
+                Assert.True(started.WaitOne(30000));
+                return control;
+            }), xml);
+            form = shown;
+            return reader;
+        }
+
+        static void Close(Form form, Reader reader)
+        {
+            form.Invoke((Action)(() => { reader.Close(); form.Close(); }));
+            Thread.Sleep(600);
+        }
+
+        // The first start of a G130 and a G515 shows the final step, a G130IP asks the address
+        // first; Finish takes the software chosen there, none when the stored one is not offered;
+        // then the host reads from the stand-in, and the log is written when LogFileActivated is
+        // set.
+        [Theory]
+        [InlineData(ReaderType.G130, true, "SELLAZA.PayMaker")]
+        [InlineData(ReaderType.G515, false, "Other software")]
+        [InlineData(ReaderType.G130IP, true, "SELLAZA.PayMaker")]
+        public void TheFirstStartSetsTheReaderUpAndTheLogIsWrittenWhenActivated(ReaderType model, bool log, string payee)
+        {
+            ctx.ReaderType = model;
+            string xml = "<setting><general><readertype>" + model + "</readertype><giromatip>10.1.2.3</giromatip></general><reader><firststart>NotDefined</firststart>"
+                + "<krediswname1>" + payee + "</krediswname1><logfileactivated>" + log + "</logfileactivated><registrationstatus>RegistrationOk</registrationstatus></reader></setting>";
+            string logs = ReaderSettings.GetSettingsPath("LOG");
+            if (Directory.Exists(logs)) Directory.Delete(logs, true);
+            Form form;
+            Reader reader = Load(xml, () =>
+            {
                 if (model == ReaderType.G130IP)
                 {
                     Assert.Equal("10.1.2.3", g.Answer<G130IPAddressWizardStep>(d => true, d => d.IPAddress, d =>
@@ -517,21 +578,64 @@ namespace ZaldaNix.Tests
                     }));
                 }
                 Assert.Equal("Setup of the SELLAZA." + model, g.Answer<FinalWizardStep>(d => true, d => d.Text, d => ((Button)d.Controls.Find("btnFinish", true)[0]).PerformClick()));
-                Assert.True(started.WaitOne(30000));
-                return control;
-            }), xml);
+            }, out form);
             try
             {
                 Assert.True(reader.ConnectionStatus);
                 Assert.Equal(FirstStartState.Done, ctx.FirstStart);
-                Assert.Equal("SELLAZA.PayMaker", ctx.KrediSwName1);
+                Assert.Equal(payee == "SELLAZA.PayMaker" ? payee : "", ctx.KrediSwName1);
                 string file = Path.Combine(logs, "ZaldaNix.xml");
                 Assert.Equal(log, File.Exists(file) && File.ReadAllText(file).Contains("LogMessage=\"Start ZaldaNix\""));
             }
             finally
             {
-                form.Invoke((Action)(() => { reader.Close(); form.Close(); }));
-                Thread.Sleep(600);
+                Close(form, reader);
+            }
+        }
+
+        // A reader type the program does not know is reported, and the program starts without a
+        // reader.
+        [Fact]
+        public void AnUnknownReaderTypeStartsWithoutAReader()
+        {
+            ctx.ReaderType = ReaderType.Undefined; // as a new start has it
+            Form form;
+            Reader reader = Load("<setting><general><readertype>G999</readertype></general><reader><registrationstatus>RegistrationOk</registrationstatus></reader></setting>",
+                () => g.Answer<Form>(f => f.Modal, f => f.Text, f => f.DialogResult = DialogResult.OK), out form); // "Invalid ReaderType Undefined"
+            try
+            {
+                Assert.False(reader.ConnectionStatus);
+                Assert.Empty(reader.ReaderTechLanguages);
+            }
+            finally
+            {
+                Close(form, reader);
+            }
+        }
+
+        // The image window works on when its saved placement cannot be read: it closes and turns
+        // the image display off.
+        [Fact]
+        public void TheImageWindowClosesWhenItsPlacementFileIsUnreadable()
+        {
+            string file = ReaderSettings.GetSettingsPath("ReaderWindow.xml");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, "");
+            Exception error = null;
+            ThreadExceptionEventHandler record = (sender, e) => error = e.Exception;
+            Application.ThreadException += record;
+            try
+            {
+                Assert.True(g.Ui(() => { DisplayImage image = new DisplayImage(); image.Show(); return ctx.DisplayImageActivated; }));
+                g.Ui(() => { Application.OpenForms.OfType<DisplayImage>().Single().Close(); return 0; });
+
+                Assert.Null(error);
+                Assert.False(ctx.DisplayImageActivated);
+            }
+            finally
+            {
+                Application.ThreadException -= record;
+                File.Delete(file);
             }
         }
 

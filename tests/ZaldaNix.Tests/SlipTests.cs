@@ -93,23 +93,24 @@ namespace ZaldaNix.Tests
         }
 
         [Theory]
-        [InlineData(Cheque, Cheque)]
-        [InlineData("<795<1234567896<00000123456794+>", "<795<123456789X<00000123456794+>")]    // block 1 wrong
-        [InlineData("<000<1234567895<00000123456795+>", "<000<1234567895<00000123456795X>")]    // block 2 wrong
-        [InlineData("<890<12345!7895<00000123456794+>", "<890<12345_7895<00000123456794+>")]    // '!' from the reader becomes '_'
-        [InlineData("<970<1111111111<00000000000>", "<970<1111111111<00000000000>")]               // bordereau: no checksum
-        [InlineData("<890<1234567896<000001234567", "<890<123456789X<000001234567 -codeline to short")] // 28..31: checked and marked
-        [InlineData("<890<1234567895<000001234", "<890<1234567895<000001234 -codeline to short")]   // under 28
-        [InlineData("<123<1234567895<00000123456794+>", "<123<1234567895<00000123456794+> -unkonwn type")]
-        [InlineData("<8A0<1234567895<00000123456794+>", "<8A0<1234567895<00000123456794+> -syntax error -unkonwn type")]
-        [InlineData("", "-no codeline")]
-        [InlineData(null, "-no codeline")]
-        public void ChequeLineMarksWhatFailed(string line, string output)
+        [InlineData(Cheque, Cheque, true)]
+        [InlineData("<795<1234567896<00000123456794+>", "<795<123456789X<00000123456794+>", false)]    // block 1 wrong
+        [InlineData("<000<1234567895<00000123456795+>", "<000<1234567895<00000123456795X>", false)]    // block 2 wrong
+        [InlineData("<890<12345!7895<00000123456794+>", "<890<12345_7895<00000123456794+>", false)]    // '!' from the reader becomes '_'
+        [InlineData("<970<1111111111<00000000000>", "<970<1111111111<00000000000>", true)]             // bordereau: no checksum
+        [InlineData("<890<1234567895<00000123456794+", "<890<1234567895<00000123456794+ -codeline to short", false)] // 28..31: marked, not checked
+        [InlineData("<890<1234567895<000001234", "<890<1234567895<000001234 -codeline to short", false)]   // under 28
+        [InlineData("<123<1234567895<00000123456794+>", "<123<1234567895<00000123456794+> -unkonwn type", false)]
+        [InlineData("<8A0<1234567895<00000123456794+>", "<8A0<1234567895<00000123456794+> -syntax error -unkonwn type", false)]
+        [InlineData("", "-no codeline", false)]
+        [InlineData(null, "-no codeline", false)]
+        public void ChequeLineMarksWhatFailed(string line, string output, bool ok)
         {
             Check_Beleg cheque = new Check_Beleg();
             cheque.LoadCheck(line);
 
             Assert.Equal(output, cheque.CodierZeile);
+            Assert.Equal(ok, cheque.IsCodelineOk);
         }
 
         [Theory]

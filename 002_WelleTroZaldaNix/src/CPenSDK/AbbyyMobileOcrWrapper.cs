@@ -149,9 +149,11 @@ namespace WelleTro.ZaldaNix.CPenSDK
                 // freed native memory.
                 String rStr = Marshal.PtrToStringUni(result);
                 var releaseStatus = AbbyyMobileReleaseString(ref result);
-                // Raising the delegate directly throws NullReferenceException when no listener is
-                // subscribed, after the native string has already been released.
-                textMobileScanned(rStr);
+                // With no listener subscribed the text is dropped.
+                if (textMobileScanned != null)
+                {
+                    textMobileScanned(rStr);
+                }
             }
             else
             {

@@ -128,7 +128,7 @@ namespace WelleTro.ZaldaNix.CPenSDK
 
         /// <summary>
         /// Recognized text is not returned but passed to the textScanned subscribers; if none are
-        /// subscribed, invoking the null delegate throws a NullReferenceException.
+        /// subscribed, it is dropped.
         /// </summary>
         public static void RecognizeImageFromFile(string path)
         {
@@ -153,7 +153,10 @@ namespace WelleTro.ZaldaNix.CPenSDK
                 // The status of the release call is not checked.
                 AbbyyReleaseString(ref result);
 
-                textScanned(text);
+                if (textScanned != null)
+                {
+                    textScanned(text);
+                }
             }
             else
             {

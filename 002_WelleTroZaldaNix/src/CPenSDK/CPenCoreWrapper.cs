@@ -704,33 +704,103 @@ namespace WelleTro.ZaldaNix.CPenSDK
         /// <summary>
         /// The OCR language, or a running test center, takes the buffer path: the bitmap is written
         /// to a file and the raw image goes to imageScannedToBufferEvent. Every other language only
-        /// writes the bitmap and passes its file name to imageScannedToFileEvent. A failed scan
-        /// raises scanFailEvent instead.
+        /// writes the bitmap and passes its file name to imageScannedToFileEvent. A failed scan, or
+        /// one whose image cannot be read or written, raises scanFailEvent instead.
         /// </summary>
         private static void ScanImageCallback(IntPtr handle, int scanId, CPenCoreScanError error)
         {
-            if (error == CPenCoreScanError.CPENCORE_SCAN_NOERROR)
+            try
             {
-                if ((techLanguage == CPenCoreWrapper.LanguageOcr) || ReaderContext.Instance.TestCenterIsRunning)
+                if (error == CPenCoreScanError.CPENCORE_SCAN_NOERROR)
                 {
-                    long rawSize = 0;
-                    long bitmapSize = 0;
-
-                    CPenCoreAPIStatus apiStatusRaw = GetScanImageRawSize(handle, ref rawSize);
-                    CPenCoreAPIStatus apiStatusbmp = GetScanImageBitmapSize(handle, ref bitmapSize);
-
-                    if (CPenCoreAPIStatus.CPENCORE_API_OK == apiStatusRaw)
+                    if ((techLanguage == CPenCoreWrapper.LanguageOcr) || ReaderContext.Instance.TestCenterIsRunning)
                     {
-                        if (CPenCoreAPIStatus.CPENCORE_API_OK == apiStatusbmp)
+                        long rawSize = 0;
+                        long bitmapSize = 0;
+
+                        CPenCoreAPIStatus apiStatusRaw = GetScanImageRawSize(handle, ref rawSize);
+                        CPenCoreAPIStatus apiStatusbmp = GetScanImageBitmapSize(handle, ref bitmapSize);
+
+                        if (CPenCoreAPIStatus.CPENCORE_API_OK == apiStatusRaw)
                         {
-                            // Each scan overwrites the same bitmap file in the settings folder.
+                            if (CPenCoreAPIStatus.CPENCORE_API_OK == apiStatusbmp)
+                            {
+                                // Each scan overwrites the same bitmap file in the settings folder.
+                                string fileName = ReaderSettings.GetSettingsPath("btPayPen.bmp");
+
+                                // The native buffer size is cast to int, so a size is taken as at most
+                                // int.MaxValue bytes.
+                                IntPtr nativeBuf = Marshal.AllocHGlobal((int)bitmapSize);
+                                if (CPenCoreAPIStatus.CPENCORE_API_OK != WriteScanImageBitmap(handle, nativeBuf, bitmapSize))
+                                {
+                                    Marshal.FreeHGlobal(nativeBuf);
+                                    throw new Exception("WriteScanImageBitmap failed");
+                                }
+
+                                byte[] barr = new byte[bitmapSize];
+                                System.Runtime.InteropServices.Marshal.Copy(nativeBuf, barr, 0, (int)bitmapSize);
+                                Marshal.FreeHGlobal(nativeBuf);
+                                System.IO.File.WriteAllBytes(fileName, barr);
+
+                                IntPtr nativeBufRaw = Marshal.AllocHGlobal((int)rawSize);
+                                if (CPenCoreAPIStatus.CPENCORE_API_OK != WriteRawScanImage(handle, nativeBufRaw, rawSize))
+                                {
+                                    Marshal.FreeHGlobal(nativeBufRaw);
+                                    throw new Exception("WriteRawScanImage failed");
+                                }
+
+                                byte[] barrRaw = new byte[rawSize];
+                                System.Runtime.InteropServices.Marshal.Copy(nativeBufRaw, barrRaw, 0, (int)rawSize);
+                                Marshal.FreeHGlobal(nativeBufRaw);
+
+                                long width = 0;
+                                CPenCoreAPIStatus apiStatusWidth = GetScanImageWidth(handle, ref width);
+
+                                long height = 0;
+                                CPenCoreAPIStatus apiStatusHeight = GetScanImageHeight(handle, ref height);
+
+                                long byteWidth = 0;
+                                CPenCoreAPIStatus apiStatusByteWidth = GetScanImageByteWidth(handle, ref byteWidth);
+
+                                long resolution = 0;
+                                CPenCoreAPIStatus apiStatusResolution = GetScanImageResolution(handle, ref resolution);
+
+                                // The buffer event fires only if all four image properties were read.
+                                // Otherwise the scan is dropped without any event, although the bitmap
+                                // file has already been written.
+                                if (((CPenCoreAPIStatus.CPENCORE_API_OK == apiStatusWidth) && (CPenCoreAPIStatus.CPENCORE_API_OK == apiStatusHeight))
+                                    && ((CPenCoreAPIStatus.CPENCORE_API_OK == apiStatusByteWidth) && (CPenCoreAPIStatus.CPENCORE_API_OK == apiStatusResolution)))
+                                {
+                                    if (imageScannedToBufferEvent != null)
+                                    {
+                                        imageScannedToBufferEvent.Invoke(barrRaw, (int)width, (int)height, (int)byteWidth, (int)resolution);
+                                    }
+                                }
+                            }
+                            else
+                            {
+                                throw new Exception("GetScanImageBitmapSize failed");
+                            }
+                        }
+                        else
+                        {
+                            throw new Exception("GetScanImageRawSize failed");
+                        }
+                    }
+                    else
+                    {
+                        long bitmapSize = 0;
+
+                        CPenCoreAPIStatus APIStatus = GetScanImageBitmapSize(handle, ref bitmapSize);
+
+                        if (CPenCoreAPIStatus.CPENCORE_API_OK == APIStatus)
+                        {
                             string fileName = ReaderSettings.GetSettingsPath("btPayPen.bmp");
 
-                            // The native buffer size is cast to int, so a size is taken as at most
-                            // int.MaxValue bytes.
                             IntPtr nativeBuf = Marshal.AllocHGlobal((int)bitmapSize);
                             if (CPenCoreAPIStatus.CPENCORE_API_OK != WriteScanImageBitmap(handle, nativeBuf, bitmapSize))
                             {
+                                Marshal.FreeHGlobal(nativeBuf);
                                 throw new Exception("WriteScanImageBitmap failed");
                             }
 
@@ -739,38 +809,9 @@ namespace WelleTro.ZaldaNix.CPenSDK
                             Marshal.FreeHGlobal(nativeBuf);
                             System.IO.File.WriteAllBytes(fileName, barr);
 
-                            IntPtr nativeBufRaw = Marshal.AllocHGlobal((int)rawSize);
-                            if (CPenCoreAPIStatus.CPENCORE_API_OK != WriteRawScanImage(handle, nativeBufRaw, rawSize))
+                            if (imageScannedToFileEvent != null)
                             {
-                                throw new Exception("WriteScanImageBitmap failed");
-                            }
-
-                            byte[] barrRaw = new byte[rawSize];
-                            System.Runtime.InteropServices.Marshal.Copy(nativeBufRaw, barrRaw, 0, (int)rawSize);
-                            Marshal.FreeHGlobal(nativeBufRaw);
-
-                            long width = 0;
-                            CPenCoreAPIStatus apiStatusWidth = GetScanImageWidth(handle, ref width);
-
-                            long height = 0;
-                            CPenCoreAPIStatus apiStatusHeight = GetScanImageHeight(handle, ref height);
-
-                            long byteWidth = 0;
-                            CPenCoreAPIStatus apiStatusByteWidth = GetScanImageByteWidth(handle, ref byteWidth);
-
-                            long resolution = 0;
-                            CPenCoreAPIStatus apiStatusResolution = GetScanImageResolution(handle, ref resolution);
-
-                            // The buffer event fires only if all four image properties were read.
-                            // Otherwise the scan is dropped without any event, although the bitmap
-                            // file has already been written.
-                            if (((CPenCoreAPIStatus.CPENCORE_API_OK == apiStatusWidth) && (CPenCoreAPIStatus.CPENCORE_API_OK == apiStatusHeight))
-                                && ((CPenCoreAPIStatus.CPENCORE_API_OK == apiStatusByteWidth) && (CPenCoreAPIStatus.CPENCORE_API_OK == apiStatusResolution)))
-                            {
-                                if (imageScannedToBufferEvent != null)
-                                {
-                                    imageScannedToBufferEvent.Invoke(barrRaw, (int)width, (int)height, (int)byteWidth, (int)resolution);
-                                }
+                                imageScannedToFileEvent.Invoke(fileName);
                             }
                         }
                         else
@@ -778,54 +819,30 @@ namespace WelleTro.ZaldaNix.CPenSDK
                             throw new Exception("GetScanImageBitmapSize failed");
                         }
                     }
-                    else
-                    {
-                        throw new Exception("GetScanImageRawSize failed");
-                    }
                 }
                 else
                 {
-                    long bitmapSize = 0;
-
-                    CPenCoreAPIStatus APIStatus = GetScanImageBitmapSize(handle, ref bitmapSize);
-
-                    if (CPenCoreAPIStatus.CPENCORE_API_OK == APIStatus)
+                    if (scanFailEvent != null)
                     {
-                        string fileName = ReaderSettings.GetSettingsPath("btPayPen.bmp");
-
-                        IntPtr nativeBuf = Marshal.AllocHGlobal((int)bitmapSize);
-                        if (CPenCoreAPIStatus.CPENCORE_API_OK != WriteScanImageBitmap(handle, nativeBuf, bitmapSize))
-                        {
-                            throw new Exception("WriteScanImageBitmap failed");
-                        }
-
-                        byte[] barr = new byte[bitmapSize];
-                        System.Runtime.InteropServices.Marshal.Copy(nativeBuf, barr, 0, (int)bitmapSize);
-                        Marshal.FreeHGlobal(nativeBuf);
-                        System.IO.File.WriteAllBytes(fileName, barr);
-
-                        if (imageScannedToFileEvent != null)
-                        {
-                            imageScannedToFileEvent.Invoke(fileName);
-                        }
-                    }
-                    else
-                    {
-                        throw new Exception("GetScanImageBitmapSize failed");
+                        scanFailEvent.Invoke();
                     }
                 }
             }
-            else
+            catch (Exception)
             {
+                // Thrown on the pen's native thread, an exception would end the program: a scan
+                // whose image cannot be read or written counts as a failed scan.
                 if (scanFailEvent != null)
                 {
                     scanFailEvent.Invoke();
                 }
             }
-
-            // Every path that does not throw reaches this call, so the native image is released
-            // whether the scan succeeded or failed. The handle must not be used after this line.
-            DestroyScanImage(handle);
+            finally
+            {
+                // The native image is released whether the scan succeeded or failed. The handle
+                // must not be used after this line.
+                DestroyScanImage(handle);
+            }
         }
 
         private static void PenCoordinateCallback(uint X, uint Y, uint Xfrac, uint Yfrac)

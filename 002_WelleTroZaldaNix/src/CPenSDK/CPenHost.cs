@@ -119,13 +119,14 @@ namespace WelleTro.ZaldaNix.CPenSDK
                 InitializeAbbyyMobileOcr();
                 InitializeOCRB();
 
-                // If any initialiser throws, this line is skipped and the exception is rethrown.
-                // Rethrowing with "throw ex" resets the stack trace to this method.
                 SplashScreen.CloseForm();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                throw ex;
+                // If any initialiser throws, the splash screen is closed and the exception is
+                // rethrown with its stack trace.
+                SplashScreen.CloseForm();
+                throw;
             }
         }
 

@@ -123,7 +123,19 @@ namespace WelleTro.ZaldaNix.FENDATOR
         /// </summary>
         private void OnDoWork(object sender, DoWorkEventArgs e)
         {
-            DoWork(bw, e);
+            // An error in the polling loop is shown, and polling goes on until cancelled or the
+            // program ends.
+            while (!bw.CancellationPending)
+            {
+                try
+                {
+                    DoWork(bw, e);
+                }
+                catch (Exception ex) when (!(ex is ThreadAbortException))
+                {
+                    showMessageBoxDelegate(ex.ToString(), MessageBoxIcon.Error);
+                }
+            }
         }
 
         private void OnProgressChanged(object sender, ProgressChangedEventArgs e)
@@ -222,12 +234,19 @@ namespace WelleTro.ZaldaNix.FENDATOR
                     }
                     else
                     {
+						// In AUTO mode a document in the tray starts a batch, as the key does in
+						// the key modes.
+						if (ReaderContext.Instance.OperatingMode == OperatingMode.AUTO && (sensorStatus & 1) == 1)
+						{
+							KeyWasPressed = true;
+						}
+						bool batchRunning = KeyWasPressed;
 						replyCode = ReadFromTray(worker, sensorStatus, replyCode);
 
-						// After a tray pass with the key flag cleared, cheque and city-coupon
-						// readers ask whether to continue the batch. Yes keeps the flag set for
-						// the next pass; No closes the matching export file.
-						if (!KeyWasPressed && ReaderContext.Instance.ReaderType == ReaderType.G150Check)
+						// After a tray pass that cleared the key flag of a running batch, cheque
+						// and city-coupon readers ask whether to continue the batch. Yes keeps the
+						// flag set for the next pass; No closes the matching export file.
+						if (batchRunning && !KeyWasPressed && ReaderContext.Instance.ReaderType == ReaderType.G150Check)
 						{
 							DialogResult dr = MessageBox.Show(Resources.ProcessCheckScanInfoDlgText,
 																Resources.ProcessCheckScanInfoDlgTitle,
@@ -246,7 +265,7 @@ namespace WelleTro.ZaldaNix.FENDATOR
 								KeyWasPressed = false;
 							}
 						}
-						else if (!KeyWasPressed && ReaderContext.Instance.ReaderType == ReaderType.G515CheckCity)
+						else if (batchRunning && !KeyWasPressed && ReaderContext.Instance.ReaderType == ReaderType.G515CheckCity)
 						{
 							DialogResult dr = MessageBox.Show(Resources.ProcessCheckCityScanInfoDlgText,
 																Resources.ProcessCheckCityScanInfoDlgTitle,

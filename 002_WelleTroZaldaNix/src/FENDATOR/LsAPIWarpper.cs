@@ -478,9 +478,9 @@ namespace WelleTro.ZaldaNix.FENDATOR
             if (ip.Length > 0)
             {
                 char[] c = new char[15];
-                // ToCharArray replaces the 15-element array, so the buffer passed is exactly as
-                // long as the address string.
-                c = ip.ToCharArray();
+                // ToCharArray replaces the 15-element array; the native side reads a C string,
+                // so the address is passed with its terminating zero.
+                c = (ip + "\0").ToCharArray();
             
                 // The native call writes the connection handle straight into the field through the
                 // ref argument.
@@ -507,6 +507,7 @@ namespace WelleTro.ZaldaNix.FENDATOR
         public ReplyCode DisconnectFromReader()
 		{
 			ReplyCode ret = (ReplyCode)LSDisconnect(this.hConnect, this.handle);
+			this.hConnect = 0;
 			if(this.frontImage!=IntPtr.Zero)
 				this.FreeImage();	
 			return ret;
