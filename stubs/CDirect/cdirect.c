@@ -1,6 +1,6 @@
 /*
  * Stand-in for CDirect.dll, the native library that types text at the cursor
- * (declared in 002_WelleTroZaldaNix/src/CPenSDK/CDirectWrapper.cs).
+ * (declared in WelleTro.ZaldaNix/src/CPenSDK/CDirectWrapper.cs).
  *
  * Built as libCDirect.so beside ZaldaNix.exe; Mono resolves DllImport("CDirect.dll")
  * to it. Text is typed into the X window that has the focus through libxdo

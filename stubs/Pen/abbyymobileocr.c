@@ -1,7 +1,7 @@
 /*
  * Stand-in for the OCR engine AbbyyMobileOcr.dll, built as
  * libAbbyyMobileOcr.so so that Mono resolves DllImport("AbbyyMobileOcr.dll")
- * in 002_WelleTroZaldaNix/src/CPenSDK/AbbyyMobileOcrWrapper.cs to it.
+ * in WelleTro.ZaldaNix/src/CPenSDK/AbbyyMobileOcrWrapper.cs to it.
  *
  * It recognises exactly the text the CPenCore stand-in (cpencore.c) carried in
  * the scan image (format in carrier.h):

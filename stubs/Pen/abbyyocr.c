@@ -1,7 +1,7 @@
 /*
  * Stand-in for the OCR engine AbbyyOcr.dll, built as libAbbyyOcr.so so that
  * Mono resolves DllImport("AbbyyOcr.dll") in
- * 002_WelleTroZaldaNix/src/CPenSDK/AbbyyOcrWrapper.cs to it.
+ * WelleTro.ZaldaNix/src/CPenSDK/AbbyyOcrWrapper.cs to it.
  *
  * It recognises exactly the text the CPenCore stand-in (cpencore.c) carried in
  * the scan image (format in carrier.h): WAbbyyRecognizeImage (UTF-16 path) and

@@ -1,7 +1,7 @@
 /*
  * Stand-in for the pen SDK CPenCore.dll (PayPen wired and PayPen Wireless),
  * built as libCPenCore.so so that Mono resolves DllImport("CPenCore.dll") in
- * 002_WelleTroZaldaNix/src/CPenSDK/CPenCoreWrapper.cs to it.  There is no pen
+ * WelleTro.ZaldaNix/src/CPenSDK/CPenCoreWrapper.cs to it.  There is no pen
  * here: scans come from a folder, the pen's state from control files.
  *
  * Scans

@@ -1,7 +1,7 @@
 /*
  * Stand-in for the OCR-B code line engine CPenOcrB.dll, built as
  * libCPenOcrB.so so that Mono resolves DllImport("CPenOcrB.dll") in
- * 002_WelleTroZaldaNix/src/CPenSDK/CPenOcrBWrapper.cs to it.
+ * WelleTro.ZaldaNix/src/CPenSDK/CPenOcrBWrapper.cs to it.
  *
  * OcrBRecognizeImageData reads exactly the text the CPenCore stand-in
  * (cpencore.c) carried in the raw scan image (buffer, width, height, byte

@@ -1,6 +1,6 @@
 /*
  * Stand-in for user32.dll, only the entry SendInput that
- * 002_WelleTroZaldaNix/src/OutputToCursor.cs calls.
+ * WelleTro.ZaldaNix/src/OutputToCursor.cs calls.
  *
  * Built as libuser32.so beside ZaldaNix.exe; Mono resolves DllImport("user32.dll")
  * to it. Keyboard inputs are replayed into the X window that has the focus through
