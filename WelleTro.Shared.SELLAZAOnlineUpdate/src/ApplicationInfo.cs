@@ -335,15 +335,15 @@ namespace WelleTro.Shared.SELLAZAOnlineUpdate
                 // null and .Value throws. Children are read in document order, so the result
                 // follows the order of AddContractInfo calls.
                 XmlNode contractInfoNode = xmlDoc.SelectSingleNode(@"ApplicationInfo/ContractInfos");
-                List<ContractInfo> lstModuleInfo = new List<ContractInfo>();
+                List<ContractInfo> lstContractInfo = new List<ContractInfo>();
                 foreach (XmlNode selectedNode in contractInfoNode.ChildNodes)
                 {
                     XmlAttribute attrNumber = (XmlAttribute)selectedNode.Attributes.GetNamedItem(@"Number");
                     XmlAttribute attrBank = (XmlAttribute)selectedNode.Attributes.GetNamedItem(@"TechBankName");
                     XmlAttribute attrType = (XmlAttribute)selectedNode.Attributes.GetNamedItem(@"ConnectionTypeName");
-                    lstModuleInfo.Add(new ContractInfo(attrNumber.Value, attrBank.Value, attrType.Value));
+                    lstContractInfo.Add(new ContractInfo(attrNumber.Value, attrBank.Value, attrType.Value));
                 }
-                return lstModuleInfo.ToArray();
+                return lstContractInfo.ToArray();
             }
         }
 
