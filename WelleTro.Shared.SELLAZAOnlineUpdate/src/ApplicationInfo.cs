@@ -376,8 +376,8 @@ namespace WelleTro.Shared.SELLAZAOnlineUpdate
                 // matches the WMI enumeration order at construction time.
                 foreach (XmlNode selectedMACAddressNode in macAddressNode.ChildNodes)
                 {
-                    XmlAttribute attrName = (XmlAttribute)selectedMACAddressNode.Attributes.GetNamedItem(@"Address");
-                    lstMACAddress.Add(new MACAddress(attrName.Value));
+                    XmlAttribute attrAddress = (XmlAttribute)selectedMACAddressNode.Attributes.GetNamedItem(@"Address");
+                    lstMACAddress.Add(new MACAddress(attrAddress.Value));
                 }
                 return lstMACAddress.ToArray();
             }
