@@ -676,8 +676,7 @@ namespace WelleTro.Shared.SELLAZAOnlineUpdate
             DriveInfo drive = new DriveInfo(Application.ExecutablePath);
             // The stored text is the enum name, such as "Fixed", "Network" or "Removable", not a
             // number.
-            string drivetype = drive.DriveType.ToString();
-            this.SetApplicationInfo("DriveType", drivetype);
+            this.SetApplicationInfo("DriveType", drive.DriveType.ToString());
         }
 
         public void AddContractInfo(string number, string techbankname, string connectiontypename)
