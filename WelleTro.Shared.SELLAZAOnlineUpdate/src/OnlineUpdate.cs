@@ -229,8 +229,7 @@ namespace WelleTro.Shared.SELLAZAOnlineUpdate
 
                     if (downloadBytes.Length != fileInfo.FileSize)
                     {
-                        string message = string.Format(Strings.DownloadNotOK, fileInfo.FileName);
-                        throw new Exception(message);
+                        throw new Exception(string.Format(Strings.DownloadNotOK, fileInfo.FileName));
                     }
                     
                     // Speichert die Datei lokal
@@ -241,8 +240,7 @@ namespace WelleTro.Shared.SELLAZAOnlineUpdate
                     string downloadFolder = Path.GetFullPath(updateDownloadPath).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
                     if (!path.StartsWith(downloadFolder, StringComparison.OrdinalIgnoreCase))
                     {
-                        string message = string.Format(Strings.DownloadNotOK, fileInfo.FileName);
-                        throw new Exception(message);
+                        throw new Exception(string.Format(Strings.DownloadNotOK, fileInfo.FileName));
                     }
                     
                     FileStream fileStream = new FileStream(path, FileMode.Create);
