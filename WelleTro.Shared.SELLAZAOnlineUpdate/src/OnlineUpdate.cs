@@ -158,8 +158,7 @@ namespace WelleTro.Shared.SELLAZAOnlineUpdate
 
             // Create XmlDocument
             XmlDocument xmlDoc = new XmlDocument();
-            XmlNode node = xmlDoc.ImportNode(xmlNode, true);
-            xmlDoc.AppendChild(node);
+            xmlDoc.AppendChild(xmlDoc.ImportNode(xmlNode, true));
 
             return xmlDoc;
         }
@@ -179,12 +178,9 @@ namespace WelleTro.Shared.SELLAZAOnlineUpdate
 
             // Create XmlDocument
             XmlDocument xmlDoc = new XmlDocument();
-            XmlNode node = xmlDoc.ImportNode(xmlNode, true);
-            xmlDoc.AppendChild(node);
+            xmlDoc.AppendChild(xmlDoc.ImportNode(xmlNode, true));
 
-            AddressInfo addressInfo = new AddressInfo(xmlDoc);
-
-            return addressInfo;
+            return new AddressInfo(xmlDoc);
         }
 
         /// <summary>
