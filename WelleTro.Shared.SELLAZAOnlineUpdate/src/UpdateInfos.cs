@@ -62,8 +62,7 @@ namespace WelleTro.Shared.SELLAZAOnlineUpdate
                     cloneUpdateFileInfo.Attributes.Append(xmlAttribute);
 
                     xmlAttribute = xmlDoc.CreateAttribute("FileSize");
-                    String fileNameAndPath = Path.Combine(path, filename);
-                    FileInfo fileInfo = new FileInfo(fileNameAndPath);
+                    FileInfo fileInfo = new FileInfo(Path.Combine(path, filename));
                     xmlAttribute.Value = fileInfo.Length.ToString();
                     cloneUpdateFileInfo.Attributes.Append(xmlAttribute);
 
