@@ -188,9 +188,9 @@ namespace WelleTro.ZaldaNix
         /// are reached, so a tab page that ChangeAtReaderTypeSpecification has removed keeps its
         /// old texts.
         /// </summary>
-        private void ApplyResourcesControl(Control contorl, ComponentResourceManager resources)
+        private void ApplyResourcesControl(Control control, ComponentResourceManager resources)
         {
-            foreach (Control c in contorl.Controls)
+            foreach (Control c in control.Controls)
             {
                 if (c.Controls.Count > 0)
                     ApplyResourcesControl(c, resources);
