@@ -549,8 +549,7 @@ namespace WelleTro.ZaldaNix
 			// Removing the handler first keeps it subscribed at most once, however often this
 			// runs. -= matches a delegate with the same target and method.
 			HookManager.KeyDown -= new System.Windows.Forms.KeyEventHandler(HookManager_KeyDown);
-			WelleTro.ZaldaNix.FENDATOR.OperatingMode operatingMode = ReaderContext.Instance.OperatingMode;
-			switch (operatingMode)
+			switch (ReaderContext.Instance.OperatingMode)
 			{
 			case OperatingMode.AUTO:
 				rbModeAuto.Checked = true;
@@ -570,8 +569,7 @@ namespace WelleTro.ZaldaNix
 				rbModeAuto.Checked = true;
 				break;
 			}
-			WelleTro.ZaldaNix.FENDATOR.ScanMode resolution = ReaderContext.Instance.Resolution;
-			switch (resolution)
+			switch (ReaderContext.Instance.Resolution)
 			{
 			case ScanMode.GR16DPI200:
 				rb16GS.Checked = true;
