@@ -459,8 +459,7 @@ namespace WelleTro.ZaldaNix
         private void SetControlValue()
 		{
 			string language = string.Empty;
-			UserLanguage userLanguage = ReaderContext.Instance.Language;
-			switch (userLanguage)
+			switch (ReaderContext.Instance.Language)
 			{
 			case UserLanguage.English:
 				language = "English";
@@ -581,8 +580,7 @@ namespace WelleTro.ZaldaNix
 				rb16GS.Checked = true;
 				break;
 			}
-			FunctionButton functionButton = ReaderContext.Instance.FunctionButton;
-			switch (functionButton)
+			switch (ReaderContext.Instance.FunctionButton)
 			{
 			case FunctionButton.None:
 				rbButtonNone.Checked = true;
@@ -616,8 +614,7 @@ namespace WelleTro.ZaldaNix
 			// the item twice.
 			listBoxSelectedMode.Items.Clear();
 			listBoxAvailableMode.Items.Clear();
-			DisplayItem[] readerTechLanguages = iCCReader.GetReaderTechLanguages();
-			foreach (DisplayItem displayItem in readerTechLanguages)
+			foreach (DisplayItem displayItem in iCCReader.GetReaderTechLanguages())
 			{
 				bool flag = false;
 				foreach (string text in ReaderContext.Instance.ModeSwitch)
@@ -633,8 +630,7 @@ namespace WelleTro.ZaldaNix
 					listBoxAvailableMode.Items.Add(new ComboBoxItem(displayItem.DisplayValue, displayItem.InternalValue));
 				}
 			}
-			Separator textSeparator = ReaderContext.Instance.TextSeparator;
-			switch (textSeparator)
+			switch (ReaderContext.Instance.TextSeparator)
 			{
 			case Separator.None:
 				rbTextNone.Checked = true;
@@ -652,8 +648,7 @@ namespace WelleTro.ZaldaNix
 				rbTextNone.Checked = true;
 				break;
 			}
-			Separator barcodeSeparator = ReaderContext.Instance.BarcodeSeparator;
-			switch (barcodeSeparator)
+			switch (ReaderContext.Instance.BarcodeSeparator)
 			{
 			case Separator.None:
 				rbBarcodeNone.Checked = true;
