@@ -525,7 +525,7 @@ namespace WelleTro.ZaldaNix
 			imageType = ReaderContext.Instance.ImageType;
 			// ConnectionStatus is a bit set: value 2 means USB and value 1 means Bluetooth. For
 			// example, 3 shows both as connected and 2 shows USB only.
-			if ((ReaderContext.Instance.ConnectionStatus & 2) == 2)
+			if ((ReaderContext.Instance.ConnectionStatus & (int)ConnectionState.USB) == (int)ConnectionState.USB)
 			{
 				lbUSBConnectionState.ForeColor = System.Drawing.Color.Green;
 				lbUSBConnectionState.Text = Resources.ConnectionStateOK;
@@ -535,7 +535,7 @@ namespace WelleTro.ZaldaNix
 				lbUSBConnectionState.ForeColor = System.Drawing.Color.Red;
 				lbUSBConnectionState.Text = Resources.ConnectionStateNotOK;
 			}
-			if ((ReaderContext.Instance.ConnectionStatus & 1) == 1)
+			if ((ReaderContext.Instance.ConnectionStatus & (int)ConnectionState.Bluetooth) == (int)ConnectionState.Bluetooth)
 			{
 				lbBluetoothConnectionState.ForeColor = System.Drawing.Color.Green;
 				lbBluetoothConnectionState.Text = Resources.ConnectionStateOK;
@@ -2249,7 +2249,7 @@ namespace WelleTro.ZaldaNix
         /// </summary>
         private void refreshConnectionState()
         {
-            if ((ReaderContext.Instance.ConnectionStatus & 2) == 2)
+            if ((ReaderContext.Instance.ConnectionStatus & (int)ConnectionState.USB) == (int)ConnectionState.USB)
             {
                 lbUSBConnectionState.ForeColor = System.Drawing.Color.Green;
                 lbUSBConnectionState.Text = Resources.ConnectionStateOK;
@@ -2260,7 +2260,7 @@ namespace WelleTro.ZaldaNix
                 lbUSBConnectionState.Text = Resources.ConnectionStateNotOK;
             }
 
-            if ((ReaderContext.Instance.ConnectionStatus & 1) == 1)
+            if ((ReaderContext.Instance.ConnectionStatus & (int)ConnectionState.Bluetooth) == (int)ConnectionState.Bluetooth)
             {
                 lbBluetoothConnectionState.ForeColor = System.Drawing.Color.Green;
                 lbBluetoothConnectionState.Text = Resources.ConnectionStateOK;
@@ -2271,14 +2271,14 @@ namespace WelleTro.ZaldaNix
                 lbBluetoothConnectionState.Text = Resources.ConnectionStateNotOK;
             }
 
-            if ((ReaderContext.Instance.ConnectionStatus & 1) != 1 && (ReaderContext.Instance.ConnectionStatus & 2) != 2)
+            if ((ReaderContext.Instance.ConnectionStatus & (int)ConnectionState.Bluetooth) != (int)ConnectionState.Bluetooth && (ReaderContext.Instance.ConnectionStatus & (int)ConnectionState.USB) != (int)ConnectionState.USB)
             {
                 lbBatteryState.Text = "-- %";
                 loadingBateryIconBox.Visible = false;
             }
             else
             {
-                if ((ReaderContext.Instance.ConnectionStatus & 2) == 2)
+                if ((ReaderContext.Instance.ConnectionStatus & (int)ConnectionState.USB) == (int)ConnectionState.USB)
                 {
                     // The charging icon is shown only while connected over USB.
                     loadingBateryIconBox.Visible = ReaderContext.Instance.IsCharging;
@@ -2305,7 +2305,7 @@ namespace WelleTro.ZaldaNix
                 return;
             // A wireless pen without a Bluetooth link but plugged in by cable is shown as
             // USB-connected, whatever the USB bit says.
-            if (ReaderContext.Instance.ReaderType == ReaderType.PayPenWireless && (ReaderContext.Instance.ConnectionStatus & 1) != 1
+            if (ReaderContext.Instance.ReaderType == ReaderType.PayPenWireless && (ReaderContext.Instance.ConnectionStatus & (int)ConnectionState.Bluetooth) != (int)ConnectionState.Bluetooth
                 && CPenCoreWrapper.IsPenConnected())
             {//PP-W connected by USB-cable
                 lbUSBConnectionState.ForeColor = System.Drawing.Color.Green;
@@ -2326,7 +2326,7 @@ namespace WelleTro.ZaldaNix
             else
             {
                 // Pairing starts only if Bluetooth is not connected and the worker is idle.
-                if ((ReaderContext.Instance.ConnectionStatus & 1) == 0)
+                if ((ReaderContext.Instance.ConnectionStatus & (int)ConnectionState.Bluetooth) == 0)
                 {
                     if (!bw.IsBusy)
                     {
