@@ -616,16 +616,16 @@ namespace WelleTro.ZaldaNix
 			listBoxAvailableMode.Items.Clear();
 			foreach (DisplayItem displayItem in iCCReader.GetReaderTechLanguages())
 			{
-				bool flag = false;
+				bool isSelected = false;
 				foreach (string text in ReaderContext.Instance.ModeSwitch)
 				{
 					if (string.Compare(text, displayItem.InternalValue, true) == 0)
 					{
 						listBoxSelectedMode.Items.Add(new ComboBoxItem(displayItem.DisplayValue, displayItem.InternalValue));
-						flag = true;
+						isSelected = true;
 					}
 				}
-				if (!flag)
+				if (!isSelected)
 				{
 					listBoxAvailableMode.Items.Add(new ComboBoxItem(displayItem.DisplayValue, displayItem.InternalValue));
 				}
