@@ -2033,12 +2033,12 @@ namespace WelleTro.ZaldaNix
 			// Only the first four selected modes are written to the file, although all of them go
 			// into ReaderContext. Example: 5 selected gives 5 in ReaderContext and keys
 			// ModeSwitch1 to 4. Keys beyond the current count are not rewritten.
-			int num = 1;
+			int modeSwitchNumber = 1;
 			ReaderContext.Instance.ModeSwitch.Clear();
 			foreach (ComboBoxItem item in listBoxSelectedMode.Items)
 			{
 				ReaderContext.Instance.ModeSwitch.Add(item.GetObject().ToString());
-				switch (num)
+				switch (modeSwitchNumber)
 				{
 					case 1:
 						readerSettings.UpdateSetting(ReaderSettings.GUISettingKeys.ModeSwitch1, item.GetObject().ToString());
@@ -2053,7 +2053,7 @@ namespace WelleTro.ZaldaNix
 						readerSettings.UpdateSetting(ReaderSettings.GUISettingKeys.ModeSwitch4, item.GetObject().ToString());
 						break;
 				}
-				num++;
+				modeSwitchNumber++;
 			}
 			if (rbBarcodeNone.Checked)
 			{
