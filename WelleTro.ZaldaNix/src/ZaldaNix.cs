@@ -1756,11 +1756,11 @@ namespace WelleTro.ZaldaNix
             // memory stick. DeleteValue with false does not throw if the value is missing.
             if (!ReaderSettings.IsApplicationWorkingOnMemoryStick())
             {
-                String pad = Application.ExecutablePath;
+                String executablePath = Application.ExecutablePath;
                 RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run");
                 if (checkBoxAutostart.Checked)
                 {
-                    key.SetValue("ZaldaNix", pad);
+                    key.SetValue("ZaldaNix", executablePath);
                 }
                 else
                 {
