@@ -39,7 +39,7 @@ namespace WelleTro.ZaldaNix
             // Add the event handler for handling non-UI thread exceptions to the event. 
             AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
             
-            bool _IsMutexInUse;
+            bool isFirstInstance;
             var readerType = ReaderType.Undefined;
             readerType = SettingWrapper.WrapGeneralReadertypeSetting(ReaderSettings.GetReaderSettingsFromExePath("general"));
             var readerText = string.Empty;
@@ -58,15 +58,15 @@ namespace WelleTro.ZaldaNix
             // The mutex name depends on the configured reader model, so one copy can run per
             // model. Any value other than G130 or G515, including Undefined, shares the PayPen
             // name.
-            var mutex = new Mutex(true, readerText, out _IsMutexInUse);
+            var mutex = new Mutex(true, readerText, out isFirstInstance);
             // Mono does not share named mutexes between processes, so a lock on a file of the
             // same name in the temp folder (held until the process ends) tells the copies apart.
             instanceLock = new FileStream(Path.Combine(Path.GetTempPath(), readerText + ".lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
-            try { instanceLock.Lock(0, 1); } catch (IOException) { _IsMutexInUse = false; }
+            try { instanceLock.Lock(0, 1); } catch (IOException) { isFirstInstance = false; }
 
             // A false flag means another process already owns the mutex for this model. This copy
             // only passes its argument on through the marker file and then exits.
-            if (_IsMutexInUse == false)
+            if (isFirstInstance == false)
             {
                 if (args.Length > 0)
                 {
