@@ -2123,9 +2123,8 @@ namespace WelleTro.ZaldaNix
             {
                 imageComboxItem = imgcbReaderType.SelectedItem as ImageComboxItem;
                 ReaderTypeSpecification readerTypeSpecification = (ReaderTypeSpecification)imageComboxItem.Tag;
-                ReaderType readerType = readerTypeSpecification.ReaderType;
 
-                if (readerType == ReaderType.G130IP)
+                if (readerTypeSpecification.ReaderType == ReaderType.G130IP)
                 {
                     lbIP.Visible = true;
                     tbIP.Visible = true;
