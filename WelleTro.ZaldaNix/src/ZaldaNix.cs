@@ -188,9 +188,9 @@ namespace WelleTro.ZaldaNix
         /// are reached, so a tab page that ChangeAtReaderTypeSpecification has removed keeps its
         /// old texts.
         /// </summary>
-        private void ApplyResourcesControl(Control contorl, ComponentResourceManager resources)
+        private void ApplyResourcesControl(Control control, ComponentResourceManager resources)
         {
-            foreach (Control c in contorl.Controls)
+            foreach (Control c in control.Controls)
             {
                 if (c.Controls.Count > 0)
                     ApplyResourcesControl(c, resources);
@@ -459,8 +459,7 @@ namespace WelleTro.ZaldaNix
         private void SetControlValue()
 		{
 			string language = string.Empty;
-			UserLanguage userLanguage = ReaderContext.Instance.Language;
-			switch (userLanguage)
+			switch (ReaderContext.Instance.Language)
 			{
 			case UserLanguage.English:
 				language = "English";
@@ -526,7 +525,7 @@ namespace WelleTro.ZaldaNix
 			imageType = ReaderContext.Instance.ImageType;
 			// ConnectionStatus is a bit set: value 2 means USB and value 1 means Bluetooth. For
 			// example, 3 shows both as connected and 2 shows USB only.
-			if ((ReaderContext.Instance.ConnectionStatus & 2) == 2)
+			if ((ReaderContext.Instance.ConnectionStatus & (int)ConnectionState.USB) == (int)ConnectionState.USB)
 			{
 				lbUSBConnectionState.ForeColor = System.Drawing.Color.Green;
 				lbUSBConnectionState.Text = Resources.ConnectionStateOK;
@@ -536,7 +535,7 @@ namespace WelleTro.ZaldaNix
 				lbUSBConnectionState.ForeColor = System.Drawing.Color.Red;
 				lbUSBConnectionState.Text = Resources.ConnectionStateNotOK;
 			}
-			if ((ReaderContext.Instance.ConnectionStatus & 1) == 1)
+			if ((ReaderContext.Instance.ConnectionStatus & (int)ConnectionState.Bluetooth) == (int)ConnectionState.Bluetooth)
 			{
 				lbBluetoothConnectionState.ForeColor = System.Drawing.Color.Green;
 				lbBluetoothConnectionState.Text = Resources.ConnectionStateOK;
@@ -549,8 +548,7 @@ namespace WelleTro.ZaldaNix
 			// Removing the handler first keeps it subscribed at most once, however often this
 			// runs. -= matches a delegate with the same target and method.
 			HookManager.KeyDown -= new System.Windows.Forms.KeyEventHandler(HookManager_KeyDown);
-			WelleTro.ZaldaNix.FENDATOR.OperatingMode operatingMode = ReaderContext.Instance.OperatingMode;
-			switch (operatingMode)
+			switch (ReaderContext.Instance.OperatingMode)
 			{
 			case OperatingMode.AUTO:
 				rbModeAuto.Checked = true;
@@ -570,8 +568,7 @@ namespace WelleTro.ZaldaNix
 				rbModeAuto.Checked = true;
 				break;
 			}
-			WelleTro.ZaldaNix.FENDATOR.ScanMode resolution = ReaderContext.Instance.Resolution;
-			switch (resolution)
+			switch (ReaderContext.Instance.Resolution)
 			{
 			case ScanMode.GR16DPI200:
 				rb16GS.Checked = true;
@@ -583,8 +580,7 @@ namespace WelleTro.ZaldaNix
 				rb16GS.Checked = true;
 				break;
 			}
-			FunctionButton functionButton = ReaderContext.Instance.FunctionButton;
-			switch (functionButton)
+			switch (ReaderContext.Instance.FunctionButton)
 			{
 			case FunctionButton.None:
 				rbButtonNone.Checked = true;
@@ -618,25 +614,23 @@ namespace WelleTro.ZaldaNix
 			// the item twice.
 			listBoxSelectedMode.Items.Clear();
 			listBoxAvailableMode.Items.Clear();
-			DisplayItem[] readerTechLanguages = iCCReader.GetReaderTechLanguages();
-			foreach (DisplayItem displayItem in readerTechLanguages)
+			foreach (DisplayItem displayItem in iCCReader.GetReaderTechLanguages())
 			{
-				bool flag = false;
+				bool isSelected = false;
 				foreach (string text in ReaderContext.Instance.ModeSwitch)
 				{
 					if (string.Compare(text, displayItem.InternalValue, true) == 0)
 					{
 						listBoxSelectedMode.Items.Add(new ComboBoxItem(displayItem.DisplayValue, displayItem.InternalValue));
-						flag = true;
+						isSelected = true;
 					}
 				}
-				if (!flag)
+				if (!isSelected)
 				{
 					listBoxAvailableMode.Items.Add(new ComboBoxItem(displayItem.DisplayValue, displayItem.InternalValue));
 				}
 			}
-			Separator textSeparator = ReaderContext.Instance.TextSeparator;
-			switch (textSeparator)
+			switch (ReaderContext.Instance.TextSeparator)
 			{
 			case Separator.None:
 				rbTextNone.Checked = true;
@@ -654,8 +648,7 @@ namespace WelleTro.ZaldaNix
 				rbTextNone.Checked = true;
 				break;
 			}
-			Separator barcodeSeparator = ReaderContext.Instance.BarcodeSeparator;
-			switch (barcodeSeparator)
+			switch (ReaderContext.Instance.BarcodeSeparator)
 			{
 			case Separator.None:
 				rbBarcodeNone.Checked = true;
@@ -1763,11 +1756,11 @@ namespace WelleTro.ZaldaNix
             // memory stick. DeleteValue with false does not throw if the value is missing.
             if (!ReaderSettings.IsApplicationWorkingOnMemoryStick())
             {
-                String pad = Application.ExecutablePath;
+                String executablePath = Application.ExecutablePath;
                 RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run");
                 if (checkBoxAutostart.Checked)
                 {
-                    key.SetValue("ZaldaNix", pad);
+                    key.SetValue("ZaldaNix", executablePath);
                 }
                 else
                 {
@@ -2040,12 +2033,12 @@ namespace WelleTro.ZaldaNix
 			// Only the first four selected modes are written to the file, although all of them go
 			// into ReaderContext. Example: 5 selected gives 5 in ReaderContext and keys
 			// ModeSwitch1 to 4. Keys beyond the current count are not rewritten.
-			int num = 1;
+			int modeSwitchNumber = 1;
 			ReaderContext.Instance.ModeSwitch.Clear();
 			foreach (ComboBoxItem item in listBoxSelectedMode.Items)
 			{
 				ReaderContext.Instance.ModeSwitch.Add(item.GetObject().ToString());
-				switch (num)
+				switch (modeSwitchNumber)
 				{
 					case 1:
 						readerSettings.UpdateSetting(ReaderSettings.GUISettingKeys.ModeSwitch1, item.GetObject().ToString());
@@ -2060,7 +2053,7 @@ namespace WelleTro.ZaldaNix
 						readerSettings.UpdateSetting(ReaderSettings.GUISettingKeys.ModeSwitch4, item.GetObject().ToString());
 						break;
 				}
-				num++;
+				modeSwitchNumber++;
 			}
 			if (rbBarcodeNone.Checked)
 			{
@@ -2130,9 +2123,8 @@ namespace WelleTro.ZaldaNix
             {
                 imageComboxItem = imgcbReaderType.SelectedItem as ImageComboxItem;
                 ReaderTypeSpecification readerTypeSpecification = (ReaderTypeSpecification)imageComboxItem.Tag;
-                ReaderType readerType = readerTypeSpecification.ReaderType;
 
-                if (readerType == ReaderType.G130IP)
+                if (readerTypeSpecification.ReaderType == ReaderType.G130IP)
                 {
                     lbIP.Visible = true;
                     tbIP.Visible = true;
@@ -2256,7 +2248,7 @@ namespace WelleTro.ZaldaNix
         /// </summary>
         private void refreshConnectionState()
         {
-            if ((ReaderContext.Instance.ConnectionStatus & 2) == 2)
+            if ((ReaderContext.Instance.ConnectionStatus & (int)ConnectionState.USB) == (int)ConnectionState.USB)
             {
                 lbUSBConnectionState.ForeColor = System.Drawing.Color.Green;
                 lbUSBConnectionState.Text = Resources.ConnectionStateOK;
@@ -2267,7 +2259,7 @@ namespace WelleTro.ZaldaNix
                 lbUSBConnectionState.Text = Resources.ConnectionStateNotOK;
             }
 
-            if ((ReaderContext.Instance.ConnectionStatus & 1) == 1)
+            if ((ReaderContext.Instance.ConnectionStatus & (int)ConnectionState.Bluetooth) == (int)ConnectionState.Bluetooth)
             {
                 lbBluetoothConnectionState.ForeColor = System.Drawing.Color.Green;
                 lbBluetoothConnectionState.Text = Resources.ConnectionStateOK;
@@ -2278,14 +2270,14 @@ namespace WelleTro.ZaldaNix
                 lbBluetoothConnectionState.Text = Resources.ConnectionStateNotOK;
             }
 
-            if ((ReaderContext.Instance.ConnectionStatus & 1) != 1 && (ReaderContext.Instance.ConnectionStatus & 2) != 2)
+            if ((ReaderContext.Instance.ConnectionStatus & (int)ConnectionState.Bluetooth) != (int)ConnectionState.Bluetooth && (ReaderContext.Instance.ConnectionStatus & (int)ConnectionState.USB) != (int)ConnectionState.USB)
             {
                 lbBatteryState.Text = "-- %";
                 loadingBateryIconBox.Visible = false;
             }
             else
             {
-                if ((ReaderContext.Instance.ConnectionStatus & 2) == 2)
+                if ((ReaderContext.Instance.ConnectionStatus & (int)ConnectionState.USB) == (int)ConnectionState.USB)
                 {
                     // The charging icon is shown only while connected over USB.
                     loadingBateryIconBox.Visible = ReaderContext.Instance.IsCharging;
@@ -2312,7 +2304,7 @@ namespace WelleTro.ZaldaNix
                 return;
             // A wireless pen without a Bluetooth link but plugged in by cable is shown as
             // USB-connected, whatever the USB bit says.
-            if (ReaderContext.Instance.ReaderType == ReaderType.PayPenWireless && (ReaderContext.Instance.ConnectionStatus & 1) != 1
+            if (ReaderContext.Instance.ReaderType == ReaderType.PayPenWireless && (ReaderContext.Instance.ConnectionStatus & (int)ConnectionState.Bluetooth) != (int)ConnectionState.Bluetooth
                 && CPenCoreWrapper.IsPenConnected())
             {//PP-W connected by USB-cable
                 lbUSBConnectionState.ForeColor = System.Drawing.Color.Green;
@@ -2333,7 +2325,7 @@ namespace WelleTro.ZaldaNix
             else
             {
                 // Pairing starts only if Bluetooth is not connected and the worker is idle.
-                if ((ReaderContext.Instance.ConnectionStatus & 1) == 0)
+                if ((ReaderContext.Instance.ConnectionStatus & (int)ConnectionState.Bluetooth) == 0)
                 {
                     if (!bw.IsBusy)
                     {
