@@ -14,29 +14,29 @@ namespace WelleTro.ZaldaNix
 			add
 			{
 				ApplicationShutDownHandler applicationShutDownHandler = null;
-				ApplicationShutDownHandler applicationShutDownHandler2 = EventCenter.applicationShutDown;
+				ApplicationShutDownHandler current = EventCenter.applicationShutDown;
 				do
 				{
-					applicationShutDownHandler = applicationShutDownHandler2;
+					applicationShutDownHandler = current;
 					// Retries when another thread replaced the list between the read and the swap,
 					// so concurrent subscriptions are never lost. Combine builds a new delegate
 					// and never changes the old one.
-					applicationShutDownHandler2 = System.Threading.Interlocked.CompareExchange<ApplicationShutDownHandler>(ref EventCenter.applicationShutDown, (ApplicationShutDownHandler)Delegate.Combine(applicationShutDownHandler, value), applicationShutDownHandler2);
+					current = System.Threading.Interlocked.CompareExchange<ApplicationShutDownHandler>(ref EventCenter.applicationShutDown, (ApplicationShutDownHandler)Delegate.Combine(applicationShutDownHandler, value), current);
 				}
-				while (applicationShutDownHandler2 != applicationShutDownHandler);
+				while (current != applicationShutDownHandler);
 			}
 			remove
 			{
 				ApplicationShutDownHandler applicationShutDownHandler = null;
-				ApplicationShutDownHandler applicationShutDownHandler2 = EventCenter.applicationShutDown;
+				ApplicationShutDownHandler current = EventCenter.applicationShutDown;
 				do
 				{
-					applicationShutDownHandler = applicationShutDownHandler2;
+					applicationShutDownHandler = current;
 					// Remove drops only the last matching occurrence. Removing a handler that was
 					// never added leaves the list unchanged.
-					applicationShutDownHandler2 = System.Threading.Interlocked.CompareExchange<ApplicationShutDownHandler>(ref EventCenter.applicationShutDown, (ApplicationShutDownHandler)Delegate.Remove(applicationShutDownHandler, value), applicationShutDownHandler2);
+					current = System.Threading.Interlocked.CompareExchange<ApplicationShutDownHandler>(ref EventCenter.applicationShutDown, (ApplicationShutDownHandler)Delegate.Remove(applicationShutDownHandler, value), current);
 				}
-				while (applicationShutDownHandler2 != applicationShutDownHandler);
+				while (current != applicationShutDownHandler);
 			}
 		}
 
