@@ -1319,8 +1319,7 @@ namespace WelleTro.ZaldaNix
         public void SetHelpKeyword(Control control, HelpIdDefines helpIdDefine)
         {
             helpProvider.SetHelpNavigator(control, HelpNavigator.TopicId);
-            string strHelpIdDefine = ((int)helpIdDefine).ToString();
-            helpProvider.SetHelpKeyword(control, strHelpIdDefine);
+            helpProvider.SetHelpKeyword(control, ((int)helpIdDefine).ToString());
         }
 
         /// <summary>
@@ -1329,8 +1328,7 @@ namespace WelleTro.ZaldaNix
         public void SetHelpKeyword(Control control, int helpIdDefine)
         {
             helpProvider.SetHelpNavigator(control, HelpNavigator.TopicId);
-            string strHelpIdDefine = helpIdDefine.ToString();
-            helpProvider.SetHelpKeyword(control, strHelpIdDefine);
+            helpProvider.SetHelpKeyword(control, helpIdDefine.ToString());
         }
 
         /// <summary>
@@ -1343,9 +1341,8 @@ namespace WelleTro.ZaldaNix
             {
                 e.Cancel = true;
             }
-            string strHelpId = ((int)helpIdDefine).ToString();
             // HelpFileName is a full web address, so it is used without HelpPath.
-            Help.ShowHelp(control, HelpFileName, HelpNavigator.TopicId, strHelpId);
+            Help.ShowHelp(control, HelpFileName, HelpNavigator.TopicId, ((int)helpIdDefine).ToString());
         }
 
         #endregion methods
