@@ -236,18 +236,18 @@ namespace WelleTro.ZaldaNix
             this.payeableSoftware.Clear();
             foreach (KreditorItem software in zaldaNix.GetPayableSoftware())
             {
-                ToolStripMenuItem games = new ToolStripMenuItem(software.KreditorName);
-                games.Tag = software;
+                ToolStripMenuItem softwareItem = new ToolStripMenuItem(software.KreditorName);
+                softwareItem.Tag = software;
 
                 // The placeholder entry stays visible but cannot be chosen (case-insensitive
                 // compare).
                 if (string.Compare(software.KreditorName, "<nicht definiert>", true) == 0)
                 {
-                    games.Enabled = false;
+                    softwareItem.Enabled = false;
                 }
-                games.Click += new System.EventHandler(this.OnPayableSoftwareClick);
-                trayMenu.Items.Add(games);
-                this.payeableSoftware.Add(games);
+                softwareItem.Click += new System.EventHandler(this.OnPayableSoftwareClick);
+                trayMenu.Items.Add(softwareItem);
+                this.payeableSoftware.Add(softwareItem);
             }
             trayMenu.Items.Add(new ToolStripSeparator());
 
