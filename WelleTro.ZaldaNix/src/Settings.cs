@@ -644,16 +644,16 @@ namespace WelleTro.ZaldaNix
         private void OnPayableSoftwareClick(object sender, EventArgs e)
         {
             ToolStripMenuItem mnuItem = sender as ToolStripMenuItem;
-            KreditorItem game = mnuItem.Tag as KreditorItem;
+            KreditorItem software = mnuItem.Tag as KreditorItem;
 
-            foreach (ToolStripMenuItem gameItem in this.payeableSoftware)
+            foreach (ToolStripMenuItem softwareItem in this.payeableSoftware)
             {
                 // Reference comparison: only the item holding this exact KreditorItem instance
                 // gets checked.
-                gameItem.Checked = (gameItem.Tag == game);
+                softwareItem.Checked = (softwareItem.Tag == software);
             }
 
-            this.zaldaNix.SetKreditorSoftware(game);
+            this.zaldaNix.SetKreditorSoftware(software);
         }
 
         /// <summary>
