@@ -882,17 +882,17 @@ namespace WelleTro.ZaldaNix
             if (this.payeableSoftware.Count > 1)
             {
                 // Select payable software
-                foreach (ToolStripMenuItem gameItem in this.payeableSoftware)
+                foreach (ToolStripMenuItem softwareItem in this.payeableSoftware)
                 {
-                    KreditorItem kiSwitem = gameItem.Tag as KreditorItem;
+                    KreditorItem software = softwareItem.Tag as KreditorItem;
                     // The check mark is matched by the Tag reference in OnPayableSoftwareClick, so
                     // the list's own KreditorItem is passed on, not a copy.
-                    if (kiSwitem.ComboBoxId == ReaderContext.Instance.CurentKrediSw)
+                    if (software.ComboBoxId == ReaderContext.Instance.CurentKrediSw)
                     {
-                        ToolStripMenuItem wecSwitemFounded = new ToolStripMenuItem();
+                        ToolStripMenuItem softwareItemFounded = new ToolStripMenuItem();
                         EventArgs ev = new EventArgs();
-                        wecSwitemFounded.Tag = kiSwitem;
-                        this.OnPayableSoftwareClick(wecSwitemFounded, ev);
+                        softwareItemFounded.Tag = software;
+                        this.OnPayableSoftwareClick(softwareItemFounded, ev);
                     }
                 }
             }
