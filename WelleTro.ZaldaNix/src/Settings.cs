@@ -529,11 +529,11 @@ namespace WelleTro.ZaldaNix
 
                     if ((indexMode != -1) && (indexMode + 1) < maxModeSwitch)
                     {
-                        this.ModeByFunctionButton = (string)ReaderContext.Instance.ModeSwitch[indexMode + 1];
+                        this.ModeByFunctionButton = ReaderContext.Instance.ModeSwitch[indexMode + 1];
                     }
                     else
                     {
-                        this.ModeByFunctionButton = (string)ReaderContext.Instance.ModeSwitch[0];
+                        this.ModeByFunctionButton = ReaderContext.Instance.ModeSwitch[0];
                     }
 
                     // Select readingMode
