@@ -809,7 +809,7 @@ namespace WelleTro.ZaldaNix
             if (ReaderContext.Instance.ReaderType == ReaderType.PayPenWireless)
             {
                 // Print battery status in tool tip
-                if ((ReaderContext.Instance.IsCharging) && ((ReaderContext.Instance.ConnectionStatus & 2) == 2))
+                if ((ReaderContext.Instance.IsCharging) && ((ReaderContext.Instance.ConnectionStatus & (int)ConnectionState.USB) == (int)ConnectionState.USB))
                 {
                     notifyIcon.Text = string.Format(Properties.Resources.ReaderConnected, ReaderContext.Instance.Model) + string.Format(Properties.Resources.BatteryStatus, ReaderContext.Instance.BatteryState) + Properties.Resources.BatteryCharging;
                 }
