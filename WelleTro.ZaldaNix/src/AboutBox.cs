@@ -258,7 +258,7 @@ namespace WelleTro.ZaldaNix
             AppInfo.SetGUID(ReaderContext.Instance.ApplicationGUID);
             AppInfo.SetSoftwareProduct(ReaderContext.Instance.ProductFlag);
             AppInfo.SetPatchState(ReaderContext.Instance.PatchState);
-            OnlineUpdate dlg = new OnlineUpdate(AppInfo);
+            OnlineUpdate onlineUpdate = new OnlineUpdate(AppInfo);
 
             try
             {
@@ -295,7 +295,7 @@ namespace WelleTro.ZaldaNix
                 System.Threading.Thread.CurrentThread.CurrentUICulture = culture;
 
                 // Look for update
-                if (dlg.GetUpdate(UpdateURL))
+                if (onlineUpdate.GetUpdate(UpdateURL))
                 {
                     // Hide progress bar
                     Invoke((MethodInvoker)(() => this.progressBar1.Visible = false));
@@ -305,7 +305,7 @@ namespace WelleTro.ZaldaNix
                                     MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
                     
                     // Copy online update files
-                    dlg.CopyUpdateFilesToDestination(UpdateURL);
+                    onlineUpdate.CopyUpdateFilesToDestination(UpdateURL);
 
                     // Set before Application.Exit, because exiting closes this form and
                     // FormClosing loops until this flag is true.
