@@ -289,10 +289,9 @@ namespace WelleTro.ZaldaNix
                         lang = "";
                         break;
                 }
-                System.Globalization.CultureInfo culture = new System.Globalization.CultureInfo(lang);
                 // Sets the UI culture of this worker thread, so the Resources strings read further
                 // down resolve in the reader language.
-                System.Threading.Thread.CurrentThread.CurrentUICulture = culture;
+                System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(lang);
 
                 // Look for update
                 if (onlineUpdate.GetUpdate(UpdateURL))
