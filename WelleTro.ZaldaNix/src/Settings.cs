@@ -236,18 +236,18 @@ namespace WelleTro.ZaldaNix
             this.payeableSoftware.Clear();
             foreach (KreditorItem software in zaldaNix.GetPayableSoftware())
             {
-                ToolStripMenuItem games = new ToolStripMenuItem(software.KreditorName);
-                games.Tag = software;
+                ToolStripMenuItem softwareItem = new ToolStripMenuItem(software.KreditorName);
+                softwareItem.Tag = software;
 
                 // The placeholder entry stays visible but cannot be chosen (case-insensitive
                 // compare).
                 if (string.Compare(software.KreditorName, "<nicht definiert>", true) == 0)
                 {
-                    games.Enabled = false;
+                    softwareItem.Enabled = false;
                 }
-                games.Click += new System.EventHandler(this.OnPayableSoftwareClick);
-                trayMenu.Items.Add(games);
-                this.payeableSoftware.Add(games);
+                softwareItem.Click += new System.EventHandler(this.OnPayableSoftwareClick);
+                trayMenu.Items.Add(softwareItem);
+                this.payeableSoftware.Add(softwareItem);
             }
             trayMenu.Items.Add(new ToolStripSeparator());
 
@@ -529,11 +529,11 @@ namespace WelleTro.ZaldaNix
 
                     if ((indexMode != -1) && (indexMode + 1) < maxModeSwitch)
                     {
-                        this.ModeByFunctionButton = (string)ReaderContext.Instance.ModeSwitch[indexMode + 1];
+                        this.ModeByFunctionButton = ReaderContext.Instance.ModeSwitch[indexMode + 1];
                     }
                     else
                     {
-                        this.ModeByFunctionButton = (string)ReaderContext.Instance.ModeSwitch[0];
+                        this.ModeByFunctionButton = ReaderContext.Instance.ModeSwitch[0];
                     }
 
                     // Select readingMode
@@ -644,16 +644,16 @@ namespace WelleTro.ZaldaNix
         private void OnPayableSoftwareClick(object sender, EventArgs e)
         {
             ToolStripMenuItem mnuItem = sender as ToolStripMenuItem;
-            KreditorItem game = mnuItem.Tag as KreditorItem;
+            KreditorItem software = mnuItem.Tag as KreditorItem;
 
-            foreach (ToolStripMenuItem gameItem in this.payeableSoftware)
+            foreach (ToolStripMenuItem softwareItem in this.payeableSoftware)
             {
                 // Reference comparison: only the item holding this exact KreditorItem instance
                 // gets checked.
-                gameItem.Checked = (gameItem.Tag == game);
+                softwareItem.Checked = (softwareItem.Tag == software);
             }
 
-            this.zaldaNix.SetKreditorSoftware(game);
+            this.zaldaNix.SetKreditorSoftware(software);
         }
 
         /// <summary>
@@ -809,7 +809,7 @@ namespace WelleTro.ZaldaNix
             if (ReaderContext.Instance.ReaderType == ReaderType.PayPenWireless)
             {
                 // Print battery status in tool tip
-                if ((ReaderContext.Instance.IsCharging) && ((ReaderContext.Instance.ConnectionStatus & 2) == 2))
+                if ((ReaderContext.Instance.IsCharging) && ((ReaderContext.Instance.ConnectionStatus & (int)ConnectionState.USB) == (int)ConnectionState.USB))
                 {
                     notifyIcon.Text = string.Format(Properties.Resources.ReaderConnected, ReaderContext.Instance.Model) + string.Format(Properties.Resources.BatteryStatus, ReaderContext.Instance.BatteryState) + Properties.Resources.BatteryCharging;
                 }
@@ -882,17 +882,17 @@ namespace WelleTro.ZaldaNix
             if (this.payeableSoftware.Count > 1)
             {
                 // Select payable software
-                foreach (ToolStripMenuItem gameItem in this.payeableSoftware)
+                foreach (ToolStripMenuItem softwareItem in this.payeableSoftware)
                 {
-                    KreditorItem kiSwitem = gameItem.Tag as KreditorItem;
+                    KreditorItem software = softwareItem.Tag as KreditorItem;
                     // The check mark is matched by the Tag reference in OnPayableSoftwareClick, so
                     // the list's own KreditorItem is passed on, not a copy.
-                    if (kiSwitem.ComboBoxId == ReaderContext.Instance.CurentKrediSw)
+                    if (software.ComboBoxId == ReaderContext.Instance.CurentKrediSw)
                     {
-                        ToolStripMenuItem wecSwitemFounded = new ToolStripMenuItem();
+                        ToolStripMenuItem softwareItemFounded = new ToolStripMenuItem();
                         EventArgs ev = new EventArgs();
-                        wecSwitemFounded.Tag = kiSwitem;
-                        this.OnPayableSoftwareClick(wecSwitemFounded, ev);
+                        softwareItemFounded.Tag = software;
+                        this.OnPayableSoftwareClick(softwareItemFounded, ev);
                     }
                 }
             }
