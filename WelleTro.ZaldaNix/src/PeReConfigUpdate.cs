@@ -1,9 +1,9 @@
 
 namespace WelleTro.ZaldaNix
 {
-  internal class ReReConfigUpdate
+  internal class PeReConfigUpdate
   {
-    public ReReConfigUpdate()
+    public PeReConfigUpdate()
     {
     }
 
