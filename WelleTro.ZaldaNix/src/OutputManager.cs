@@ -458,11 +458,11 @@ namespace WelleTro.ZaldaNix
 				{
 					onlyZeroesAtLeft = true;
 					fstr = esrBeleg.TeilnehmerNr.Substring(0, 2) + '-';
-					foreach (char char_variable in esrBeleg.TeilnehmerNr.Substring(2, 6))
+					foreach (char digit in esrBeleg.TeilnehmerNr.Substring(2, 6))
 					{
-						if (char_variable != '0' || !onlyZeroesAtLeft)
+						if (digit != '0' || !onlyZeroesAtLeft)
 						{
-							fstr = fstr + char_variable;
+							fstr = fstr + digit;
 							onlyZeroesAtLeft = false;
 						}
 					}
@@ -486,11 +486,11 @@ namespace WelleTro.ZaldaNix
 				{
 					onlyZeroesAtLeft = true;
 					fstr = esrBeleg.TeilnehmerNr.Substring(0, 2) + '-';
-					foreach (char char_variable in esrBeleg.TeilnehmerNr.Substring(2, 6))
+					foreach (char digit in esrBeleg.TeilnehmerNr.Substring(2, 6))
 					{
-						if (char_variable != '0' || !onlyZeroesAtLeft)
+						if (digit != '0' || !onlyZeroesAtLeft)
 						{
-							fstr = fstr + char_variable;
+							fstr = fstr + digit;
 							onlyZeroesAtLeft = false;
 						}
 						else
