@@ -420,12 +420,12 @@ namespace WelleTro.ZaldaNix
 			{
 				// Expects a 9-character number split 2-6-1. For example, "010123456" becomes
 				// "01-012345-6". EsrTyp 120 and 121 are typed raw. Types 130 and 152 type nothing.
-				string fstr = string.Empty;
+				string teilnehmerNrFormat = string.Empty;
 
 				if (esrBeleg.EsrTyp != 130 && esrBeleg.EsrTyp != 120 && esrBeleg.EsrTyp != 121 && esrBeleg.EsrTyp != 152)
 				{
-					fstr = esrBeleg.TeilnehmerNr.Substring(0, 2) + '-' + esrBeleg.TeilnehmerNr.Substring(2, 6) + '-' + esrBeleg.TeilnehmerNr.Substring(8, 1);
-					SendTextToCursor(fstr);
+					teilnehmerNrFormat = esrBeleg.TeilnehmerNr.Substring(0, 2) + '-' + esrBeleg.TeilnehmerNr.Substring(2, 6) + '-' + esrBeleg.TeilnehmerNr.Substring(8, 1);
+					SendTextToCursor(teilnehmerNrFormat);
 				}
 				else if (esrBeleg.EsrTyp == 120 || esrBeleg.EsrTyp == 121)
 				{
@@ -452,22 +452,22 @@ namespace WelleTro.ZaldaNix
 				// Drops only the leading zeros of the middle six digits. For example, "010012345"
 				// becomes "01-12345-5". A middle part of all zeros gives "01--5".
 				bool onlyZeroesAtLeft = true;
-				string fstr = string.Empty;
+				string teilnehmerNrFormat = string.Empty;
 
 				if (esrBeleg.EsrTyp != 130 && esrBeleg.EsrTyp != 120 && esrBeleg.EsrTyp != 121 && esrBeleg.EsrTyp != 152)
 				{
 					onlyZeroesAtLeft = true;
-					fstr = esrBeleg.TeilnehmerNr.Substring(0, 2) + '-';
+					teilnehmerNrFormat = esrBeleg.TeilnehmerNr.Substring(0, 2) + '-';
 					foreach (char digit in esrBeleg.TeilnehmerNr.Substring(2, 6))
 					{
 						if (digit != '0' || !onlyZeroesAtLeft)
 						{
-							fstr = fstr + digit;
+							teilnehmerNrFormat = teilnehmerNrFormat + digit;
 							onlyZeroesAtLeft = false;
 						}
 					}
-					fstr = fstr + '-' + esrBeleg.TeilnehmerNr.Substring(8, 1);
-					SendTextToCursor(fstr);
+					teilnehmerNrFormat = teilnehmerNrFormat + '-' + esrBeleg.TeilnehmerNr.Substring(8, 1);
+					SendTextToCursor(teilnehmerNrFormat);
 				}
 				else if (esrBeleg.EsrTyp == 120 || esrBeleg.EsrTyp == 121)
 				{
@@ -479,18 +479,18 @@ namespace WelleTro.ZaldaNix
 				// The trailing TAB is sent only when at least one leading zero was dropped, or
 				// always for EsrTyp 120 and 121.
 				bool onlyZeroesAtLeft = true;
-				string fstr = string.Empty;
+				string teilnehmerNrFormat = string.Empty;
 				bool jumpToNextField = false;
 
 				if (esrBeleg.EsrTyp != 130 && esrBeleg.EsrTyp != 120 && esrBeleg.EsrTyp != 121 && esrBeleg.EsrTyp != 152)
 				{
 					onlyZeroesAtLeft = true;
-					fstr = esrBeleg.TeilnehmerNr.Substring(0, 2) + '-';
+					teilnehmerNrFormat = esrBeleg.TeilnehmerNr.Substring(0, 2) + '-';
 					foreach (char digit in esrBeleg.TeilnehmerNr.Substring(2, 6))
 					{
 						if (digit != '0' || !onlyZeroesAtLeft)
 						{
-							fstr = fstr + digit;
+							teilnehmerNrFormat = teilnehmerNrFormat + digit;
 							onlyZeroesAtLeft = false;
 						}
 						else
@@ -498,8 +498,8 @@ namespace WelleTro.ZaldaNix
 							jumpToNextField = true;
 						}
 					}
-					fstr = fstr + '-' + esrBeleg.TeilnehmerNr.Substring(8, 1);
-					SendTextToCursor(fstr);
+					teilnehmerNrFormat = teilnehmerNrFormat + '-' + esrBeleg.TeilnehmerNr.Substring(8, 1);
+					SendTextToCursor(teilnehmerNrFormat);
 
 					if (jumpToNextField)
 					{
