@@ -149,7 +149,7 @@ namespace WelleTro.ZaldaNix
 
       // check the two codelines in a check beleg
 
-      string sCode_1 = outputLine.Substring(5, CHECK_CODE_LENGTH);
+      string sCode_1 = outputLine.Substring(CODE_1_INDEX, CHECK_CODE_LENGTH);
       // There are two blocks. Digits 5 to 13 have their check character at 14, and digits 21 to 29
       // have theirs at 30.
       string sDigit_1 = outputLine.Substring(CHECK_DIGIT_1_INDEX, 1);
