@@ -10,7 +10,7 @@ namespace WelleTro.ZaldaNix
   class ESR_Beleg
   {
     private string codierZeile = string.Empty;				//REGELWERK: Line der schweizerischen Post
-    private short  esrTyp = (short)0;               //ESR-Beleg
+    private short  esrTyp = 0;               //ESR-Beleg
 
     private string referenzNr = string.Empty;    
     private string referenzNrFormat = string.Empty;
@@ -70,7 +70,7 @@ namespace WelleTro.ZaldaNix
       // Every field is reset first so that a line that matches no type leaves esrTyp at 0 and all
       // strings empty, not values from the previous slip.
       codierZeile         = string.Empty;
-      esrTyp              = (short)0;
+      esrTyp              = 0;
       referenzNr          = string.Empty;
       referenzNrFormat    = string.Empty;
       betrag              = string.Empty;  
@@ -86,9 +86,9 @@ namespace WelleTro.ZaldaNix
       int x;
       char cChar;
 
-      string sCopy = (string)"";
-      string sCopy2 = (string)"";
-      string sCopy3 = (string)"";
+      string sCopy = "";
+      string sCopy2 = "";
+      string sCopy3 = "";
 
       // A null CodeL throws here; an empty one leaves codierZeile empty and esrTyp at 0.
       char[] sLine = CodeL.ToCharArray();
@@ -134,7 +134,7 @@ namespace WelleTro.ZaldaNix
       // Example: "...+ 010001628" has j-i = 10, so it becomes "...+ 010001628>".
       if(sLine2[j-1] != '>' && i != -1)
       {
-        if(j-i == (int)10 || j-i==6)
+        if(j-i == 10 || j-i==6)
         {
           sCopy = sCopy + "" + '>';
           j = sCopy.Length;
@@ -158,10 +158,10 @@ namespace WelleTro.ZaldaNix
           // When a '<' is present and the first '>' sits at index 16, a second space is inserted
           // after that '>', splitting a line that holds two blocks.
           x = sCopy.IndexOf('>')+1;                              
-          if(x == (int)17)
+          if(x == 17)
           {
             sCopy3 = codierZeile;
-            codierZeile = (string)"";
+            codierZeile = "";
 
             j = sCopy3.Length;       
 
@@ -210,12 +210,12 @@ namespace WelleTro.ZaldaNix
             {
 					    if(codierZeile.Substring(0,2)  == "21")	//4210
               {	
-						    esrTyp   = (short)140;
+						    esrTyp   = 140;
 						    return;	//Mit EinAusZahlScheinen
               }
 					    else
 						  {
-						    esrTyp   = (short)100;
+						    esrTyp   = 100;
 						    return;
             }
 				    }
@@ -228,7 +228,7 @@ namespace WelleTro.ZaldaNix
             {
 					    if(x == 43)
               {
-                esrTyp    = (short)101;
+                esrTyp    = 101;
 					      return;
               }
 			      }
@@ -236,7 +236,7 @@ namespace WelleTro.ZaldaNix
             {
 					    if(x == 43)
               {
-				           esrTyp   = (short)141;
+				           esrTyp   = 141;
 					         return;
               }          
 			      }        
@@ -244,7 +244,7 @@ namespace WelleTro.ZaldaNix
             {
 					    if(x == 43)
               {
-				           esrTyp   = (short)142;
+				           esrTyp   = 142;
 					         return;
               }          
 			      }        
@@ -252,7 +252,7 @@ namespace WelleTro.ZaldaNix
             {
 					    if(x == 43)
               {
-				           esrTyp   = (short)150;
+				           esrTyp   = 150;
 					         return;
               }          
 			      }        
@@ -260,7 +260,7 @@ namespace WelleTro.ZaldaNix
             {
 					    if(x == 43)
               {
-                esrTyp   = (short)151;
+                esrTyp   = 151;
 					      return;
               }          
 			      }        
@@ -268,7 +268,7 @@ namespace WelleTro.ZaldaNix
             {
 					    if(x == 43)
               {
-				           esrTyp   = (short)152;
+				           esrTyp   = 152;
 					         return;
               }          
 			      }        
@@ -284,12 +284,12 @@ namespace WelleTro.ZaldaNix
 					// Here the prefix "21" again separates 143 from 110.
 					if(codierZeile.Substring(0,2) == "21")
           {
-						esrTyp=(short)143;
+						esrTyp=143;
 						return;	//--Mit
           }
 					else
           {
-						esrTyp=(short)110; //---Ohne
+						esrTyp=110; //---Ohne
 						return;
           }
 				}
@@ -300,7 +300,7 @@ namespace WelleTro.ZaldaNix
         {
 					if(x == 32)
           {
-						esrTyp=(short)111;
+						esrTyp=111;
 						return;		//---Ohne
           }
 				} 
@@ -308,7 +308,7 @@ namespace WelleTro.ZaldaNix
         {
 					if(x == 32)
           {
-						esrTyp=(short)144;
+						esrTyp=144;
 						return;		  //---Mit
           }
         }
@@ -316,7 +316,7 @@ namespace WelleTro.ZaldaNix
 		} 
     else if(j == i && o == 27 && x== 39)
     {
-			esrTyp=(short)130;
+			esrTyp=130;
 			return;
 		}
 	}
@@ -330,20 +330,20 @@ namespace WelleTro.ZaldaNix
       {
 				if(x == 41)
         {
-					esrTyp=(short)120;
+					esrTyp=120;
 					return;
 				}
 			}
 		}
 		else if((o == 15) && (x == 23))
     {
-			esrTyp=(short)121;
+			esrTyp=121;
 			return;
 		}
 	}
 	else if((o == -1) && (x == 10))
   {
-		esrTyp=(short)131;
+		esrTyp=131;
 		return;
 	}
 
@@ -368,7 +368,7 @@ namespace WelleTro.ZaldaNix
 
     //-------Typ 100 + 110 für die Referenznummer
 
-	  if(esrTyp == (short)100 || esrTyp == (short)140)
+	  if(esrTyp == 100 || esrTyp == 140)
     {			
 		  // The offsets below assume the exact length that was checked in FindEsrTyp for this
 		  // type; any change there has to be mirrored here.
@@ -399,9 +399,9 @@ namespace WelleTro.ZaldaNix
       teilnehmerNr = teilnehmerNr.Trim();
     }
 
-	  else if(esrTyp == (short) 101    || esrTyp == (short)150   ||
-            esrTyp == (short) 151    || esrTyp == (short)152   ||
-            esrTyp == (short) 141    || esrTyp == (short)142 )		//Referenznummer fuer Typ 101
+	  else if(esrTyp == 101    || esrTyp == 150   ||
+            esrTyp == 151    || esrTyp == 152   ||
+            esrTyp == 141    || esrTyp == 142 )		//Referenznummer fuer Typ 101
     {
       // These types carry no amount, so betrag stays empty and amountExist stays false.
       referenzNr = codierZeile.Substring(4,27);
@@ -409,7 +409,7 @@ namespace WelleTro.ZaldaNix
       teilnehmerNr = teilnehmerNr.Trim();
     }
 
-    if(esrTyp == (short)110 || esrTyp == (short)143)
+    if(esrTyp == 110 || esrTyp == 143)
     {
       referenzNr  = codierZeile.Substring(14,16);		  
       amountExist = true;
@@ -430,7 +430,7 @@ namespace WelleTro.ZaldaNix
       teilnehmerNr = codierZeile.Substring(32,9);	  
       teilnehmerNr = teilnehmerNr.Trim();
     }
-    else if(esrTyp == (short)111 || esrTyp == (short)144)			//Referenznummer fuer Typ 111
+    else if(esrTyp == 111 || esrTyp == 144)			//Referenznummer fuer Typ 111
 	  {
 		  referenzNr = codierZeile.Substring(4,16);
 		  teilnehmerNr = codierZeile.Substring(22,9);      
@@ -438,7 +438,7 @@ namespace WelleTro.ZaldaNix
 	  }
 	
 
-    if(esrTyp == (short)120 ) 
+    if(esrTyp == 120 ) 
 	  {      
 		  referenzNr  = codierZeile.Substring(18,15);
 		  amountExist =  true;
@@ -460,7 +460,7 @@ namespace WelleTro.ZaldaNix
 		  teilnehmerNr = codierZeile.Substring(35,5);	  
       teilnehmerNr = teilnehmerNr.Trim();
 	  }
-    else if(esrTyp == (short)121)
+    else if(esrTyp == 121)
 	  {
 		  referenzNr = codierZeile.Substring(0,15);
 		  teilnehmerNr = codierZeile.Substring(17,5);	  
@@ -469,14 +469,14 @@ namespace WelleTro.ZaldaNix
 
     //-------------------------------130
 
-    if(esrTyp == (short) 130)
+    if(esrTyp == 130)
     {	  
 		  referenzNr   = codierZeile.Substring(0,27);
 		  teilnehmerNr = codierZeile.Substring(29,9);      
       teilnehmerNr = teilnehmerNr.Trim();
 	  }
 
-    if(esrTyp == (short)131)		
+    if(esrTyp == 131)		
 	  {
 		  teilnehmerNr = codierZeile.Substring(0,9);	  
       teilnehmerNr = teilnehmerNr.Trim();
@@ -492,19 +492,19 @@ namespace WelleTro.ZaldaNix
 	  pruefZifferGesamt   = string.Empty;
 	  pruefZifferBCundBetrag=string.Empty;
 
-	  if(esrTyp == (short)100 || esrTyp == (short)101 ||
-       esrTyp == (short)110 || esrTyp == (short)111 ||
-       esrTyp == (short)150 || esrTyp == (short)151 ||
-       esrTyp == (short)152 || esrTyp == (short)141 ||
-       esrTyp == (short)140 || esrTyp == (short)143 ||
-       esrTyp == (short)144 || esrTyp == (short)142)
+	  if(esrTyp == 100 || esrTyp == 101 ||
+       esrTyp == 110 || esrTyp == 111 ||
+       esrTyp == 150 || esrTyp == 151 ||
+       esrTyp == 152 || esrTyp == 141 ||
+       esrTyp == 140 || esrTyp == 143 ||
+       esrTyp == 144 || esrTyp == 142)
 	  {
 		  // For the other types, belegArtenCode and the check digits keep the empty strings set
 		  // above.
 		  belegArtenCode    =codierZeile.Substring(0,2);
 
-      if(esrTyp == (short)100 || esrTyp == (short)110 ||
-         esrTyp == (short)140 || esrTyp == (short)143)
+      if(esrTyp == 100 || esrTyp == 110 ||
+         esrTyp == 140 || esrTyp == 143)
       {
         // With an amount the check digit follows the two-digit code and the 10 amount digits at
         // index 12; without an amount it is at index 2.
@@ -515,7 +515,7 @@ namespace WelleTro.ZaldaNix
         pruefZifferBCundBetrag = codierZeile.Substring(2,1);
       }      
 	  }
-	  else if(esrTyp == (short)120) 
+	  else if(esrTyp == 120) 
 	  { 
 		  belegArtenCode    = codierZeile.Substring(5,2);
 		  pruefZifferGesamt = codierZeile.Substring(1,2);
@@ -538,7 +538,7 @@ namespace WelleTro.ZaldaNix
 	  if(codierZeile.IndexOf('_') >= 0)	//Lesefehler.
 		  return x;
 	    //------------------ESR-TYP 120	  
-	    if(esrTyp == (short)120)
+	    if(esrTyp == 120)
 	    {
 		    // Each step reads a single check-digit character and rejects it if it is not a digit,
 		    // so Convert.ToInt16 never sees bad input. The steps are chained, so a later check
@@ -555,7 +555,7 @@ namespace WelleTro.ZaldaNix
         }
 	    }
 	    //--------------------ESR-Typ 100 oder ESR-Typ 140
-	    else if(esrTyp == (short)100 || esrTyp == (short)140)
+	    else if(esrTyp == 100 || esrTyp == 140)
 	    {
 		    s = codierZeile.Substring(12,1);
         if(IsNotNumber(s))
@@ -592,9 +592,9 @@ namespace WelleTro.ZaldaNix
 		    }
       }
 	  //---------------ESR-TYP 101 oder ESR-Typ 150 , 152, 151, 141, 142
-	  else if(esrTyp == (short)101   || esrTyp == (short)150 ||
-            esrTyp == (short)152   || esrTyp == (short)151 ||
-            esrTyp == (short)141   || esrTyp == (short)142 )
+	  else if(esrTyp == 101   || esrTyp == 150 ||
+            esrTyp == 152   || esrTyp == 151 ||
+            esrTyp == 141   || esrTyp == 142 )
 	  {
 		  s= codierZeile.Substring(2,1);
 
@@ -632,7 +632,7 @@ namespace WelleTro.ZaldaNix
 		    }
 	  }
 	  //--------------------ESR-Typ 110 oder ESR-Typ 143 
-	  else if(esrTyp == ( short)110 || esrTyp == (short)143 )
+	  else if(esrTyp == 110 || esrTyp == 143 )
 	  {
     s = codierZeile.Substring(12,1);
     
@@ -670,7 +670,7 @@ namespace WelleTro.ZaldaNix
 		}
 	}
 	//------------------ESR-Typ 111 oder ESR-Typ 144
-	else if(esrTyp == (short)111 || esrTyp == (short)144 )
+	else if(esrTyp == 111 || esrTyp == 144 )
 	{
 		s= codierZeile.Substring(2,1);
 
@@ -708,7 +708,7 @@ namespace WelleTro.ZaldaNix
 		}
 
 	}//-------------------ESR-Count Participant
-    else if(esrTyp == (short)121)
+    else if(esrTyp == 121)
 	{
 	
     s = teilnehmerNr.Substring(4,1);
@@ -721,7 +721,7 @@ namespace WelleTro.ZaldaNix
 	  x = CheckModulo10_Ok(teilnehmerNr,0,4,i);
 	} 
 	//-------------------ESR-Typ 130
-	else if(esrTyp == (short)130)
+	else if(esrTyp == 130)
 	{
 		s = referenzNr.Substring(26,1);
 
@@ -761,7 +761,7 @@ namespace WelleTro.ZaldaNix
     }
 
 	}//--------------ESR-Typ 131 
-	else if(esrTyp == (short)131)
+	else if(esrTyp == 131)
 	{
 	
     s = teilnehmerNr.Substring(8,1);
@@ -796,7 +796,7 @@ namespace WelleTro.ZaldaNix
 	  if(codierZeile.IndexOf('!') >= 0)		//vor GetLane und dann nur ein Char
       return false;
 
-	  if(codierZeile.Length != (int)27)	//OK
+	  if(codierZeile.Length != 27)	//OK
       return false;
 
 	  s = codierZeile.Substring(25,1);
@@ -912,7 +912,7 @@ namespace WelleTro.ZaldaNix
 	    }
     }
 
-    if(k != (int)35)
+    if(k != 35)
       return OK_Flag;
 
     Check=0;
@@ -972,8 +972,8 @@ private bool IsNotNumber(string csPruefChar)
 	  // The dash format "NN-digits-C" drops leading zeros of the middle six digits. Example:
 	  // "010001628" becomes "01-162-8". Types 120 and 121 keep the raw value, and the other
 	  // excluded types, along with 0, stay empty.
-	  if(esrTyp != (short)130 && esrTyp != (short)120 && esrTyp != (short)121    && 
-       esrTyp != (short)152 && esrTyp != (short)00)
+	  if(esrTyp != 130 && esrTyp != 120 && esrTyp != 121    && 
+       esrTyp != 152 && esrTyp != 00)
 	  {	bool x = true; 
 		  char cChar;	
 
@@ -995,7 +995,7 @@ private bool IsNotNumber(string csPruefChar)
 		  return;
 	  }
 
-	  if (esrTyp == (short)120 || esrTyp == (short)121)
+	  if (esrTyp == 120 || esrTyp == 121)
 		  teilnehmerNrFormat=teilnehmerNr;
 
 	
@@ -1008,7 +1008,7 @@ private bool IsNotNumber(string csPruefChar)
   {	     
 	  referenzNrFormat = string.Empty;
 
-	  if(esrTyp == (short)100 || esrTyp == (short)101 || esrTyp == (short)130 )
+	  if(esrTyp == 100 || esrTyp == 101 || esrTyp == 130 )
 	  { 
 		  // The 27-digit reference number is grouped as 2+5*5 with spaces; the 16-digit one as
 		  // 1+3*5; the 15-digit one as 3*5. Other types are left empty.
@@ -1019,14 +1019,14 @@ private bool IsNotNumber(string csPruefChar)
 		   referenzNr.Substring(17,5)+' '+
 		   referenzNr.Substring(22,5);
 	  }
-    else if(esrTyp == (short)110 || esrTyp == (short)111)
+    else if(esrTyp == 110 || esrTyp == 111)
 	  {
 		  referenzNrFormat = referenzNr.Substring(0,1)+' '+
 			  referenzNr.Substring(1,5)+' '+
 			  referenzNr.Substring(6,5)+' '+
 			  referenzNr.Substring(11,5);
 	  }
-    else if(esrTyp == (short)120 || esrTyp == (short)121)
+    else if(esrTyp == 120 || esrTyp == 121)
 	  {
 		  referenzNrFormat = referenzNr.Substring(0,5)+' '+
 			 referenzNr.Substring(5,5)+' '+
