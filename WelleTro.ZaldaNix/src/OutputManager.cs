@@ -86,11 +86,9 @@ namespace WelleTro.ZaldaNix
 		private void SendTextToCursor(string textToSend)
 		{
 			int i;
-			char charToSend;
 			for (i = 0; i < textToSend.Length; i++)
 			{
-				charToSend = textToSend[i];
-				OutputToCursor.SendKey (charToSend);
+				OutputToCursor.SendKey (textToSend[i]);
 
 				if (notMaxSpeed)
 				{
@@ -302,8 +300,7 @@ namespace WelleTro.ZaldaNix
 				// 10-character line sends the 8 characters starting at index 1. The line must be
 				// at least 2 characters long.
 				int length = esrBeleg.CodierZeile.Length; 
-                string txt = esrBeleg.CodierZeile.Substring(1, length - 2); 
-				SendTextToCursor(txt); 
+				SendTextToCursor(esrBeleg.CodierZeile.Substring(1, length - 2)); 
 			}
             else if (command == "KOMPLETTEKODIERZEILEOHNELEERZEICHEN")
             {
@@ -336,9 +333,7 @@ namespace WelleTro.ZaldaNix
             }
             else if(command == "KOMMABETRAG")
             {
-                string str = string.Empty; 
-                str = esrBeleg.Betrag.Replace('.', ','); 
-                SendTextToCursor(str);  
+                SendTextToCursor(esrBeleg.Betrag.Replace('.', ','));  
             }
 			else if (command == "PUNKTBETRAGMITVORNULLEN")
 			{
@@ -965,7 +960,6 @@ namespace WelleTro.ZaldaNix
 			string hour;
 			string minute;
 			string second;
-			string zeile;
 
 			if (checkBeleg == null)
 			{
@@ -1041,8 +1035,7 @@ namespace WelleTro.ZaldaNix
 				sw = File.AppendText(pathToOutputFiles + currentFileName);
 			}
 
-			zeile = checkBeleg.CodierZeile;
-			sw.WriteLine(zeile);
+			sw.WriteLine(checkBeleg.CodierZeile);
 			// currentFileIsOpen is shared with the city coupon output. Mixing both kinds without a
 			// close call appends to the other kind's file.
 			currentFileIsOpen = true;
