@@ -86,11 +86,9 @@ namespace WelleTro.ZaldaNix
 		private void SendTextToCursor(string textToSend)
 		{
 			int i;
-			char charToSend;
 			for (i = 0; i < textToSend.Length; i++)
 			{
-				charToSend = textToSend[i];
-				OutputToCursor.SendKey (charToSend);
+				OutputToCursor.SendKey (textToSend[i]);
 
 				if (notMaxSpeed)
 				{
@@ -302,8 +300,7 @@ namespace WelleTro.ZaldaNix
 				// 10-character line sends the 8 characters starting at index 1. The line must be
 				// at least 2 characters long.
 				int length = esrBeleg.CodierZeile.Length; 
-                string txt = esrBeleg.CodierZeile.Substring(1, length - 2); 
-				SendTextToCursor(txt); 
+				SendTextToCursor(esrBeleg.CodierZeile.Substring(1, length - 2)); 
 			}
             else if (command == "KOMPLETTEKODIERZEILEOHNELEERZEICHEN")
             {
@@ -336,9 +333,7 @@ namespace WelleTro.ZaldaNix
             }
             else if(command == "KOMMABETRAG")
             {
-                string str = string.Empty; 
-                str = esrBeleg.Betrag.Replace('.', ','); 
-                SendTextToCursor(str);  
+                SendTextToCursor(esrBeleg.Betrag.Replace('.', ','));  
             }
 			else if (command == "PUNKTBETRAGMITVORNULLEN")
 			{
@@ -420,12 +415,12 @@ namespace WelleTro.ZaldaNix
 			{
 				// Expects a 9-character number split 2-6-1. For example, "010123456" becomes
 				// "01-012345-6". EsrTyp 120 and 121 are typed raw. Types 130 and 152 type nothing.
-				string fstr = string.Empty;
+				string teilnehmerNrFormat = string.Empty;
 
 				if (esrBeleg.EsrTyp != 130 && esrBeleg.EsrTyp != 120 && esrBeleg.EsrTyp != 121 && esrBeleg.EsrTyp != 152)
 				{
-					fstr = esrBeleg.TeilnehmerNr.Substring(0, 2) + '-' + esrBeleg.TeilnehmerNr.Substring(2, 6) + '-' + esrBeleg.TeilnehmerNr.Substring(8, 1);
-					SendTextToCursor(fstr);
+					teilnehmerNrFormat = esrBeleg.TeilnehmerNr.Substring(0, 2) + '-' + esrBeleg.TeilnehmerNr.Substring(2, 6) + '-' + esrBeleg.TeilnehmerNr.Substring(8, 1);
+					SendTextToCursor(teilnehmerNrFormat);
 				}
 				else if (esrBeleg.EsrTyp == 120 || esrBeleg.EsrTyp == 121)
 				{
@@ -452,22 +447,22 @@ namespace WelleTro.ZaldaNix
 				// Drops only the leading zeros of the middle six digits. For example, "010012345"
 				// becomes "01-12345-5". A middle part of all zeros gives "01--5".
 				bool onlyZeroesAtLeft = true;
-				string fstr = string.Empty;
+				string teilnehmerNrFormat = string.Empty;
 
 				if (esrBeleg.EsrTyp != 130 && esrBeleg.EsrTyp != 120 && esrBeleg.EsrTyp != 121 && esrBeleg.EsrTyp != 152)
 				{
 					onlyZeroesAtLeft = true;
-					fstr = esrBeleg.TeilnehmerNr.Substring(0, 2) + '-';
-					foreach (char char_variable in esrBeleg.TeilnehmerNr.Substring(2, 6))
+					teilnehmerNrFormat = esrBeleg.TeilnehmerNr.Substring(0, 2) + '-';
+					foreach (char digit in esrBeleg.TeilnehmerNr.Substring(2, 6))
 					{
-						if (char_variable != '0' || !onlyZeroesAtLeft)
+						if (digit != '0' || !onlyZeroesAtLeft)
 						{
-							fstr = fstr + char_variable;
+							teilnehmerNrFormat = teilnehmerNrFormat + digit;
 							onlyZeroesAtLeft = false;
 						}
 					}
-					fstr = fstr + '-' + esrBeleg.TeilnehmerNr.Substring(8, 1);
-					SendTextToCursor(fstr);
+					teilnehmerNrFormat = teilnehmerNrFormat + '-' + esrBeleg.TeilnehmerNr.Substring(8, 1);
+					SendTextToCursor(teilnehmerNrFormat);
 				}
 				else if (esrBeleg.EsrTyp == 120 || esrBeleg.EsrTyp == 121)
 				{
@@ -479,18 +474,18 @@ namespace WelleTro.ZaldaNix
 				// The trailing TAB is sent only when at least one leading zero was dropped, or
 				// always for EsrTyp 120 and 121.
 				bool onlyZeroesAtLeft = true;
-				string fstr = string.Empty;
+				string teilnehmerNrFormat = string.Empty;
 				bool jumpToNextField = false;
 
 				if (esrBeleg.EsrTyp != 130 && esrBeleg.EsrTyp != 120 && esrBeleg.EsrTyp != 121 && esrBeleg.EsrTyp != 152)
 				{
 					onlyZeroesAtLeft = true;
-					fstr = esrBeleg.TeilnehmerNr.Substring(0, 2) + '-';
-					foreach (char char_variable in esrBeleg.TeilnehmerNr.Substring(2, 6))
+					teilnehmerNrFormat = esrBeleg.TeilnehmerNr.Substring(0, 2) + '-';
+					foreach (char digit in esrBeleg.TeilnehmerNr.Substring(2, 6))
 					{
-						if (char_variable != '0' || !onlyZeroesAtLeft)
+						if (digit != '0' || !onlyZeroesAtLeft)
 						{
-							fstr = fstr + char_variable;
+							teilnehmerNrFormat = teilnehmerNrFormat + digit;
 							onlyZeroesAtLeft = false;
 						}
 						else
@@ -498,8 +493,8 @@ namespace WelleTro.ZaldaNix
 							jumpToNextField = true;
 						}
 					}
-					fstr = fstr + '-' + esrBeleg.TeilnehmerNr.Substring(8, 1);
-					SendTextToCursor(fstr);
+					teilnehmerNrFormat = teilnehmerNrFormat + '-' + esrBeleg.TeilnehmerNr.Substring(8, 1);
+					SendTextToCursor(teilnehmerNrFormat);
 
 					if (jumpToNextField)
 					{
@@ -965,7 +960,6 @@ namespace WelleTro.ZaldaNix
 			string hour;
 			string minute;
 			string second;
-			string zeile;
 
 			if (checkBeleg == null)
 			{
@@ -1041,8 +1035,7 @@ namespace WelleTro.ZaldaNix
 				sw = File.AppendText(pathToOutputFiles + currentFileName);
 			}
 
-			zeile = checkBeleg.CodierZeile;
-			sw.WriteLine(zeile);
+			sw.WriteLine(checkBeleg.CodierZeile);
 			// currentFileIsOpen is shared with the city coupon output. Mixing both kinds without a
 			// close call appends to the other kind's file.
 			currentFileIsOpen = true;
