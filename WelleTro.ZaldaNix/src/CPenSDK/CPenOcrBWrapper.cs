@@ -60,30 +60,30 @@ namespace WelleTro.ZaldaNix.CPenSDK
             add
             {
                
-                    NotifyOcrBScannedDelegate nuevoEventHandler;
-                    NotifyOcrBScannedDelegate eventHandlerActual;
+                    NotifyOcrBScannedDelegate newHandler;
+                    NotifyOcrBScannedDelegate currentHandler;
                     do
                     {
-                        eventHandlerActual = ocrBScannedHandler;
-                        nuevoEventHandler =
-                            (NotifyOcrBScannedDelegate)System.Delegate.Combine(eventHandlerActual, value);
+                        currentHandler = ocrBScannedHandler;
+                        newHandler =
+                            (NotifyOcrBScannedDelegate)System.Delegate.Combine(currentHandler, value);
                     } while (System.Threading.Interlocked.CompareExchange<NotifyOcrBScannedDelegate>(
-                        ref ocrBScannedHandler, nuevoEventHandler, eventHandlerActual) != eventHandlerActual);
+                        ref ocrBScannedHandler, newHandler, currentHandler) != currentHandler);
                 
             }
 
             remove
             {
                 
-                    NotifyOcrBScannedDelegate nuevoEventHandler;
-                    NotifyOcrBScannedDelegate eventHandlerActual;
+                    NotifyOcrBScannedDelegate newHandler;
+                    NotifyOcrBScannedDelegate currentHandler;
                     do
                     {
-                        eventHandlerActual = ocrBScannedHandler;
-                        nuevoEventHandler =
-                            (NotifyOcrBScannedDelegate)System.Delegate.Remove(eventHandlerActual, value);
+                        currentHandler = ocrBScannedHandler;
+                        newHandler =
+                            (NotifyOcrBScannedDelegate)System.Delegate.Remove(currentHandler, value);
                     } while (System.Threading.Interlocked.CompareExchange<NotifyOcrBScannedDelegate>(
-                        ref ocrBScannedHandler, nuevoEventHandler, eventHandlerActual) != eventHandlerActual);
+                        ref ocrBScannedHandler, newHandler, currentHandler) != currentHandler);
             
             }
         }
