@@ -11,7 +11,7 @@ namespace WelleTro.ZaldaNix.CPenSDK
 
     internal delegate void NotifyImageScannedToFileDelegate(string fileName);
 
-    internal delegate void NotifyImageScannedToBufferDelegate(byte[] barr, int width, int height, int byteWidth, int resolution);
+    internal delegate void NotifyImageScannedToBufferDelegate(byte[] imageData, int width, int height, int byteWidth, int resolution);
 
     internal delegate void NotifyScanStartDelegate();
 
@@ -737,10 +737,10 @@ namespace WelleTro.ZaldaNix.CPenSDK
                                     throw new Exception("WriteScanImageBitmap failed");
                                 }
 
-                                byte[] barr = new byte[bitmapSize];
-                                System.Runtime.InteropServices.Marshal.Copy(nativeBuf, barr, 0, (int)bitmapSize);
+                                byte[] bitmapBytes = new byte[bitmapSize];
+                                System.Runtime.InteropServices.Marshal.Copy(nativeBuf, bitmapBytes, 0, (int)bitmapSize);
                                 Marshal.FreeHGlobal(nativeBuf);
-                                System.IO.File.WriteAllBytes(fileName, barr);
+                                System.IO.File.WriteAllBytes(fileName, bitmapBytes);
 
                                 IntPtr nativeBufRaw = Marshal.AllocHGlobal((int)rawSize);
                                 if (CPenCoreAPIStatus.CPENCORE_API_OK != WriteRawScanImage(handle, nativeBufRaw, rawSize))
@@ -749,8 +749,8 @@ namespace WelleTro.ZaldaNix.CPenSDK
                                     throw new Exception("WriteRawScanImage failed");
                                 }
 
-                                byte[] barrRaw = new byte[rawSize];
-                                System.Runtime.InteropServices.Marshal.Copy(nativeBufRaw, barrRaw, 0, (int)rawSize);
+                                byte[] rawBytes = new byte[rawSize];
+                                System.Runtime.InteropServices.Marshal.Copy(nativeBufRaw, rawBytes, 0, (int)rawSize);
                                 Marshal.FreeHGlobal(nativeBufRaw);
 
                                 long width = 0;
@@ -773,7 +773,7 @@ namespace WelleTro.ZaldaNix.CPenSDK
                                 {
                                     if (imageScannedToBufferEvent != null)
                                     {
-                                        imageScannedToBufferEvent.Invoke(barrRaw, (int)width, (int)height, (int)byteWidth, (int)resolution);
+                                        imageScannedToBufferEvent.Invoke(rawBytes, (int)width, (int)height, (int)byteWidth, (int)resolution);
                                     }
                                 }
                             }
@@ -804,10 +804,10 @@ namespace WelleTro.ZaldaNix.CPenSDK
                                 throw new Exception("WriteScanImageBitmap failed");
                             }
 
-                            byte[] barr = new byte[bitmapSize];
-                            System.Runtime.InteropServices.Marshal.Copy(nativeBuf, barr, 0, (int)bitmapSize);
+                            byte[] bitmapBytes = new byte[bitmapSize];
+                            System.Runtime.InteropServices.Marshal.Copy(nativeBuf, bitmapBytes, 0, (int)bitmapSize);
                             Marshal.FreeHGlobal(nativeBuf);
-                            System.IO.File.WriteAllBytes(fileName, barr);
+                            System.IO.File.WriteAllBytes(fileName, bitmapBytes);
 
                             if (imageScannedToFileEvent != null)
                             {
