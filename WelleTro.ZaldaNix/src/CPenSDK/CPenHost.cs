@@ -322,10 +322,10 @@ namespace WelleTro.ZaldaNix.CPenSDK
 
                 if (msg.ShowDialogBeforeTyping() == System.Windows.Forms.DialogResult.Yes)
                 {
-                    OutputManager outmgr = new OutputManager();
-                    outmgr.ESRBeleg = esrBeleg;
-                    outmgr.Kreditor = this.kreditor;
-                    outmgr.SendStrToWindow();
+                    OutputManager outputManager = new OutputManager();
+                    outputManager.ESRBeleg = esrBeleg;
+                    outputManager.Kreditor = this.kreditor;
+                    outputManager.SendStrToWindow();
 
                     if (codelineReadInTextModeDelegate != null)
                     {
@@ -421,7 +421,7 @@ namespace WelleTro.ZaldaNix.CPenSDK
         /// </summary>
         private void CPenOcrBWrapper_ocrBRecognizedEvent(string ocrBText,string textCodeline)
         {
-            OutputManager outmgr = new OutputManager();
+            OutputManager outputManager = new OutputManager();
             ESR_Beleg esrBeleg = new ESR_Beleg();
             bool break_this_while_loop = false;
 
@@ -459,8 +459,8 @@ namespace WelleTro.ZaldaNix.CPenSDK
                 if (esrBeleg.IsESR_OK() || ReaderContext.Instance.TestCenterIsRunning == true)
                 {
 
-                    outmgr.ESRBeleg = esrBeleg;
-                    outmgr.Kreditor = kreditor;
+                    outputManager.ESRBeleg = esrBeleg;
+                    outputManager.Kreditor = kreditor;
                     // This message only warns; output is still sent afterwards. kreditor must be
                     // set before any code-line scan, or this line throws.
                     if (kreditor.Name == @"<nicht definiert>")
@@ -468,7 +468,7 @@ namespace WelleTro.ZaldaNix.CPenSDK
                         MessageBox.Show(Resources.NoSoftwareSelected, ReaderContext.Instance.Model, MessageBoxButtons.OK,
                                         MessageBoxIcon.Error);
                     }
-                    outmgr.SendStrToWindow();
+                    outputManager.SendStrToWindow();
                     break_this_while_loop = true;
                     if (ReaderContext.Instance.CodelineBeepOnOK == true)
                     {
