@@ -423,7 +423,7 @@ namespace WelleTro.ZaldaNix.CPenSDK
         {
             OutputManager outputManager = new OutputManager();
             ESR_Beleg esrBeleg = new ESR_Beleg();
-            bool break_this_while_loop = false;
+            bool done = false;
 
             string local = "";
             // Unlike the text-mode handler, there is no default case; local stays "" and yields
@@ -449,7 +449,7 @@ namespace WelleTro.ZaldaNix.CPenSDK
 
             // Runs at most four times (i = 0..3). Rounds 0-2 may try the alternate reading or a
             // manual edit. On i == 3 an invalid line ends the loop without output.
-            for (var i = 0; i <= 3 && break_this_while_loop == false; i++)
+            for (var i = 0; i <= 3 && done == false; i++)
             {
                 
                 esrBeleg.LoadESR(ocrBText);
@@ -469,7 +469,7 @@ namespace WelleTro.ZaldaNix.CPenSDK
                                         MessageBoxIcon.Error);
                     }
                     outputManager.SendStrToWindow();
-                    break_this_while_loop = true;
+                    done = true;
                     if (ReaderContext.Instance.CodelineBeepOnOK == true)
                     {
                         System.Media.SoundPlayer sp = new System.Media.SoundPlayer(ResourceImageAudio.ocr_read);
@@ -538,7 +538,7 @@ namespace WelleTro.ZaldaNix.CPenSDK
                                     // Cancel ends the loop, but the edited text is still copied
                                     // back. It is not sent, because the loop exits before the next
                                     // validation.
-                                    break_this_while_loop = true;
+                                    done = true;
                                 }
                                 ocrBText = EditCodeline.CodelineToEdit;
                             }
@@ -551,13 +551,13 @@ namespace WelleTro.ZaldaNix.CPenSDK
                         {
                             // Without the edit dialog there is nothing to retry, so a single
                             // failure ends processing.
-                            break_this_while_loop = true;
+                            done = true;
                         }
                     }
                 }
                 else
                 {
-                    break_this_while_loop = true;
+                    done = true;
                 }
             }
         }
