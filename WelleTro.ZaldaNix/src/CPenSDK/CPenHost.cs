@@ -198,7 +198,7 @@ namespace WelleTro.ZaldaNix.CPenSDK
         {
             if (penBatteryStatusDelegate != null)
             {
-                penBatteryStatusDelegate.Invoke((uint)RemainingCapacity);
+                penBatteryStatusDelegate.Invoke(RemainingCapacity);
             }
         }
 
