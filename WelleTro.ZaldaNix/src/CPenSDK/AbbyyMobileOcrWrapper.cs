@@ -68,7 +68,7 @@ namespace WelleTro.ZaldaNix.CPenSDK
         {
             // The reading language is fixed from ReaderContext at start-up; later changes need
             // SetLanguage.
-            var lResult = InitializeAbbyyMobileOcr("0.1", ReaderContext.Instance.ReadLanguage);
+            var lResult = InitializeAbbyyMobileOcr(Constants.AbbyyMobileOcrDllVersion, ReaderContext.Instance.ReadLanguage);
             switch (lResult)
             {
                 case AbbyyMobileOcrAPIStatus.ABBYYOCR_API_OK:

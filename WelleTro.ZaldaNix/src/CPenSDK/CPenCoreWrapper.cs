@@ -250,7 +250,7 @@ namespace WelleTro.ZaldaNix.CPenSDK
         public static void Initialize()
         {
             StringBuilder sb = new StringBuilder();
-            CPenCoreAPIStatus status = InitializeCPenCore("1.2.5.1", "PayPen-Wireless Application", ref sb);
+            CPenCoreAPIStatus status = InitializeCPenCore(Constants.CPenCoreDllVersion, "PayPen-Wireless Application", ref sb);
 
             if (status != CPenCoreAPIStatus.CPENCORE_API_OK)
             {

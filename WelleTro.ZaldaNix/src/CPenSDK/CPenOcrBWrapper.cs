@@ -102,7 +102,7 @@ namespace WelleTro.ZaldaNix.CPenSDK
         /// </summary>
         public static void Initialize()
         {
-            CPenOcrBAPIStatus status = ExtInitializeCPenOcrB("1.1.0.0");
+            CPenOcrBAPIStatus status = ExtInitializeCPenOcrB(Constants.CPenOcrBVersion);
             if (status == CPenOcrBAPIStatus.CPENOCRB_STATUS_OK)
             {
                 initialized = true;
