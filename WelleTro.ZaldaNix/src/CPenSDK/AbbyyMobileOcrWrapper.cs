@@ -205,7 +205,7 @@ namespace WelleTro.ZaldaNix.CPenSDK
             var rStr = Marshal.PtrToStringUni(result);
             // The string has already been copied, so the release status does not affect the
             // returned text.
-            var r2 = AbbyyMobileReleaseString(ref result);
+            var releaseStatus = AbbyyMobileReleaseString(ref result);
             return rStr;
         }
     }
