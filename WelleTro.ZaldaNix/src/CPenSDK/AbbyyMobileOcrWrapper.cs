@@ -68,7 +68,7 @@ namespace WelleTro.ZaldaNix.CPenSDK
         {
             // The reading language is fixed from ReaderContext at start-up; later changes need
             // SetLanguage.
-            var lResult = InitializeAbbyyMobileOcr("0.1", ReaderContext.Instance.ReadLanguage);
+            var lResult = InitializeAbbyyMobileOcr(Constants.AbbyyMobileOcrDllVersion, ReaderContext.Instance.ReadLanguage);
             switch (lResult)
             {
                 case AbbyyMobileOcrAPIStatus.ABBYYOCR_API_OK:
@@ -205,7 +205,7 @@ namespace WelleTro.ZaldaNix.CPenSDK
             var rStr = Marshal.PtrToStringUni(result);
             // The string has already been copied, so the release status does not affect the
             // returned text.
-            var r2 = AbbyyMobileReleaseString(ref result);
+            var releaseStatus = AbbyyMobileReleaseString(ref result);
             return rStr;
         }
     }

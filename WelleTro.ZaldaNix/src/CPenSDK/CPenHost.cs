@@ -198,7 +198,7 @@ namespace WelleTro.ZaldaNix.CPenSDK
         {
             if (penBatteryStatusDelegate != null)
             {
-                penBatteryStatusDelegate.Invoke((uint)RemainingCapacity);
+                penBatteryStatusDelegate.Invoke(RemainingCapacity);
             }
         }
 
@@ -322,10 +322,10 @@ namespace WelleTro.ZaldaNix.CPenSDK
 
                 if (msg.ShowDialogBeforeTyping() == System.Windows.Forms.DialogResult.Yes)
                 {
-                    OutputManager outmgr = new OutputManager();
-                    outmgr.ESRBeleg = esrBeleg;
-                    outmgr.Kreditor = this.kreditor;
-                    outmgr.SendStrToWindow();
+                    OutputManager outputManager = new OutputManager();
+                    outputManager.ESRBeleg = esrBeleg;
+                    outputManager.Kreditor = this.kreditor;
+                    outputManager.SendStrToWindow();
 
                     if (codelineReadInTextModeDelegate != null)
                     {
@@ -421,9 +421,9 @@ namespace WelleTro.ZaldaNix.CPenSDK
         /// </summary>
         private void CPenOcrBWrapper_ocrBRecognizedEvent(string ocrBText,string textCodeline)
         {
-            OutputManager outmgr = new OutputManager();
+            OutputManager outputManager = new OutputManager();
             ESR_Beleg esrBeleg = new ESR_Beleg();
-            bool break_this_while_loop = false;
+            bool done = false;
 
             string local = "";
             // Unlike the text-mode handler, there is no default case; local stays "" and yields
@@ -449,7 +449,7 @@ namespace WelleTro.ZaldaNix.CPenSDK
 
             // Runs at most four times (i = 0..3). Rounds 0-2 may try the alternate reading or a
             // manual edit. On i == 3 an invalid line ends the loop without output.
-            for (var i = 0; i <= 3 && break_this_while_loop == false; i++)
+            for (var i = 0; i <= 3 && done == false; i++)
             {
                 
                 esrBeleg.LoadESR(ocrBText);
@@ -459,8 +459,8 @@ namespace WelleTro.ZaldaNix.CPenSDK
                 if (esrBeleg.IsESR_OK() || ReaderContext.Instance.TestCenterIsRunning == true)
                 {
 
-                    outmgr.ESRBeleg = esrBeleg;
-                    outmgr.Kreditor = kreditor;
+                    outputManager.ESRBeleg = esrBeleg;
+                    outputManager.Kreditor = kreditor;
                     // This message only warns; output is still sent afterwards. kreditor must be
                     // set before any code-line scan, or this line throws.
                     if (kreditor.Name == @"<nicht definiert>")
@@ -468,8 +468,8 @@ namespace WelleTro.ZaldaNix.CPenSDK
                         MessageBox.Show(Resources.NoSoftwareSelected, ReaderContext.Instance.Model, MessageBoxButtons.OK,
                                         MessageBoxIcon.Error);
                     }
-                    outmgr.SendStrToWindow();
-                    break_this_while_loop = true;
+                    outputManager.SendStrToWindow();
+                    done = true;
                     if (ReaderContext.Instance.CodelineBeepOnOK == true)
                     {
                         System.Media.SoundPlayer sp = new System.Media.SoundPlayer(ResourceImageAudio.ocr_read);
@@ -538,7 +538,7 @@ namespace WelleTro.ZaldaNix.CPenSDK
                                     // Cancel ends the loop, but the edited text is still copied
                                     // back. It is not sent, because the loop exits before the next
                                     // validation.
-                                    break_this_while_loop = true;
+                                    done = true;
                                 }
                                 ocrBText = EditCodeline.CodelineToEdit;
                             }
@@ -551,13 +551,13 @@ namespace WelleTro.ZaldaNix.CPenSDK
                         {
                             // Without the edit dialog there is nothing to retry, so a single
                             // failure ends processing.
-                            break_this_while_loop = true;
+                            done = true;
                         }
                     }
                 }
                 else
                 {
-                    break_this_while_loop = true;
+                    done = true;
                 }
             }
         }

@@ -60,30 +60,30 @@ namespace WelleTro.ZaldaNix.CPenSDK
             add
             {
                
-                    NotifyOcrBScannedDelegate nuevoEventHandler;
-                    NotifyOcrBScannedDelegate eventHandlerActual;
+                    NotifyOcrBScannedDelegate newHandler;
+                    NotifyOcrBScannedDelegate currentHandler;
                     do
                     {
-                        eventHandlerActual = ocrBScannedHandler;
-                        nuevoEventHandler =
-                            (NotifyOcrBScannedDelegate)System.Delegate.Combine(eventHandlerActual, value);
+                        currentHandler = ocrBScannedHandler;
+                        newHandler =
+                            (NotifyOcrBScannedDelegate)System.Delegate.Combine(currentHandler, value);
                     } while (System.Threading.Interlocked.CompareExchange<NotifyOcrBScannedDelegate>(
-                        ref ocrBScannedHandler, nuevoEventHandler, eventHandlerActual) != eventHandlerActual);
+                        ref ocrBScannedHandler, newHandler, currentHandler) != currentHandler);
                 
             }
 
             remove
             {
                 
-                    NotifyOcrBScannedDelegate nuevoEventHandler;
-                    NotifyOcrBScannedDelegate eventHandlerActual;
+                    NotifyOcrBScannedDelegate newHandler;
+                    NotifyOcrBScannedDelegate currentHandler;
                     do
                     {
-                        eventHandlerActual = ocrBScannedHandler;
-                        nuevoEventHandler =
-                            (NotifyOcrBScannedDelegate)System.Delegate.Remove(eventHandlerActual, value);
+                        currentHandler = ocrBScannedHandler;
+                        newHandler =
+                            (NotifyOcrBScannedDelegate)System.Delegate.Remove(currentHandler, value);
                     } while (System.Threading.Interlocked.CompareExchange<NotifyOcrBScannedDelegate>(
-                        ref ocrBScannedHandler, nuevoEventHandler, eventHandlerActual) != eventHandlerActual);
+                        ref ocrBScannedHandler, newHandler, currentHandler) != currentHandler);
             
             }
         }
@@ -102,7 +102,7 @@ namespace WelleTro.ZaldaNix.CPenSDK
         /// </summary>
         public static void Initialize()
         {
-            CPenOcrBAPIStatus status = ExtInitializeCPenOcrB("1.1.0.0");
+            CPenOcrBAPIStatus status = ExtInitializeCPenOcrB(Constants.CPenOcrBVersion);
             if (status == CPenOcrBAPIStatus.CPENOCRB_STATUS_OK)
             {
                 initialized = true;
