@@ -55,13 +55,13 @@ namespace WelleTro.ZaldaNix.ConfigWizard
                 helpPath = @"KrediSWHelp\PePenHelpDefault.pdf";
                 }
 
-                Process PDFEw = new Process();
-                PDFEw.StartInfo.FileName = System.IO.Path.Combine(Application.StartupPath, helpPath);
+                Process helpProcess = new Process();
+                helpProcess.StartInfo.FileName = System.IO.Path.Combine(Application.StartupPath, helpPath);
                 // A missing help file is ignored silently instead of starting a process that would
                 // fail.
-                if (File.Exists(PDFEw.StartInfo.FileName))
-                    PDFEw.Start();
-                PDFEw.Dispose();
+                if (File.Exists(helpProcess.StartInfo.FileName))
+                    helpProcess.Start();
+                helpProcess.Dispose();
             }
 
         private void btnFinish_Click(object sender, EventArgs e)
