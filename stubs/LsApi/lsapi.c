@@ -634,7 +634,7 @@ LSAPI int LSDocHandleAndGetData(short hConnect, HWND hWnd, short Stamp, short Va
     short CodeLine, short Feeder, short Sorter, short ScanMode, short ClearBlack, char Side,
     short ReadMode, short SaveImage, const char *DirectoryFile, const char *BaseFilename,
     int pos_x, int pos_y, int sizeW, int sizeH, short OcrImageSide, int Quality, short FileFormat,
-    short Waittimeout, short Beep, int SaveMode, int PageNumber, short Reserved1, short Reserved2,
+    short WaitTimeout, short Beep, int SaveMode, int PageNumber, short Reserved1, short Reserved2,
     int *NrDoc, const char *FilenameFront, const char *FilenameBack, const char *Reserved3,
     const char *Reserved4, const char *FrontImage, const char *BackImage, void *Reserved5,
     void *Reserved6, const char *CodelineSW, const char *CodelineHW, const char *BarCode,
@@ -643,7 +643,7 @@ LSAPI int LSDocHandleAndGetData(short hConnect, HWND hWnd, short Stamp, short Va
     (void)hConnect; (void)hWnd; (void)Stamp; (void)Validate; (void)CodeLine; (void)Feeder;
     (void)Sorter; (void)ScanMode; (void)ClearBlack; (void)Side; (void)ReadMode; (void)SaveImage;
     (void)DirectoryFile; (void)BaseFilename; (void)pos_x; (void)pos_y; (void)sizeW; (void)sizeH;
-    (void)OcrImageSide; (void)Quality; (void)FileFormat; (void)Waittimeout; (void)Beep;
+    (void)OcrImageSide; (void)Quality; (void)FileFormat; (void)WaitTimeout; (void)Beep;
     (void)SaveMode; (void)PageNumber; (void)Reserved1; (void)Reserved2; (void)FilenameFront;
     (void)FilenameBack; (void)Reserved3; (void)Reserved4; (void)FrontImage; (void)BackImage;
     (void)Reserved5; (void)Reserved6; (void)CodelineSW; (void)CodelineHW; (void)BarCode;
@@ -657,14 +657,14 @@ LSAPI int LSAutoDocHandle(short hConnect, HWND hWnd, short Stamp, short Validate
     short ScanMode, short Feeder, short Sorter, short NumDocument, short ClearBlack, char Side,
     short ReadMode, short SaveImage, const char *DirectoryFile, const char *BaseFilename,
     float pos_x, float pos_y, float sizeW, float sizeH, short OriginMeasureDoc, short OcrImageSide,
-    short FileFormat, int Quality, int SaveMode, int PageNumber, short WaitTimout, short Beep,
+    short FileFormat, int Quality, int SaveMode, int PageNumber, short WaitTimeout, short Beep,
     void **userFunct, short Reserved1, short Reserved2)
 {
     (void)hConnect; (void)hWnd; (void)Stamp; (void)Validate; (void)CodeLine; (void)ScanMode;
     (void)Feeder; (void)Sorter; (void)NumDocument; (void)ClearBlack; (void)Side; (void)ReadMode;
     (void)SaveImage; (void)DirectoryFile; (void)BaseFilename; (void)pos_x; (void)pos_y;
     (void)sizeW; (void)sizeH; (void)OriginMeasureDoc; (void)OcrImageSide; (void)FileFormat;
-    (void)Quality; (void)SaveMode; (void)PageNumber; (void)WaitTimout; (void)Beep;
+    (void)Quality; (void)SaveMode; (void)PageNumber; (void)WaitTimeout; (void)Beep;
     (void)userFunct; (void)Reserved1; (void)Reserved2;
     return LS_OK;
 }
