@@ -528,7 +528,7 @@ namespace WelleTro.ZaldaNix.FENDATOR
         public ReplyCode DocHandle(ref int numberOfDoc, ScanMode scanMode, short sorter)
 		{
 			numberOfDoc = 0;
-            ReplyCode ret = (ReplyCode)LSDocHandle(this.hConnect, this.handle, 0, 0, 0, 'F', (short)scanMode, 0, sorter, 71, 0, ref numberOfDoc, 0, 0);
+            ReplyCode ret = (ReplyCode)LSDocHandle(this.hConnect, this.handle, 0, 0, 0, 'F', (short)scanMode, 0, sorter, (short)WaitTimeout.WAIT_NO, 0, ref numberOfDoc, 0, 0);
 
 			return ret;
 		}
@@ -539,7 +539,7 @@ namespace WelleTro.ZaldaNix.FENDATOR
         public ReplyCode DocHandleSort(ref int numberOfDoc, ScanMode scanMode, short sorter)
 		{
 			numberOfDoc = 0;
-            ReplyCode ret = (ReplyCode)LSDocHandle(this.hConnect, this.handle, 0, 0, 0, 'F', (short)scanMode, 1, sorter, 71, 0, ref numberOfDoc, 0, 0);
+            ReplyCode ret = (ReplyCode)LSDocHandle(this.hConnect, this.handle, 0, 0, 0, 'F', (short)scanMode, 1, sorter, (short)WaitTimeout.WAIT_NO, 0, ref numberOfDoc, 0, 0);
 
 			return ret;
 		}	
