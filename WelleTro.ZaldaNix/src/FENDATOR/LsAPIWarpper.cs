@@ -528,7 +528,7 @@ namespace WelleTro.ZaldaNix.FENDATOR
         public ReplyCode DocHandle(ref int numberOfDoc, ScanMode scanMode, short sorter)
 		{
 			numberOfDoc = 0;
-            ReplyCode ret = (ReplyCode)LSDocHandle(this.hConnect, this.handle, 0, 0, 0, 'F', (short)scanMode, 0, sorter, (short)WaitTimeout.WAIT_NO, 0, ref numberOfDoc, 0, 0);
+            ReplyCode ret = (ReplyCode)LSDocHandle(this.hConnect, this.handle, (short)Stamp.NO_STAMP, 0, 0, 'F', (short)scanMode, 0, sorter, (short)WaitTimeout.WAIT_NO, 0, ref numberOfDoc, 0, 0);
 
 			return ret;
 		}
@@ -539,7 +539,7 @@ namespace WelleTro.ZaldaNix.FENDATOR
         public ReplyCode DocHandleSort(ref int numberOfDoc, ScanMode scanMode, short sorter)
 		{
 			numberOfDoc = 0;
-            ReplyCode ret = (ReplyCode)LSDocHandle(this.hConnect, this.handle, 0, 0, 0, 'F', (short)scanMode, 1, sorter, (short)WaitTimeout.WAIT_NO, 0, ref numberOfDoc, 0, 0);
+            ReplyCode ret = (ReplyCode)LSDocHandle(this.hConnect, this.handle, (short)Stamp.NO_STAMP, 0, 0, 'F', (short)scanMode, 1, sorter, (short)WaitTimeout.WAIT_NO, 0, ref numberOfDoc, 0, 0);
 
 			return ret;
 		}	
@@ -582,15 +582,15 @@ namespace WelleTro.ZaldaNix.FENDATOR
 
 			if (useCheckGeometry)
 			{
-				ret = (ReplyCode) LSCodelineReadFromBitmap(this.handle, this.frontImage,codelineType, 0, 8f, 4f, 140f, 10.5f, ref option, codeLine, ref length);
+				ret = (ReplyCode) LSCodelineReadFromBitmap(this.handle, this.frontImage,codelineType, (short)Unit.UNIT_MM, 8f, 4f, 140f, 10.5f, ref option, codeLine, ref length);
 			}
             else if (useCityCouponGeometry)
             {
-                ret = (ReplyCode)LSCodelineReadFromBitmap(this.handle, this.frontImage, codelineType, 0, ReaderContext.Instance.Pos_X_CityVereinigung, ReaderContext.Instance.Pos_Y_CityVereinigung, ReaderContext.Instance.Weite_CityVereinigung, 10.5f, ref option, codeLine, ref length);
+                ret = (ReplyCode)LSCodelineReadFromBitmap(this.handle, this.frontImage, codelineType, (short)Unit.UNIT_MM, ReaderContext.Instance.Pos_X_CityVereinigung, ReaderContext.Instance.Pos_Y_CityVereinigung, ReaderContext.Instance.Weite_CityVereinigung, 10.5f, ref option, codeLine, ref length);
             }
 			else
 			{
-				ret = (ReplyCode) LSCodelineReadFromBitmap(this.handle, this.frontImage,codelineType, 0, 3f, 14f, 145f, 10.5f, ref option, codeLine, ref length);
+				ret = (ReplyCode) LSCodelineReadFromBitmap(this.handle, this.frontImage,codelineType, (short)Unit.UNIT_MM, 3f, 14f, 145f, 10.5f, ref option, codeLine, ref length);
 			}
 			
 			// The first character returned is dropped, so a result of length 1 or less leaves
