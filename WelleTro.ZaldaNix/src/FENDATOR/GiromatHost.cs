@@ -329,13 +329,13 @@ namespace WelleTro.ZaldaNix.FENDATOR
                 // Mode 1 is the default feed. Mode 0 is used whenever later code sorts into
                 // pockets with DocHandleSort, which is for city coupons and for G515 with sorting
                 // on.
-                short DocHandleMode = 1;
+                short DocHandleMode = (short)Sorter.SORTER_BAY1;
 
                 if (ReaderContext.Instance.ReaderType == ReaderType.G515CheckCity ||
                     (ReaderContext.Instance.ReaderType == ReaderType.G515 &&
                     ReaderContext.Instance.SortDocument == true))
                 {
-                    DocHandleMode = 0;
+                    DocHandleMode = (short)Sorter.HOLD_DOCUMENT;
                 }
 
                 replyCode = lsAPIWrapper.DocHandle(ref documentNr, ReaderContext.Instance.Resolution, DocHandleMode);
@@ -437,11 +437,11 @@ namespace WelleTro.ZaldaNix.FENDATOR
 						// unchanged.
 						if (ReaderContext.Instance.SortDocument && cityCoupon.IsCodelineOk == false)
 						{
-							replyCode = lsAPIWrapper.DocHandleSort(ref documentNr, ReaderContext.Instance.Resolution, 2);
+							replyCode = lsAPIWrapper.DocHandleSort(ref documentNr, ReaderContext.Instance.Resolution, (short)Sorter.SORTER_BAY2);
 						}
 						else
 						{
-							replyCode = lsAPIWrapper.DocHandleSort(ref documentNr, ReaderContext.Instance.Resolution, 1);
+							replyCode = lsAPIWrapper.DocHandleSort(ref documentNr, ReaderContext.Instance.Resolution, (short)Sorter.SORTER_BAY1);
 						}
 					}
 					else
@@ -451,11 +451,11 @@ namespace WelleTro.ZaldaNix.FENDATOR
 						{
 							if (!esrBeleg.IsESR_OK())
 							{
-								replyCode = lsAPIWrapper.DocHandleSort(ref documentNr, ReaderContext.Instance.Resolution, 2);
+								replyCode = lsAPIWrapper.DocHandleSort(ref documentNr, ReaderContext.Instance.Resolution, (short)Sorter.SORTER_BAY2);
 							}
 							else
 							{
-								replyCode = lsAPIWrapper.DocHandleSort(ref documentNr, ReaderContext.Instance.Resolution, 1);
+								replyCode = lsAPIWrapper.DocHandleSort(ref documentNr, ReaderContext.Instance.Resolution, (short)Sorter.SORTER_BAY1);
 							}
 						}
 					}
