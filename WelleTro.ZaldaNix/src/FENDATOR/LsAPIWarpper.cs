@@ -517,8 +517,7 @@ namespace WelleTro.ZaldaNix.FENDATOR
 		{
 			byte senseKey = 0;
 			sensorStatus = 0;
-			ReplyCode ret = (ReplyCode)LSPeripheralStatus(this.hConnect, this.handle,ref senseKey, ref sensorStatus);
-			return ret;
+			return (ReplyCode)LSPeripheralStatus(this.hConnect, this.handle,ref senseKey, ref sensorStatus);
 		}
 
         /// <summary>
@@ -528,9 +527,7 @@ namespace WelleTro.ZaldaNix.FENDATOR
         public ReplyCode DocHandle(ref int numberOfDoc, ScanMode scanMode, short sorter)
 		{
 			numberOfDoc = 0;
-            ReplyCode ret = (ReplyCode)LSDocHandle(this.hConnect, this.handle, (short)Stamp.NO_STAMP, 0, 0, 'F', (short)scanMode, 0, sorter, (short)WaitTimeout.WAIT_NO, 0, ref numberOfDoc, 0, 0);
-
-			return ret;
+            return (ReplyCode)LSDocHandle(this.hConnect, this.handle, (short)Stamp.NO_STAMP, 0, 0, 'F', (short)scanMode, 0, sorter, (short)WaitTimeout.WAIT_NO, 0, ref numberOfDoc, 0, 0);
 		}
 
         /// <summary>
@@ -539,9 +536,7 @@ namespace WelleTro.ZaldaNix.FENDATOR
         public ReplyCode DocHandleSort(ref int numberOfDoc, ScanMode scanMode, short sorter)
 		{
 			numberOfDoc = 0;
-            ReplyCode ret = (ReplyCode)LSDocHandle(this.hConnect, this.handle, (short)Stamp.NO_STAMP, 0, 0, 'F', (short)scanMode, 1, sorter, (short)WaitTimeout.WAIT_NO, 0, ref numberOfDoc, 0, 0);
-
-			return ret;
+            return (ReplyCode)LSDocHandle(this.hConnect, this.handle, (short)Stamp.NO_STAMP, 0, 0, 'F', (short)scanMode, 1, sorter, (short)WaitTimeout.WAIT_NO, 0, ref numberOfDoc, 0, 0);
 		}	
 
 		/// <summary>
@@ -558,8 +553,7 @@ namespace WelleTro.ZaldaNix.FENDATOR
 			// Only the front image is kept; the back and reserved outputs all write into one
 			// throwaway local. The new image handle overwrites frontImage without freeing the
 			// previous one.
-			ReplyCode ret = (ReplyCode)LSReadImage(this.hConnect, this.handle, 1,'F', 0,(uint)numberOfDoc, ref this.frontImage, ref noImage, ref noImage, ref noImage);
-			return ret;
+			return (ReplyCode)LSReadImage(this.hConnect, this.handle, 1,'F', 0,(uint)numberOfDoc, ref this.frontImage, ref noImage, ref noImage, ref noImage);
 		}
 
         /// <summary>
