@@ -72,8 +72,7 @@ namespace WelleTro.ZaldaNix.ConfigWizard
 
             if(ReaderContext.Instance.ReaderType == ReaderType.PayPenWireless)
             { 
-                string tmp = string.Format(Resources.FirstStep3Finish, ReaderContext.Instance.Model);
-                MessageBox.Show(tmp,
+                MessageBox.Show(string.Format(Resources.FirstStep3Finish, ReaderContext.Instance.Model),
                 Resources.FirstStep3FinishTitle,
                 MessageBoxButtons.OK,
                 MessageBoxIcon.Asterisk,
