@@ -483,8 +483,7 @@ namespace WelleTro.ZaldaNix.FENDATOR
 						accepted = true;
 						if (ReaderContext.Instance.CodelineBeepOnOK)
 						{
-							System.Media.SoundPlayer MP = new System.Media.SoundPlayer(ResourceImageAudio.ocr_read);
-							MP.Play();
+							new System.Media.SoundPlayer(ResourceImageAudio.ocr_read).Play();
 						}
 						// count < 1 limits the image preview to a first-pass read.
 						if (ReaderContext.Instance.CodelineShowOnOK && count < 1)
@@ -518,8 +517,7 @@ namespace WelleTro.ZaldaNix.FENDATOR
 						lsAPIWrapper.SaveImageAsJPEG(ReaderSettings.GetSettingsPath("SELLAZACodelineError.jpg"));
 						if (ReaderContext.Instance.CodelineBeepOnError)
 						{
-							System.Media.SoundPlayer MP = new System.Media.SoundPlayer(ResourceImageAudio.ocr_error);
-							MP.Play();
+							new System.Media.SoundPlayer(ResourceImageAudio.ocr_error).Play();
 						}
 						//Zeigt das Bild auf den ersten Versuch an
 						if (ReaderContext.Instance.CodelineShowOnOK && count < 1)
