@@ -26,9 +26,9 @@ namespace System
 
 			do
 			{
-				string prefix = no == 0 ? string.Empty : no.ToString();
+				string suffix = no == 0 ? string.Empty : no.ToString();
 				
-				sKey = key + prefix;
+				sKey = key + suffix;
 				no++;
 			}
 			while (data.Contains(sKey));
