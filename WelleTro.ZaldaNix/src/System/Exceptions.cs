@@ -100,9 +100,7 @@ namespace System
 						string tag = null;
 						var value = GetValue();
 
-						var line = $"  {entry.Key} = {value}{tag}";
-
-						sb.AppendLine(line);
+						sb.AppendLine($"  {entry.Key} = {value}{tag}");
 
 						string GetValue()
 						{
