@@ -366,7 +366,7 @@ namespace WelleTro.ZaldaNix.FENDATOR
 	{
 		private const string dllNameLsApi = "LsApi.dll";
 		/// <summary>
-		/// Prüft, ob die dllNameLS dllNameLsApi.dll initialisiert ist
+		/// Prüft, ob die LS LsApi.dll initialisiert ist
 		/// </summary>
 		private static bool initialized = false;
 
@@ -435,7 +435,7 @@ namespace WelleTro.ZaldaNix.FENDATOR
         private static extern int LSUnitIdentify(short hConnect, IntPtr hWnd, byte[] pLsCfg, StringBuilder LsModel, StringBuilder Fw_Version, StringBuilder Fw_Date, StringBuilder PeripheralID, StringBuilder BoardVersion, StringBuilder DecoderExpVersion, StringBuilder InkJetVersion, StringBuilder FeederVersion, StringBuilder SorterVersion, StringBuilder MotorVersion, StringBuilder Reserved1, StringBuilder Reserved2);
         #endregion
 
-        #region Secured calls for dllNameLS API
+        #region Secured calls for LS API
 
         public static bool IsInitialized
         {
