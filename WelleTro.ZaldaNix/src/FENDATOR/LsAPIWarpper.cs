@@ -366,7 +366,7 @@ namespace WelleTro.ZaldaNix.FENDATOR
 	{
 		private const string dllNameLsApi = "LsApi.dll";
 		/// <summary>
-		/// Prüft, ob die dllNameLS dllNameLsApi.dll initialisiert ist
+		/// Prüft, ob die LS LsApi.dll initialisiert ist
 		/// </summary>
 		private static bool initialized = false;
 
@@ -395,10 +395,10 @@ namespace WelleTro.ZaldaNix.FENDATOR
         private static extern int LSDocHandle(short hConnect, IntPtr hwnd, short Stamp, short Validate, short CodeLine, char Side, short ScanMode, short Feeder, short Sorter, short WaitTimeout, short Beep, ref int NrDoc, short Reserved1, int Reserved2);
 
         [DllImport("LsApi.dll")]
-        private static extern int LSDocHandleAndGetData(short hConnect, IntPtr hWnd, short Stamp, short Validate, short CodeLine, short Feeder, short Sorter, short ScanMode, short ClearBlack, char Side, short ReadMode, short SaveImage, string DirectoryFile, string BaseFilename, int pos_x, int pos_y, int sizeW, int sizeH, short OcrImageSide, int Quality, short FileFormat, short Waittimeout, short Beep, int SaveMode, int PageNumber, short Reserved1, short Reserved2, ref int NrDoc, string FilenameFront, string FilenameBack, string Reserved3, string Reserved4, string FrontImage, string BackImage, IntPtr Reserved5, IntPtr Reserved6, string CodelineSW, string CodelineHW, string BarCode, string CodelinesOptical, string Reserved7, string Reserved8);
+        private static extern int LSDocHandleAndGetData(short hConnect, IntPtr hWnd, short Stamp, short Validate, short CodeLine, short Feeder, short Sorter, short ScanMode, short ClearBlack, char Side, short ReadMode, short SaveImage, string DirectoryFile, string BaseFilename, int pos_x, int pos_y, int sizeW, int sizeH, short OcrImageSide, int Quality, short FileFormat, short WaitTimeout, short Beep, int SaveMode, int PageNumber, short Reserved1, short Reserved2, ref int NrDoc, string FilenameFront, string FilenameBack, string Reserved3, string Reserved4, string FrontImage, string BackImage, IntPtr Reserved5, IntPtr Reserved6, string CodelineSW, string CodelineHW, string BarCode, string CodelinesOptical, string Reserved7, string Reserved8);
 
         [DllImport("LsApi.dll")]
-        private static extern int LSAutoDocHandle(short hConnect, IntPtr hWnd, short Stamp, short Validate, short CodeLine, short ScanMode, short Feeder, short Sorter, short NumDocument, short ClearBlack, char Side, short ReadMode, short SaveImage, string DirectoryFile, string BaseFilename, float pos_x, float pos_y, float sizeW, float sizeH, short OriginMeasureDoc, short OcrImageSide, short FileFormat, int Quality, int SaveMode, int PageNumber, short WaitTimout, short Beep, ref IntPtr userFunct, short Reserved1, short Reserved2);
+        private static extern int LSAutoDocHandle(short hConnect, IntPtr hWnd, short Stamp, short Validate, short CodeLine, short ScanMode, short Feeder, short Sorter, short NumDocument, short ClearBlack, char Side, short ReadMode, short SaveImage, string DirectoryFile, string BaseFilename, float pos_x, float pos_y, float sizeW, float sizeH, short OriginMeasureDoc, short OcrImageSide, short FileFormat, int Quality, int SaveMode, int PageNumber, short WaitTimeout, short Beep, ref IntPtr userFunct, short Reserved1, short Reserved2);
 		#endregion
 
 		#region Images
@@ -435,7 +435,7 @@ namespace WelleTro.ZaldaNix.FENDATOR
         private static extern int LSUnitIdentify(short hConnect, IntPtr hWnd, byte[] pLsCfg, StringBuilder LsModel, StringBuilder Fw_Version, StringBuilder Fw_Date, StringBuilder PeripheralID, StringBuilder BoardVersion, StringBuilder DecoderExpVersion, StringBuilder InkJetVersion, StringBuilder FeederVersion, StringBuilder SorterVersion, StringBuilder MotorVersion, StringBuilder Reserved1, StringBuilder Reserved2);
         #endregion
 
-        #region Secured calls for dllNameLS API
+        #region Secured calls for LS API
 
         public static bool IsInitialized
         {
@@ -517,8 +517,7 @@ namespace WelleTro.ZaldaNix.FENDATOR
 		{
 			byte senseKey = 0;
 			sensorStatus = 0;
-			ReplyCode ret = (ReplyCode)LSPeripheralStatus(this.hConnect, this.handle,ref senseKey, ref sensorStatus);
-			return ret;
+			return (ReplyCode)LSPeripheralStatus(this.hConnect, this.handle,ref senseKey, ref sensorStatus);
 		}
 
         /// <summary>
@@ -528,9 +527,7 @@ namespace WelleTro.ZaldaNix.FENDATOR
         public ReplyCode DocHandle(ref int numberOfDoc, ScanMode scanMode, short sorter)
 		{
 			numberOfDoc = 0;
-            ReplyCode ret = (ReplyCode)LSDocHandle(this.hConnect, this.handle, 0, 0, 0, 'F', (short)scanMode, 0, sorter, 71, 0, ref numberOfDoc, 0, 0);
-
-			return ret;
+            return (ReplyCode)LSDocHandle(this.hConnect, this.handle, (short)Stamp.NO_STAMP, 0, 0, 'F', (short)scanMode, 0, sorter, (short)WaitTimeout.WAIT_NO, 0, ref numberOfDoc, 0, 0);
 		}
 
         /// <summary>
@@ -539,9 +536,7 @@ namespace WelleTro.ZaldaNix.FENDATOR
         public ReplyCode DocHandleSort(ref int numberOfDoc, ScanMode scanMode, short sorter)
 		{
 			numberOfDoc = 0;
-            ReplyCode ret = (ReplyCode)LSDocHandle(this.hConnect, this.handle, 0, 0, 0, 'F', (short)scanMode, 1, sorter, 71, 0, ref numberOfDoc, 0, 0);
-
-			return ret;
+            return (ReplyCode)LSDocHandle(this.hConnect, this.handle, (short)Stamp.NO_STAMP, 0, 0, 'F', (short)scanMode, 1, sorter, (short)WaitTimeout.WAIT_NO, 0, ref numberOfDoc, 0, 0);
 		}	
 
 		/// <summary>
@@ -558,8 +553,7 @@ namespace WelleTro.ZaldaNix.FENDATOR
 			// Only the front image is kept; the back and reserved outputs all write into one
 			// throwaway local. The new image handle overwrites frontImage without freeing the
 			// previous one.
-			ReplyCode ret = (ReplyCode)LSReadImage(this.hConnect, this.handle, 1,'F', 0,(uint)numberOfDoc, ref this.frontImage, ref noImage, ref noImage, ref noImage);
-			return ret;
+			return (ReplyCode)LSReadImage(this.hConnect, this.handle, 1,'F', 0,(uint)numberOfDoc, ref this.frontImage, ref noImage, ref noImage, ref noImage);
 		}
 
         /// <summary>
@@ -582,15 +576,15 @@ namespace WelleTro.ZaldaNix.FENDATOR
 
 			if (useCheckGeometry)
 			{
-				ret = (ReplyCode) LSCodelineReadFromBitmap(this.handle, this.frontImage,codelineType, 0, 8f, 4f, 140f, 10.5f, ref option, codeLine, ref length);
+				ret = (ReplyCode) LSCodelineReadFromBitmap(this.handle, this.frontImage,codelineType, (short)Unit.UNIT_MM, 8f, 4f, 140f, 10.5f, ref option, codeLine, ref length);
 			}
             else if (useCityCouponGeometry)
             {
-                ret = (ReplyCode)LSCodelineReadFromBitmap(this.handle, this.frontImage, codelineType, 0, ReaderContext.Instance.Pos_X_CityVereinigung, ReaderContext.Instance.Pos_Y_CityVereinigung, ReaderContext.Instance.Weite_CityVereinigung, 10.5f, ref option, codeLine, ref length);
+                ret = (ReplyCode)LSCodelineReadFromBitmap(this.handle, this.frontImage, codelineType, (short)Unit.UNIT_MM, ReaderContext.Instance.Pos_X_CityVereinigung, ReaderContext.Instance.Pos_Y_CityVereinigung, ReaderContext.Instance.Weite_CityVereinigung, 10.5f, ref option, codeLine, ref length);
             }
 			else
 			{
-				ret = (ReplyCode) LSCodelineReadFromBitmap(this.handle, this.frontImage,codelineType, 0, 3f, 14f, 145f, 10.5f, ref option, codeLine, ref length);
+				ret = (ReplyCode) LSCodelineReadFromBitmap(this.handle, this.frontImage,codelineType, (short)Unit.UNIT_MM, 3f, 14f, 145f, 10.5f, ref option, codeLine, ref length);
 			}
 			
 			// The first character returned is dropped, so a result of length 1 or less leaves

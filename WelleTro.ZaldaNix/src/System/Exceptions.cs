@@ -26,9 +26,9 @@ namespace System
 
 			do
 			{
-				string prefix = no == 0 ? string.Empty : no.ToString();
+				string suffix = no == 0 ? string.Empty : no.ToString();
 				
-				sKey = key + prefix;
+				sKey = key + suffix;
 				no++;
 			}
 			while (data.Contains(sKey));
@@ -100,9 +100,7 @@ namespace System
 						string tag = null;
 						var value = GetValue();
 
-						var line = $"  {entry.Key} = {value}{tag}";
-
-						sb.AppendLine(line);
+						sb.AppendLine($"  {entry.Key} = {value}{tag}");
 
 						string GetValue()
 						{
