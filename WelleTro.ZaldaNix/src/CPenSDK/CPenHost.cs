@@ -472,8 +472,7 @@ namespace WelleTro.ZaldaNix.CPenSDK
                     done = true;
                     if (ReaderContext.Instance.CodelineBeepOnOK == true)
                     {
-                        System.Media.SoundPlayer sp = new System.Media.SoundPlayer(ResourceImageAudio.ocr_read);
-                        sp.Play();
+                        new System.Media.SoundPlayer(ResourceImageAudio.ocr_read).Play();
                     }
                     
                 }
@@ -491,8 +490,7 @@ namespace WelleTro.ZaldaNix.CPenSDK
                     {
                         if (ReaderContext.Instance.CodelineBeepOnError == true)
                         {
-                            System.Media.SoundPlayer sp = new System.Media.SoundPlayer(ResourceImageAudio.ocr_error);
-                            sp.Play();
+                            new System.Media.SoundPlayer(ResourceImageAudio.ocr_error).Play();
                         }
 
                         if (ReaderContext.Instance.CodelineTextOnError == true)
